@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class PopupListItem : MonoBehaviour 
+{
+    public UILabel lbName = null;
+    public UILabel lbCode = null;
+    public UIPopupListUnity plunity;
+    int index = -1;
+
+    /// <summary>
+    /// Shows a country-code entry and remembers its index for the selection callback.
+    /// </summary>
+    public void SetInfo(CfgDef.CFG_Countrycode strName)
+    {
+        index = strName.m_idx;
+        if (lbName != null)
+        {
+            lbName.text = strName.m_strName;
+        }
+        if (lbCode != null)
+        {
+            // The code is shown with a leading plus sign.
+            lbCode.text = "+" + strName.m_strCode;
+        }
+    }
+
+    public void OnClickSelf()
+    {
+        plunity.OnChoose(index);
+    }
+}
