@@ -1,0 +1,7 @@
+namespace AutoUpdateRes
+{
+    /// <summary>
+    /// Called when an asset's download ends.
+    /// </summary>
+    public delegate void CallbackLoader(AssetInfo info);
+}

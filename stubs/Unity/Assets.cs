@@ -1,0 +1,293 @@
+// Stand-in for the Unity engine's assets: PlayerPrefs, Resources (text assets, prefab placeholders,
+// blank art), TextAsset, Texture2D, Sprite, AudioClip and UnityEngine.UI.Image.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, JsonElement> values;
+
+        static string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); }
+        }
+
+        internal static void Reload()
+        {
+            values = null;
+        }
+
+        static Dictionary<string, JsonElement> Values
+        {
+            get
+            {
+                if (values == null)
+                    values = File.Exists(FilePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
+                        : new Dictionary<string, JsonElement>();
+                return values;
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            Values[key] = JsonSerializer.SerializeToElement(value);
+            Save();
+        }
+
+        public static void Save()
+        {
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+        }
+
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static void SetString(string key, string value) { Set(key, value); }
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            JsonElement e;
+            int v;
+            return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out v) ? v : defaultValue;
+        }
+
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            JsonElement e;
+            return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
+        }
+
+        public static string GetString(string key, string defaultValue = "")
+        {
+            JsonElement e;
+            return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        public byte[] bytes { get; internal set; }
+
+        public string text
+        {
+            get { return Encoding.UTF8.GetString(bytes); }
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public enum TextureFormat
+    {
+        RGB24 = 3,
+        RGBA32 = 4,
+    }
+
+    /// <summary>A blank picture: art is not part of this build.</summary>
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
+        {
+        }
+
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+        }
+
+        public void Apply()
+        {
+        }
+
+        public byte[] EncodeToJPG()
+        {
+            return new byte[0];
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            return new byte[0];
+        }
+
+        public bool LoadImage(byte[] data)
+        {
+            return true;
+        }
+    }
+
+    public class Sprite : Object
+    {
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    public static class Resources
+    {
+        static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv" };
+        static Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+        /// <summary>The folder Resources.Load reads: Resources beside the program.</summary>
+        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        internal static void ClearCache()
+        {
+            cache = new Dictionary<string, Object>();
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        public static Object Load(string path, Type type)
+        {
+            string key = type.Name + ":" + path;
+            Object found;
+            if (cache.TryGetValue(key, out found) && found) return found;
+            found = LoadText(path, type) ?? LoadPrefab(path, type) ?? LoadArt(path, type);
+            cache[key] = found;
+            return found;
+        }
+
+        static Object LoadText(string path, Type type)
+        {
+            if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
+            foreach (string ext in textExtensions)
+            {
+                string file = Path.Combine(Root, path + ext);
+                if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
+            }
+            return null;
+        }
+
+        static Object LoadArt(string path, Type type)
+        {
+            if (type == typeof(Sprite)) return new Sprite { name = Path.GetFileName(path) };
+            if (type == typeof(AudioClip)) return new AudioClip { name = Path.GetFileName(path) };
+            if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
+                return new Texture2D(2, 2) { name = Path.GetFileName(path) };
+            return null;
+        }
+
+        static Object LoadPrefab(string path, Type type)
+        {
+            if (!type.IsAssignableFrom(typeof(GameObject))) return null;
+            Type script = FindScript(path.Substring(path.LastIndexOf('/') + 1));
+            return script == null ? null : Placeholder(script);
+        }
+
+        /// <summary>The MonoBehaviour class of that name in the loaded assemblies, or null.</summary>
+        public static Type FindScript(string name)
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (a.IsDynamic) continue;
+                Type[] types;
+                try { types = a.GetTypes(); }
+                catch (ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null).ToArray(); }
+                foreach (Type t in types)
+                    if (t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType) return t;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A prefab placeholder: an object named after the script, carrying it, outside the scene;
+        /// every null GameObject or component field gets a child named after the field, three levels deep.
+        /// </summary>
+        public static GameObject Placeholder(Type script)
+        {
+            GameObject go = new GameObject(script.Name, true);
+            go.isAsset = true;
+            Component c = (Component)Activator.CreateInstance(script, true);
+            go.Attach(c);
+            FillFields(c, 3);
+            return go;
+        }
+
+        internal static void FillFields(Component c, int depth)
+        {
+            if (depth <= 0 || c is Transform) return;
+            foreach (FieldInfo f in Object.Fields(c.GetType()))
+            {
+                if (!Object.IsSerialized(f) || f.FieldType.IsAbstract) continue;
+                if (!(f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))) continue;
+                if (f.GetValue(c) != null) continue;
+                GameObject child = new GameObject(f.Name, true);
+                child.isAsset = c.gameObject.isAsset;
+                child.transform.SetParentInternal(c.transform);
+                if (f.FieldType == typeof(GameObject))
+                {
+                    child.autoAdd = true;
+                    f.SetValue(c, child);
+                }
+                else if (f.FieldType == typeof(Transform))
+                {
+                    f.SetValue(c, child.transform);
+                }
+                else
+                {
+                    Component added = (Component)Activator.CreateInstance(f.FieldType, true);
+                    child.Attach(added);
+                    f.SetValue(c, added);
+                    FillFields(added, depth - 1);
+                }
+            }
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour
+    {
+        public static EventSystem current;
+    }
+}

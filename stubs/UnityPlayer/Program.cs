@@ -1,0 +1,45 @@
+// Stand-in for the Unity player's start: runs frames about 30 times a second and reads commands
+// from standard input (wait SECONDS, quit).
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Player.BuildScene();
+            BlockingCollection<string> commands = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null) commands.Add(line);
+                commands.Add("quit");
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            Stopwatch clock = Stopwatch.StartNew();
+            double waitUntil = 0;
+            while (!Application.isQuitRequested)
+            {
+                double frameStart = clock.Elapsed.TotalSeconds;
+                string command;
+                if (frameStart >= waitUntil && commands.TryTake(out command))
+                {
+                    float wait;
+                    if (!Player.Execute(command, Console.Out, out wait)) break;
+                    waitUntil = clock.Elapsed.TotalSeconds + wait;
+                }
+                PlayerLoop.Step();
+                int sleep = (int)((frameStart + 1.0 / 30 - clock.Elapsed.TotalSeconds) * 1000);
+                if (sleep > 0) Thread.Sleep(sleep);
+            }
+            return 0;
+        }
+    }
+}
