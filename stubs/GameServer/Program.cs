@@ -1,7 +1,6 @@
-// Stand-in for the game server: listens on 127.0.0.1 and logs each connection.
+// Stand-in for the game server: runs it and its web tool on the addresses of the settings file.
 using System;
-using System.Net;
-using System.Net.Sockets;
+using System.Threading;
 
 namespace GameServer
 {
@@ -9,16 +8,10 @@ namespace GameServer
     {
         public static int Main(string[] args)
         {
-            int port = args.Length > 0 ? int.Parse(args[0]) : 9100;
-            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            Console.WriteLine("game server stand-in on 127.0.0.1:" + port);
-            while (true)
-            {
-                TcpClient client = listener.AcceptTcpClient();
-                Console.WriteLine("connection from " + client.Client.RemoteEndPoint);
-                client.Close();
-            }
+            Server server = new Server { Log = Console.Out };
+            server.Start(TagDef.ServerPort, TagDef.WebUrl);
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player's start: runs frames about 30 times a second and reads commands
-// from standard input (wait SECONDS, quit).
+// from standard input (wait SECONDS, quit). The game server stand-in runs beside it unless
+// --no-server is given.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -12,6 +13,8 @@ namespace UnityPlayer
     {
         public static int Main(string[] args)
         {
+            if (Array.IndexOf(args, "--no-server") < 0)
+                new GameServer.Server().Start(TagDef.ServerPort, TagDef.WebUrl);
             Player.BuildScene();
             BlockingCollection<string> commands = new BlockingCollection<string>();
             Thread reader = new Thread(() =>

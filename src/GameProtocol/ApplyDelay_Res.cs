@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class ApplyDelay_Res
+    {
+        public int code;
+        public int timeout;
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class BCCloseRoom_InClub
+    {
+        public int room_id;
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class ChatInClub_Res
+    {
+        public int code;
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameProtocol
+{
+    public enum ChatType
+    {
+        ChatType_Action = 0,
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class GetClubListWithRid_Req
+    {
+        public int role_id;
+    }
+}

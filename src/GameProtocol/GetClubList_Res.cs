@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class GetClubList_Res
+    {
+        public List<ClubBaseInfo> clubinfo = new List<ClubBaseInfo>();
+        public int code;
+    }
+}

@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class HOSetRoleMaxBuy_Res
+    {
+        public int code;
+        public int new_maxbuy;
+        public int role_id;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class InsuranceConFirm_Res
+    {
+        public int buy_num;
+        public List<int> buy_outs = new List<int>();
+        public int code;
+        public int payment_num;
+    }
+}

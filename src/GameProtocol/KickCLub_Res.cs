@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class KickCLub_Res
+    {
+        public int club_id;
+        public int code;
+        public int role_id;
+    }
+}

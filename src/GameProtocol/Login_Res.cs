@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class Login_Res
+    {
+        public int code;
+        public RoleInfo roleinfo;
+    }
+}

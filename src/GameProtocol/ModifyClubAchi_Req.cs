@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class ModifyClubAchi_Req
+    {
+        public int achi_switch;
+        public int club_id;
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameProtocol
+{
+    public enum PosStatus
+    {
+        PS_NOSEE = 0,
+        PosState_GameOver = 1,
+    }
+}

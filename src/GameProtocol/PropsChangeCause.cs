@@ -1,0 +1,7 @@
+namespace GameProtocol
+{
+    public enum PropsChangeCause
+    {
+        EN_Astrict = 1,
+    }
+}

@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class Remarks
+    {
+        public string remarks;
+        public int role_id;
+        public int tag_id;
+    }
+}

@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class RoleBaseInfo
+    {
+        public int city;
+        public string desc;
+        public int icon;
+        public string name;
+        public int roleid;
+        public bool sex;
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameProtocol
+{
+    public enum RoleWhere
+    {
+        WHERE_AUDIENCE = 1,
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class ShareClub_Req
+    {
+        public int club_id;
+        public int role_id;
+    }
+}

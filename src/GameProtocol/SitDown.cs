@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class SitDown
+    {
+        public int roleid;
+        public int topos;
+    }
+}
