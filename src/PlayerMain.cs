@@ -1,4 +1,3 @@
-using ExitGames.Client.Photon;
 using System.Collections.Generic;
 using CfgDef;
 

@@ -5,5 +5,7 @@ namespace GameProtocol
     [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
     public class Notice_BoardCast
     {
+        // 公告文字
+        public string content;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's assets: PlayerPrefs, Resources (text assets, prefab placeholders,
-// blank art), TextAsset, Texture2D, Sprite, AudioClip and UnityEngine.UI.Image.
+// blank art), TextAsset, Texture2D, Sprite, AudioClip, Font and UnityEngine.UI.Image.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -144,6 +144,13 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+    }
+
+    public class Font : Object
+    {
+        public void RequestCharactersInTexture(string characters)
+        {
+        }
     }
 
     public static class Resources

@@ -214,6 +214,7 @@ namespace UnityEngine
     public class RaycastHit
     {
         public Collider collider;
+        public Vector3 point;
     }
 
     public static class Physics

@@ -3,16 +3,23 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Text;
 using UnityEngine;
 
 namespace UnityPlayer
 {
     public static class Player
     {
+        /// <summary>The activity stand-in that ZSDK talks to.</summary>
+        public static Activity Activity;
+
         /// <summary>Builds the scene's root objects with the scripts this build holds.</summary>
-        public static void BuildScene()
+        public static void BuildScene(TextWriter console)
         {
             PlayerLoop.Reset();
+            Activity = new Activity(console);
+            Activity.Register();
             GameObject root = new GameObject("UI Root");
             AddScript(root, "UIRoot");
             GameObject camera = Child(root, "Camera");
@@ -55,11 +62,124 @@ namespace UnityPlayer
                 case "wait":
                     waitSeconds = float.Parse(arg, CultureInfo.InvariantCulture);
                     break;
+                case "show":
+                    output.Write(Screen());
+                    break;
+                case "tap":
+                    Tap(arg, output);
+                    break;
+                case "type":
+                    {
+                        int space = arg.IndexOf(' ');
+                        Type(space < 0 ? arg : arg.Substring(0, space), space < 0 ? string.Empty : arg.Substring(space + 1), output);
+                        break;
+                    }
+                case "open":
+                    Open(arg, output);
+                    break;
+
                 default:
                     output.WriteLine("unknown command: " + parts[0]);
                     break;
             }
             return true;
+        }
+    
+        /// <summary>The object at that path: from the UI root's anchors ("Anchor_Center/UILogin/..."), or any active object's name.</summary>
+        public static GameObject Find(string path)
+        {
+            GameObject root = GameObject.Find("UI Root");
+            if (root != null)
+            {
+                foreach (Transform camera in root.transform)
+                {
+                    Transform t = camera.Find(path);
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+            }
+            return GameObject.Find(path);
+        }
+
+        /// <summary>What the screen shows: each active object under the UI root, with its widgets' text or value.</summary>
+        public static string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            GameObject root = GameObject.Find("UI Root");
+            if (root != null)
+                foreach (Transform camera in root.transform)
+                    foreach (Transform child in camera)
+                        Describe(child, child.name, sb);
+            return sb.ToString();
+        }
+
+        static void Describe(Transform t, string path, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            StringBuilder line = new StringBuilder(path);
+            UILabel label = t.GetComponent<UILabel>();
+            if (label != null && label.enabled) line.Append(" \"" + label.text + "\"");
+            UIInput input = t.GetComponent<UIInput>();
+            if (input != null) line.Append(" input=\"" + input.value + "\"");
+            UIToggle toggle = t.GetComponent<UIToggle>();
+            if (toggle != null) line.Append(" toggle=" + (toggle.value ? "on" : "off"));
+            UIProgressBar bar = t.GetComponent<UIProgressBar>();
+            if (bar != null) line.Append(" value=" + bar.value.ToString("0.##", CultureInfo.InvariantCulture));
+            UIPopupList popup = t.GetComponent<UIPopupList>();
+            if (popup != null) line.Append(" popup=\"" + popup.value + "\"");
+            UIButton button = t.GetComponent<UIButton>();
+            if (button != null && !button.isEnabled) line.Append(" (disabled)");
+            sb.AppendLine(line.ToString());
+            foreach (Transform child in t)
+                Describe(child, path + "/" + child.name, sb);
+        }
+
+        /// <summary>A tap, as NGUI's camera delivers it: press, release, click.</summary>
+        public static void Tap(string path, TextWriter output)
+        {
+            GameObject go = Find(path);
+            if (go == null)
+            {
+                output.WriteLine("no object " + path);
+                return;
+            }
+            Input.pointerTarget = go;
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+            UICamera.Notify(go, "OnClick", null);
+        }
+
+        /// <summary>Typing: the input's value is set and submitted.</summary>
+        public static void Type(string path, string text, TextWriter output)
+        {
+            GameObject go = Find(path);
+            UIInput input = go == null ? null : go.GetComponent<UIInput>();
+            if (input == null)
+            {
+                output.WriteLine("no input " + path);
+                return;
+            }
+            input.value = text;
+            input.Submit();
+        }
+
+        /// <summary>Opens a screen by its class: a form through UIFormManager, else its prefab under Anchor_Center.</summary>
+        public static void Open(string typeName, TextWriter output)
+        {
+            Type type = Resources.FindScript(typeName);
+            if (type == null)
+            {
+                output.WriteLine("no script " + typeName);
+                return;
+            }
+            if (typeof(UIForm).IsAssignableFrom(type))
+            {
+                MethodInfo open = typeof(UIFormManager).GetMethod("OpenForm").MakeGenericMethod(type);
+                open.Invoke(null, new object[] { UILayerType.LATER_UP, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.none, UIAnchorType.CENTER, true, null, false, null });
+                return;
+            }
+            GameObject go = UnityEngine.Object.Instantiate(Resources.Placeholder(type));
+            go.name = typeName;
+            go.transform.parent = GameObject.Find("Anchor_Center").transform;
         }
     }
 }

@@ -1,0 +1,5 @@
+// 特效预加载方式
+public enum EPreloadType
+{
+	NONE,
+}

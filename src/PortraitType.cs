@@ -1,0 +1,5 @@
+// 头像的主人类型
+public enum PortraitType
+{
+	Club,
+}

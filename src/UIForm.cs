@@ -1,0 +1,84 @@
+using UnityEngine;
+
+/// <summary>
+/// A screen opened through UIFormManager. _OnShow runs each time it is shown and _OnHide each
+/// time it is hidden; a form with isDestroy set is destroyed when hidden instead of kept.
+/// </summary>
+public class UIForm : MonoBehaviour
+{
+	public enum ShowHideDirection
+	{
+		none,
+		right_in,
+		right_out,
+	}
+
+	// 横屏
+	public static bool s_bScreenH = false;
+
+	public ShowHideDirection mShowDirection = ShowHideDirection.none;
+	public ShowHideDirection mDirection = ShowHideDirection.none;
+	public bool isDestroy = false;
+	public UILayerType mLayer = UILayerType.LATER_UP;
+	public UIAnchorType mAnchor = UIAnchorType.CENTER;
+
+	private bool m_bShowed = false;
+
+	public virtual bool isBlockRoleController
+	{
+		get { return false; }
+	}
+
+	public bool IsShowed()
+	{
+		return m_bShowed && this != null && gameObject.activeInHierarchy;
+	}
+
+	public void Show()
+	{
+		gameObject.SetActive(true);
+		m_bShowed = true;
+		_OnShow();
+	}
+
+	public void Hide()
+	{
+		if (!m_bShowed)
+			return;
+		m_bShowed = false;
+		_OnHide();
+		if (isDestroy)
+		{
+			UIFormManager.Forget(this);
+			Destroy(gameObject);
+		}
+		else
+		{
+			gameObject.SetActive(false);
+		}
+	}
+
+	protected virtual void _OnShow()
+	{
+	}
+
+	protected virtual void _OnHide()
+	{
+	}
+
+	public virtual void OnClose()
+	{
+		Hide();
+	}
+
+	// 返回键
+	public virtual void OnBack()
+	{
+		_OnBack();
+	}
+
+	public virtual void _OnBack()
+	{
+		OnClose();
+	}
+}

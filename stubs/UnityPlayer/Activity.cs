@@ -1,0 +1,148 @@
+// Stand-in for the Android activity that holds the platform SDK: ZSDK calls ZSDKPlatformRequest
+// with a JSON request, and the answer comes back as Java's UnitySendMessage to ZSDK's
+// ZSDKPlatformCallBack in the next frame. Sign-in of any phone number (uid from the number, a new
+// token), guest and Facebook sign-in, verification codes (printed to the console), share
+// (accepted). Pay always answers unpaid; only a test's own call may set it to paid.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using MiniJSON;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+    public class Activity
+    {
+        readonly Dictionary<string, string> passwords = new Dictionary<string, string>();
+        readonly Dictionary<string, string> codes = new Dictionary<string, string>();
+        readonly System.Random random = new System.Random();
+        readonly TextWriter console;
+        int nextGuest = 1;
+
+        /// <summary>Whether an order is paid; false unless a test sets it.</summary>
+        public bool PayAnswersPaid;
+
+        /// <summary>Every request ZSDK made, in order.</summary>
+        public readonly List<Dictionary<string, object>> Requests = new List<Dictionary<string, object>>();
+
+        public Activity(TextWriter console)
+        {
+            this.console = console;
+        }
+
+        /// <summary>Makes this the activity that the game's AndroidJavaClass finds.</summary>
+        public void Register()
+        {
+            AndroidJavaClass.RegisterStatic("com.unity3d.player.UnityPlayer", "currentActivity", this);
+        }
+
+        public string ZSDKPlatformRequest(string json)
+        {
+            Dictionary<string, object> req = (Dictionary<string, object>)Json.Deserialize(json);
+            Requests.Add(req);
+            string uri = Str(req, "uri");
+            Dictionary<string, object> res = Answer(uri, req);
+            if (res != null)
+                AndroidJavaClass.UnitySendMessage("ZSDK", "ZSDKPlatformCallBack", Json.Serialize(res));
+            return Json.Serialize(new Dictionary<string, object> { { SDKConstValue.z_rs, SDKConstValue.z_succ } });
+        }
+
+        static string Str(Dictionary<string, object> req, string key)
+        {
+            object v;
+            return req.TryGetValue(key, out v) && v != null ? v.ToString() : string.Empty;
+        }
+
+        Dictionary<string, object> Reply(string callback, string rs)
+        {
+            return new Dictionary<string, object> { { "uri", callback }, { SDKConstValue.z_rs, rs } };
+        }
+
+        Dictionary<string, object> Login(string type, string uid)
+        {
+            Dictionary<string, object> res = Reply("sLoginCall", SDKConstValue.z_succ);
+            res["type"] = type;
+            res["uid"] = uid;
+            res["token"] = Guid.NewGuid().ToString("N");
+            return res;
+        }
+
+        bool CodeMatches(Dictionary<string, object> req)
+        {
+            string code;
+            return codes.TryGetValue(Str(req, "mobileNum"), out code) && code == Str(req, "vnum");
+        }
+
+        Dictionary<string, object> Answer(string uri, Dictionary<string, object> req)
+        {
+            string phone = Str(req, "mobileNum");
+            switch (uri)
+            {
+                case "sInit":
+                    return Reply("sInitCall", SDKConstValue.z_succ);
+                case "sLogin":
+                    {
+                        string pass;
+                        if (passwords.TryGetValue(phone, out pass) && pass != Str(req, "mima"))
+                        {
+                            Dictionary<string, object> res = Reply("sLoginCall", SDKConstValue.z_login_with_error_pwd);
+                            res["type"] = "login";
+                            return res;
+                        }
+                        return Login("login", "m" + Str(req, "code").TrimStart('+') + phone);
+                    }
+                case "visitorLogin":
+                    return Login("vlogin", phone.Length > 0 ? phone : "guest" + nextGuest++);
+                case "sFacebookLogin":
+                    return Login("facebook_login", "fb" + nextGuest++);
+                case "getNewToken":
+                    {
+                        Dictionary<string, object> res = Reply("sGetNewTokenCall", SDKConstValue.z_succ);
+                        res["token"] = Guid.NewGuid().ToString("N");
+                        return res;
+                    }
+                case "sGetVaildNum":
+                case "sGetExitClubVaildNum":
+                    {
+                        string code = random.Next(100000, 1000000).ToString();
+                        codes[phone] = code;
+                        console.WriteLine("verification code for " + phone + ": " + code);
+                        return Reply(uri + "Call", SDKConstValue.z_succ);
+                    }
+                case "sVaildNum":
+                    {
+                        Dictionary<string, object> res = Reply("sVaildNumCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum);
+                        res["itype"] = Str(req, "type");
+                        return res;
+                    }
+                case "sRregisterByMobileNums":
+                case "sUpdateMima":
+                case "sVisAccount":
+                    if (!CodeMatches(req))
+                        return Reply(uri + "Call", SDKConstValue.z_error_vaildnum);
+                    passwords[phone] = Str(req, "password");
+                    return Reply(uri + "Call", SDKConstValue.z_succ);
+                case "sExitClubVaildNums":
+                    {
+                        Dictionary<string, object> res = Reply("sExitClubVaildNumsCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum);
+                        res["exit_code"] = "1";
+                        return res;
+                    }
+                case "sExitClubVaildNumsByOther":
+                    {
+                        Dictionary<string, object> res = Reply("sGetExitClubVaildNumByOtherCall", SDKConstValue.z_succ);
+                        res["exit_code"] = "1";
+                        return res;
+                    }
+                case "sLogout":
+                    return Reply("sLogoutCall", SDKConstValue.z_succ);
+                case "sPay":
+                    // 0: the order is paid; 1: it was not.
+                    return Reply("sPayCall", PayAnswersPaid ? "0" : "1");
+                default:
+                    console.WriteLine("sdk: " + uri + " accepted");
+                    return null;
+            }
+        }
+    }
+}
