@@ -10,10 +10,13 @@ public class Client
 	public LoginMgr mLoginMgr = new LoginMgr();
 	public object curGameMode = null;
 	private bool m_bBeTick = false;
+	private ClientMsgHandler mMsgHandler;
 
 	public Client()
 	{
 		Singleton<NetworkManager>.Instance.OnConnectionLost = OnConnectionLost;
+		ClubManager.CreateClubManager();
+		mMsgHandler = new ClientMsgHandler(this);
 	}
 
 	private bool Connect()

@@ -187,7 +187,7 @@ public class ClientMsgHandler
 
         cmdHandler.Register("Notice_BoardCast", OnBoardcastNotice);
 
-        cmdHandler.Register("Push_Client_Switch", OnPushClientSwitch);
+        cmdHandler.Register("Push_ClientSwitch", OnPushClientSwitch);
 
         cmdHandler.Register("GetGiftBagByCode_Res", OnGetGiftBagByCodeRes);
         cmdHandler.Register("AwardCareerReward", OnAwardCareerReward);

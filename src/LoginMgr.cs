@@ -52,6 +52,14 @@ public class LoginMgr
 			PlayerPrefs.SetString("SYGAMEUserID", uid);
 		}
 		UIFormManager.CloseForm<UILogin>();
+		if (iTempInvitationCode != -1)
+		{
+			// 邀请码进入房间，EnterRoom_Res 之后打开牌桌
+			Singleton<RoomMgr>.Instance.SendEnterRoom(iTempInvitationCode);
+			return;
+		}
+		if (!UIFormManager.IsActive<UIGame>())
+			UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.right_out, UIAnchorType.CENTER, true, null, true);
 	}
 
 	// 排队登录

@@ -523,7 +523,7 @@ public class UIClub_Admin : MonoBehaviour
         if (AvatarUtility.GetPlayerID() == ClubUtility.GetClubFounderID())
         {
             // The founder can't dismiss while any game listed by GetDiscoverRunList is running.
-            List<int> DisList = ClubManager.Instance.GetDiscoverRunList();
+            Dictionary<int, Discover_Runing> DisList = ClubManager.Instance.GetDiscoverRunList();
             //提醒创建人有牌局运行中不能解散俱乐部
             if (DisList.Count > 0)
             {

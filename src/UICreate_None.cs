@@ -90,7 +90,7 @@ public class UICreate_None : MonoBehaviour
 		UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.right_out, UIAnchorType.CENTER, true, null, true);
         // The lobby shows the empty or owned club view depending on whether the club list is
         // empty.
-        ClubManager.Instance.curLobbyClubType = (ClubManager.Instance.GetClubList ().Count == 0) ? ClubManager.Lobby_ClubType.NULL : ClubManager.Lobby_ClubType.HAVE;
+        ClubManager.Instance.curLobbyClubType = (ClubManager.Instance.GetClubList ().Count == 0) ? ClubManager.Lobby_ClubType.Club_None : ClubManager.Lobby_ClubType.Club_Have;
         UILobby uiLobby = FindObjectOfType<UILobby>();
         uiLobby._ReShowLobbyUI(UILobby.ChooseType.CLUB);
     }

@@ -32,14 +32,8 @@ public class XiazhuController : Singleton<XiazhuController>
         Init();
         int num = 1;
 
-        // Count is 7, so i < 400 holds on the first pass and the loop always exits before
-        // dividing; the result is always 1.
         for (int i = m_playerBetList.Count; i > 0; i--)
         {
-            if (i < 400)
-            {
-                break;
-            }
                 
             // Integer division, e.g. RoomBet 600 / 50 = 12 > 10 picks 50.
             long ratio = AvatarUtility.RoomBet / m_playerBetList[i-1];

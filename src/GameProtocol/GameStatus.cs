@@ -6,6 +6,8 @@ namespace GameProtocol
         GST_Shuffle = 1,
         GST_Flop = 3,
         GS_GAME_PLAY_THREE = 3,
+        GST_Turn = 4,
+        GST_River = 5,
         SETTLEMENT = 6,
         STATUS_RESULTS = 7,
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace GameProtocol
@@ -5,5 +6,7 @@ namespace GameProtocol
     [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
     public class GetHistoryChatInClub_Res
     {
+        public List<ChatInClub> chat = new List<ChatInClub>();
+        public int club_id;
     }
 }

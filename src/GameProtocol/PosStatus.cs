@@ -4,5 +4,6 @@ namespace GameProtocol
     {
         PS_NOSEE = 0,
         PosState_GameOver = 1,
+        PosState_Play = 2,
     }
 }

@@ -6,6 +6,7 @@ namespace GameProtocol
     public class RoleBaseInfo
     {
         public int city;
+        public int create_time;
         public string desc;
         public int icon;
         public string name;

@@ -8,5 +8,6 @@ namespace GameProtocol
         public int diamond;
         public int gold;
         public int vip;
+        public int vip_date;
     }
 }

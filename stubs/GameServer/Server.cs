@@ -15,6 +15,7 @@ namespace GameServer
         internal TcpClient client;
         internal NetworkStream stream;
         public string Uid;
+        public string Token;
         public int RoleId;
 
         public void Send(object message, int roomIdx = -1)
@@ -123,13 +124,6 @@ namespace GameServer
                 if (!(ex is IOException || ex is ObjectDisposedException)) Log.WriteLine("error: " + ex);
             }
             lock (state) sessions.Remove(session);
-        }
-
-        /// <summary>Closes every connection (the network dropping).</summary>
-        public void DropConnections()
-        {
-            lock (state)
-                foreach (Session s in sessions.ToArray()) s.Close();
         }
 
         /// <summary>Sends a push to every logged-in client.</summary>

@@ -77,6 +77,9 @@ namespace UnityPlayer
                 case "open":
                     Open(arg, output);
                     break;
+                case "invite":
+                    LoginMgr.iTempInvitationCode = int.Parse(arg, CultureInfo.InvariantCulture);
+                    break;
 
                 default:
                     output.WriteLine("unknown command: " + parts[0]);
@@ -116,21 +119,28 @@ namespace UnityPlayer
         {
             if (!t.gameObject.activeSelf) return;
             StringBuilder line = new StringBuilder(path);
-            UILabel label = t.GetComponent<UILabel>();
+            UILabel label = Widget<UILabel>(t);
             if (label != null && label.enabled) line.Append(" \"" + label.text + "\"");
-            UIInput input = t.GetComponent<UIInput>();
+            UIInput input = Widget<UIInput>(t);
             if (input != null) line.Append(" input=\"" + input.value + "\"");
-            UIToggle toggle = t.GetComponent<UIToggle>();
+            UIToggle toggle = Widget<UIToggle>(t);
             if (toggle != null) line.Append(" toggle=" + (toggle.value ? "on" : "off"));
-            UIProgressBar bar = t.GetComponent<UIProgressBar>();
+            UIProgressBar bar = Widget<UIProgressBar>(t);
             if (bar != null) line.Append(" value=" + bar.value.ToString("0.##", CultureInfo.InvariantCulture));
-            UIPopupList popup = t.GetComponent<UIPopupList>();
+            UIPopupList popup = Widget<UIPopupList>(t);
             if (popup != null) line.Append(" popup=\"" + popup.value + "\"");
-            UIButton button = t.GetComponent<UIButton>();
+            UIButton button = Widget<UIButton>(t);
             if (button != null && !button.isEnabled) line.Append(" (disabled)");
             sb.AppendLine(line.ToString());
             foreach (Transform child in t)
                 Describe(child, path + "/" + child.name, sb);
+        }
+
+        // The widget the object carries; looking does not add one to a placeholder.
+        static T Widget<T>(Transform t) where T : Component
+        {
+            T[] found = t.gameObject.GetComponents<T>();
+            return found.Length > 0 ? found[0] : null;
         }
 
         /// <summary>A tap, as NGUI's camera delivers it: press, release, click.</summary>
@@ -139,13 +149,39 @@ namespace UnityPlayer
             GameObject go = Find(path);
             if (go == null)
             {
-                output.WriteLine("no object " + path);
+                if (!TapWiredMethod(path)) output.WriteLine("no object " + path);
                 return;
             }
             Input.pointerTarget = go;
             UICamera.Notify(go, "OnPress", true);
             UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);
+        }
+
+        // The prefabs are not part of this build, so a button wired in one to a script's method is
+        // tapped by the method's name: PATH/OnClickLogin calls OnClickLogin on the object at PATH.
+        static bool TapWiredMethod(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            GameObject owner = slash < 0 ? null : Find(path.Substring(0, slash));
+            if (owner == null) return false;
+            string method = path.Substring(slash + 1);
+            foreach (MonoBehaviour script in owner.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+                if (m == null) continue;
+                Input.pointerTarget = owner;
+                try
+                {
+                    m.Invoke(script, null);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    Debug.LogException(ex.InnerException);
+                }
+                return true;
+            }
+            return false;
         }
 
         /// <summary>Typing: the input's value is set and submitted.</summary>

@@ -19,14 +19,22 @@ namespace Game.Tests
             dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataPath);
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+            Reset();
+        }
+
+        static void Reset()
+        {
             Singleton.ReleaseAll();
+            // ClubManager keeps its own static Instance, which the singletons' release does not reach.
+            typeof(ClubManager).GetProperty("Instance").SetValue(null, null);
+            LoginMgr.iTempInvitationCode = -1;
+            LoginMgr.isReLogin = false;
             PlayerLoop.Reset();
         }
 
         public virtual void Dispose()
         {
-            Singleton.ReleaseAll();
-            PlayerLoop.Reset();
+            Reset();
             try { Directory.Delete(dataPath, true); } catch (IOException) { }
         }
 

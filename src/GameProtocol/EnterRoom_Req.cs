@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class EnterRoom_Req
+    {
+        public int invitation_code;
+    }
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+
+/// <summary>
+/// A long list drawn with a few recycled rows: BaseOnEnable makes one screen of rows (plus one)
+/// from prefab under grid; as panel scrolls, BaseUpdate moves them and ResetItemData fills each
+/// with the data at its index. Setting DataListCount gives the list its length and refills it.
+/// </summary>
+public abstract class NGUIDynamicScrollBase : MonoBehaviour
+{
+	public GameObject prefab;		// 行模板
+	public UIGrid grid;				// 行的父节点
+	public UIPanel panel;			// 裁剪面板，拖动时移动
+	public int cellHeight = 100;	// 行高
+
+	protected GameObject[] m_cellList;		// 复用的行，null 时由 BaseOnEnable 重建
+	protected int m_maxLine;				// 一屏的行数加一
+	protected int ListNoneNoneHeight;		// 列表末尾"无"占位的高度（真机上计入拖动范围）
+
+	private int m_iDataCount;
+	private int m_iFirstIndex;
+
+	// 数据条数：设了就从头重填
+	protected int DataListCount
+	{
+		get { return m_iDataCount; }
+		set
+		{
+			m_iDataCount = value;
+			m_iFirstIndex = FirstIndex();
+			Refill();
+		}
+	}
+
+	protected abstract void ResetItemData(GameObject go, int index);
+
+	protected void BaseOnEnable()
+	{
+		m_maxLine = Mathf.CeilToInt(panel.finalClipRegion.w / cellHeight) + 1;
+		m_cellList = new GameObject[m_maxLine];
+		prefab.SetActive(false);	// 模板本身不显示
+		for (int i = 0; i < m_maxLine; i++)
+		{
+			m_cellList[i] = NGUITools.AddChild(grid.gameObject, prefab);
+		}
+		m_iFirstIndex = 0;
+	}
+
+	protected void BaseUpdate()
+	{
+		if (m_cellList == null)
+		{
+			return;
+		}
+		int first = FirstIndex();
+		if (first != m_iFirstIndex)
+		{
+			m_iFirstIndex = first;
+			Refill();
+		}
+	}
+
+	// 面板往上拖了几行
+	private int FirstIndex()
+	{
+		if (panel == null)
+		{
+			return 0;
+		}
+		int first = (int)(panel.transform.localPosition.y / cellHeight);
+		return Mathf.Clamp(first, 0, Mathf.Max(0, m_iDataCount - m_maxLine));
+	}
+
+	private void Refill()
+	{
+		if (m_cellList == null)
+		{
+			return;
+		}
+		for (int i = 0; i < m_cellList.Length; i++)
+		{
+			GameObject go = m_cellList[i];
+			int index = m_iFirstIndex + i;
+			if (index >= m_iDataCount)
+			{
+				go.SetActive(false);
+				continue;
+			}
+			go.SetActive(true);
+			go.transform.localPosition = new Vector3(0f, -index * cellHeight, 0f);
+			ResetItemData(go, index);
+		}
+	}
+}

@@ -1,0 +1,127 @@
+using UnityEngine;
+
+/// <summary>
+/// The club form: it holds every club panel as a child and shows one at a time, the one of the
+/// UITypeEnum given to _ReShowClubUI (ClubManager.CurClubType when the form opens).
+/// </summary>
+public class UIClub : UIForm
+{
+	public UICreate_Have uiCreate_Have;
+	public UICreate_None uiCreate_None;
+	public UISearch uiSearch;
+	public UIClub_SearchInfo uiClub_SearchInfo;
+	public UIClub_Add uiClub_Add;
+	public UIClub_Chat uiClub_Chat;
+	public UIClub_Admin uiClub_Admin;
+	public UIClub_InfoEdit uiClub_info;
+	public UIClub_Member uiClub_Member;
+	public UIClub_Apply uiClub_Apply;
+	public UIClub_Star uiClub_Star;
+
+	void Awake()
+	{
+		ClubManager.CreateClubManager();
+		// 面板的 Target 指回本界面（预制体里连好的）
+		SetTarget(ref uiCreate_None.Target);
+		SetTarget(ref uiSearch.Target);
+		SetTarget(ref uiClub_SearchInfo.Target);
+		SetTarget(ref uiClub_Add.Target);
+		SetTarget(ref uiClub_Admin.Target);
+		SetTarget(ref uiClub_Member.Target);
+		SetTarget(ref uiClub_Apply.Target);
+		SetTarget(ref uiClub_Star.Target);
+		// 预制体的层次（占位体没有时补上）：资料页的星级图标在一个只给创始人点的按钮下，
+		// 审批开关有碰撞体，搜索详情的简介文字可选中复制
+		if (uiClub_Admin.Star.transform.parent.GetComponent<UIButton>() == null)
+		{
+			GameObject starButton = NGUITools.AddChild(uiClub_Admin.gameObject);
+			starButton.name = "btnStar";
+			starButton.AddComponent<BoxCollider>();
+			starButton.AddComponent<UIButton>();
+			uiClub_Admin.Star.transform.parent = starButton.transform;
+		}
+		if (uiClub_Admin.goSwitch.GetComponent<BoxCollider>() == null)
+		{
+			uiClub_Admin.goSwitch.AddComponent<BoxCollider>();
+		}
+		if (uiClub_SearchInfo.SelectLabel.GetComponent<UILabel>() == null)
+		{
+			uiClub_SearchInfo.SelectLabel.gameObject.AddComponent<UILabel>();
+		}
+		// 创建页的名字标签就是名字输入框的文字
+		UIInput nameInput = uiCreate_Have.uIn_ClubName;
+		if (nameInput.label != uiCreate_Have.ClubName)
+		{
+			if (nameInput.label != null)
+			{
+				Destroy(nameInput.label.gameObject);
+			}
+			nameInput.label = uiCreate_Have.ClubName;
+		}
+	}
+
+	private void SetTarget(ref GameObject target)
+	{
+		if (target != null && target != gameObject)
+		{
+			Destroy(target);	// 没连上时的空占位
+		}
+		target = gameObject;
+	}
+
+	protected override void _OnShow()
+	{
+		_ReShowClubUI(ClubManager.Instance.CurClubType);
+	}
+
+	public void _ReShowClubUI(UITypeEnum type)
+	{
+		// 没有可创建的名额时先到"购买名额"页
+		if (type == UITypeEnum.Create_Have && ClubManager.Instance.SureCreateNum() <= 0)
+		{
+			type = UITypeEnum.Create_None;
+		}
+		ClubManager.Instance.OldClubType = ClubManager.Instance.CurClubType;
+		ClubManager.Instance.CurClubType = type;
+
+		uiCreate_Have.gameObject.SetActive(type == UITypeEnum.Create_Have);
+		uiCreate_None.gameObject.SetActive(type == UITypeEnum.Create_None);
+		uiSearch.gameObject.SetActive(type == UITypeEnum.Search);
+		uiClub_SearchInfo.gameObject.SetActive(type == UITypeEnum.Club_Search);
+		uiClub_Add.gameObject.SetActive(type == UITypeEnum.Club_Add);
+		uiClub_Chat.gameObject.SetActive(type == UITypeEnum.Club_chat);
+		uiClub_Admin.gameObject.SetActive(type == UITypeEnum.Club_Admin);
+		uiClub_info.gameObject.SetActive(type == UITypeEnum.Club_info);
+		uiClub_Member.gameObject.SetActive(type == UITypeEnum.Club_Member);
+		uiClub_Apply.gameObject.SetActive(type == UITypeEnum.Club_Apply);
+		uiClub_Star.gameObject.SetActive(type == UITypeEnum.Club_Star);
+
+		// 搜索结果页不在这里 _Show：它会清掉结果，由发起搜索的一方在新结果到来前调用
+		switch (type)
+		{
+			case UITypeEnum.Create_Have: uiCreate_Have._Show(); break;
+			case UITypeEnum.Create_None: uiCreate_None._Show(); break;
+			case UITypeEnum.Club_Search: uiClub_SearchInfo._Show(); break;
+			case UITypeEnum.Club_Add: uiClub_Add.SetDefaultContent(); break;
+			case UITypeEnum.Club_chat: uiClub_Chat._Show(); break;
+			case UITypeEnum.Club_Admin: uiClub_Admin._Show(); break;
+			case UITypeEnum.Club_info: uiClub_info._Show(); break;
+			case UITypeEnum.Club_Member: uiClub_Member._Show(); break;
+			case UITypeEnum.Club_Apply: uiClub_Apply._Show(); break;
+			case UITypeEnum.Club_Star: uiClub_Star._Show(); break;
+		}
+	}
+
+	// 被移出或俱乐部解散：提示后回大厅
+	public void OnKickClubMsg(string strMsg)
+	{
+		UIMessageBox.ShowMessageOk(StringUtility.Localize(20000020, "提示"), strMsg, gameObject, "OnKickClubOK");
+	}
+
+	public void OnKickClubOK(UIMessageBox.Message msg)
+	{
+		OnClose();
+		ClubManager.Instance.isSwitchUI_GetClubList = true;
+		ClubProtocol.SendGetClubList();
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// The main role's game history: recent games (OnPush, type 0) or by month (OnOldMonthPush). The
+/// replies carry no records in this protocol, so a reply shows the empty page under its title.
+/// </summary>
+public class UIMe_History : UIForm
+{
+	public GameObject NoneInfo;
+	public UILabel lbTitle;
+
+	public void OnPush(GameProtocol.GetHistoryRecord_Res res, int iType)
+	{
+		lbTitle.text = iType == 0 ? "最近战绩" : "战绩";
+		NoneInfo.SetActive(true);
+	}
+
+	public void OnOldMonthPush(GameProtocol.GetRoleHistoryRecordGeneral_Res res)
+	{
+		lbTitle.text = "按月战绩";
+		NoneInfo.SetActive(true);
+	}
+}
