@@ -52,6 +52,17 @@ namespace GameServer
         public Server()
         {
             RegisterLogin();
+            RegisterClub();
+            RegisterTable();
+            RegisterProfile();
+        }
+
+        /// <summary>The logged-in session of a role, or null.</summary>
+        Session SessionOf(int roleId)
+        {
+            foreach (Session s in sessions)
+                if (s.RoleId == roleId) return s;
+            return null;
         }
 
         void On<T>(Action<Session, T> handler)

@@ -242,14 +242,36 @@ namespace UnityEngine
             return go;
         }
 
+        static Component Above(Component c, Type type)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+                foreach (Component other in t.gameObject.components)
+                    if (other != c && type.IsInstanceOfType(other)) return other;
+            return null;
+        }
+
         internal static void FillFields(Component c, int depth)
         {
             if (depth <= 0 || c is Transform) return;
             foreach (FieldInfo f in Object.Fields(c.GetType()))
             {
                 if (!Object.IsSerialized(f) || f.FieldType.IsAbstract) continue;
+                // Unity's serializer never leaves a list or array field null: it is empty.
+                if (f.GetValue(c) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                {
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                    continue;
+                }
                 if (!(f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))) continue;
                 if (f.GetValue(c) != null) continue;
+                // A game script's field for a script the object or one above it carries points
+                // there, as a prefab's back-reference to its form does.
+                Component above = f.FieldType.Assembly == typeof(Object).Assembly ? null : Above(c, f.FieldType);
+                if (above != null)
+                {
+                    f.SetValue(c, above);
+                    continue;
+                }
                 GameObject child = new GameObject(f.Name, true);
                 child.isAsset = c.gameObject.isAsset;
                 child.transform.SetParentInternal(c.transform);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: builds the scene's root objects, steps frames and carries out
 // the typed commands (the screen and touch of the device).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -88,7 +89,10 @@ namespace UnityPlayer
             return true;
         }
     
-        /// <summary>The object at that path: from the UI root's anchors ("Anchor_Center/UILogin/..."), or any active object's name.</summary>
+        /// <summary>
+        /// The object at that path from the UI root's anchors ("Anchor_Center/UILogin/..."), or any
+        /// active object's name. Among children of one name, NAME[n] is the n-th (from 0).
+        /// </summary>
         public static GameObject Find(string path)
         {
             GameObject root = GameObject.Find("UI Root");
@@ -96,11 +100,31 @@ namespace UnityPlayer
             {
                 foreach (Transform camera in root.transform)
                 {
-                    Transform t = camera.Find(path);
+                    Transform t = FindPath(camera, path);
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }
-            return GameObject.Find(path);
+            return path.Contains("[") ? null : GameObject.Find(path);
+        }
+
+        static Transform FindPath(Transform t, string path)
+        {
+            foreach (string part in path.Split('/'))
+            {
+                string name = part;
+                int index = 0;
+                if (part.EndsWith("]") && part.LastIndexOf('[') > 0)
+                {
+                    name = part.Substring(0, part.LastIndexOf('['));
+                    if (!int.TryParse(part.Substring(name.Length + 1, part.Length - name.Length - 2), out index)) return null;
+                }
+                Transform next = null;
+                foreach (Transform child in t)
+                    if (child.name == name && child.gameObject.activeSelf && index-- == 0) { next = child; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
         }
 
         /// <summary>What the screen shows: each active object under the UI root, with its widgets' text or value.</summary>
@@ -110,14 +134,14 @@ namespace UnityPlayer
             GameObject root = GameObject.Find("UI Root");
             if (root != null)
                 foreach (Transform camera in root.transform)
-                    foreach (Transform child in camera)
-                        Describe(child, child.name, sb);
+                    if (camera.gameObject.activeSelf)
+                        foreach (Transform child in camera)
+                            if (child.gameObject.activeSelf) Describe(child, child.name, sb);
             return sb.ToString();
         }
 
         static void Describe(Transform t, string path, StringBuilder sb)
         {
-            if (!t.gameObject.activeSelf) return;
             StringBuilder line = new StringBuilder(path);
             UILabel label = Widget<UILabel>(t);
             if (label != null && label.enabled) line.Append(" \"" + label.text + "\"");
@@ -132,8 +156,15 @@ namespace UnityPlayer
             UIButton button = Widget<UIButton>(t);
             if (button != null && !button.isEnabled) line.Append(" (disabled)");
             sb.AppendLine(line.ToString());
+            Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (Transform child in t)
-                Describe(child, path + "/" + child.name, sb);
+            {
+                if (!child.gameObject.activeSelf) continue;
+                int n;
+                seen.TryGetValue(child.name, out n);
+                seen[child.name] = n + 1;
+                Describe(child, path + "/" + child.name + (n > 0 ? "[" + n + "]" : ""), sb);
+            }
         }
 
         // The widget the object carries; looking does not add one to a placeholder.

@@ -46,5 +46,25 @@ namespace Game.Tests
             Assert.Equal("[中] [FF0000]a b", StringSelectionLabel.getStringWithInformal("[中] [FF0000]a [12345g]b"));
             Assert.Equal("end[", StringSelectionLabel.getStringWithInformal("end["));
         }
+    
+        [Fact]
+        public void PotStripShowsOneSlotAPotAndCollectsIntoTheMainPot()
+        {
+            GameObject go = Object.Instantiate(Resources.Load("Prefab/PotItem") as GameObject);
+            PotItem pots = go.GetComponent<PotItem>();
+            pots.InitPot();
+
+            pots.UpdateInfo(new System.Collections.Generic.List<int> { 1500, 0, 20 });
+
+            Assert.Equal("1,500", pots.pot1.lbPlayerBetInDeakNum.text);
+            Assert.False(pots.pot2.goBet.activeSelf);
+            Assert.True(pots.pot3.gameObject.activeSelf);
+            Assert.False(pots.pot4.gameObject.activeSelf);
+            Assert.Null(pots.GetPotsByID(8));
+
+            pots.CollectAllPots(false);
+            Assert.True(pots.pot1.gameObject.activeSelf);
+            Assert.False(pots.pot3.gameObject.activeSelf);
+        }
     }
 }

@@ -1,0 +1,10 @@
+// Stand-in for the game server's profiles, remarks, news answers, store and props.
+namespace GameServer
+{
+    public partial class Server
+    {
+        void RegisterProfile()
+        {
+        }
+    }
+}
