@@ -11,6 +11,9 @@ namespace GameServer
     {
         readonly HttpListener listener = new HttpListener();
 
+        /// <summary>The review switch the review JSON gives: 1 puts the client in review mode.</summary>
+        public static int Review = 0;
+
         public WebTool(string baseUrl)
         {
             listener.Prefixes.Add(baseUrl);
@@ -52,8 +55,8 @@ namespace GameServer
         static string Answer(string path)
         {
             if (path.EndsWith("/version")) return "[{\"major\":" + TagDef.BundleVersionCode + ",\"download\":\"\"}]";
-            if (path.EndsWith("/review")) return "[{\"review\":0,\"multilang\":1}]";
-            if (path.EndsWith("/notice")) return string.Empty;
+            if (path.EndsWith("/review")) return "[{\"review\":" + Review + ",\"multilang\":1}]";
+            if (path.EndsWith("/notice")) return "[{\"title\":\"公告\",\"content\":\"欢迎来到扑克俱乐部，祝您游戏愉快！\"}]";
             if (path.Contains("/record/")) return "{\"code\":0}";
             return null;
         }

@@ -213,8 +213,13 @@ namespace UnityEngine
             return script == null ? null : Placeholder(script);
         }
 
-        /// <summary>The MonoBehaviour class of that name in the loaded assemblies, or null.</summary>
+        /// <summary>The MonoBehaviour class of that name in the loaded assemblies (any case when none matches exactly), or null.</summary>
         public static Type FindScript(string name)
+        {
+            return FindScript(name, StringComparison.Ordinal) ?? FindScript(name, StringComparison.OrdinalIgnoreCase);
+        }
+
+        static Type FindScript(string name, StringComparison comparison)
         {
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
@@ -223,7 +228,7 @@ namespace UnityEngine
                 try { types = a.GetTypes(); }
                 catch (ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null).ToArray(); }
                 foreach (Type t in types)
-                    if (t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType) return t;
+                    if (string.Equals(t.Name, name, comparison) && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType) return t;
             }
             return null;
         }

@@ -47,6 +47,13 @@ namespace UnityPlayer
             return Json.Serialize(new Dictionary<string, object> { { SDKConstValue.z_rs, SDKConstValue.z_succ } });
         }
 
+        /// <summary>The platform's push: a text ZSDK shows as a notice.</summary>
+        public void PushMessage(string text)
+        {
+            Dictionary<string, object> res = new Dictionary<string, object> { { "uri", "sShowNotMessage" }, { "msg", text } };
+            AndroidJavaClass.UnitySendMessage("ZSDK", "ZSDKPlatformCallBack", Json.Serialize(res));
+        }
+
         static string Str(Dictionary<string, object> req, string key)
         {
             object v;
@@ -121,7 +128,8 @@ namespace UnityPlayer
                     if (!CodeMatches(req))
                         return Reply(uri + "Call", SDKConstValue.z_error_vaildnum);
                     passwords[phone] = Str(req, "password");
-                    return Reply(uri + "Call", SDKConstValue.z_succ);
+                    // ZSDK's register callback reads z_login_info_faild as registered.
+                    return Reply(uri + "Call", uri == "sRregisterByMobileNums" ? SDKConstValue.z_login_info_faild : SDKConstValue.z_succ);
                 case "sExitClubVaildNums":
                     {
                         Dictionary<string, object> res = Reply("sExitClubVaildNumsCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum);

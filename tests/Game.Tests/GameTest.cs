@@ -22,13 +22,14 @@ namespace Game.Tests
             Reset();
         }
 
-        static void Reset()
+        protected static void Reset()
         {
             Singleton.ReleaseAll();
             // ClubManager keeps its own static Instance, which the singletons' release does not reach.
             typeof(ClubManager).GetProperty("Instance").SetValue(null, null);
             LoginMgr.iTempInvitationCode = -1;
             LoginMgr.isReLogin = false;
+            UILogin.bCloseedShowBroadCast = false;
             PlayerLoop.Reset();
         }
 

@@ -1,0 +1,191 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using GameProtocol;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Start and login, L1-L8, as the UnityPlayer runs them.</summary>
+    public class LoginJobTests : JobTest
+    {
+        const string Box = "Anchor_Center_Up/UIMessageBox";
+
+        int Sent<T>()
+        {
+            return server.Received.Count(p => p.Name == typeof(T).Name);
+        }
+
+        void CloseBox(string text)
+        {
+            Until(() => UIFormManager.IsActive<UIMessageBox>());
+            Assert.Contains(text, Screen());
+            Tap(Box + "/btnOK");
+        }
+
+        [Fact]
+        public void L1_StartShowsTheLoginScreenWithVersionSavedAccountAndCountry()
+        {
+            PlayerPrefs.SetString("SYUserID", "13900000001");
+            PlayerPrefs.SetString("SYUserPassword", "pw");
+            PlayerPrefs.SetInt("SY_LastChooseCCode", 2);
+
+            UntilLoginScreen();
+
+            string screen = Screen();
+            Assert.Contains("UILogin/lbVersion \"ver 1.0.0(100)\"", screen);
+            Assert.Contains("UILogin/edUserName input=\"13900000001\"", screen);
+            Assert.Contains("UILogin/edPassword input=\"pw\"", screen);
+            Assert.Contains("UILogin/lbArea \"中国香港 +852\"", screen);
+            Assert.Contains("sInit", UnityPlayer.Player.Activity.Requests.Select(r => r["uri"]));
+        }
+
+        [Fact]
+        public void L2_PhoneLoginChecksItsInputThenLogsInOrShowsTheRefusal()
+        {
+            UntilLoginScreen();
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            CloseBox("请输入账号！");
+            Type("Anchor_Center/UILogin/edUserName", "10000");
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            CloseBox("请输入密码！");
+            Assert.Equal(0, Sent<Login_Req>());
+
+            // The stand-in refuses the account 10000.
+            Type("Anchor_Center/UILogin/edPassword", "x");
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            Until(() => Screen().Contains("登陆错误:401002"));
+            Assert.True(UIFormManager.GetForm<UILogin>().goLogin.activeInHierarchy);
+
+            LoginAs("13900000002");
+            Until(() => Sent<GetClubList_Req>() > 0 && Sent<SyncTime_Req>() > 0);
+            Assert.Equal("m8613900000002", server.Received.Last(p => p.Name == "Login_Req").GetMessage<Login_Req>().uid);
+            Assert.Equal(10001, AvatarUtility.GetPlayerID());
+            Assert.Contains("UILobby", Screen());
+        }
+
+        [Fact]
+        public void L3_GuestLoginInReviewModeAndFacebookLogin()
+        {
+            GameServer.WebTool.Review = 1;
+            UntilLoginScreen();
+            Assert.True(UIFormManager.GetForm<UILogin>().btGuest.gameObject.activeInHierarchy);
+
+            Tap("Anchor_Center/UILogin/OnClickGuest");
+            Until(() => UIFormManager.IsActive<UILobby>());
+            Assert.Equal("guest1", PlayerPrefs.GetString("SYGAMEUserID"));
+
+            ZSDK.Instance.ZSDKLogout();
+            UntilLoginScreen();
+            Tap("Anchor_Center/UILogin/OnClickFacebook");
+            Until(() => UIFormManager.IsActive<UILobby>());
+            Assert.StartsWith("fb", server.Received.Last(p => p.Name == "Login_Req").GetMessage<Login_Req>().uid);
+            Assert.Equal(LoginType.LOGIN_ZSDK_FACEBOOK, PlayerPrefs.GetInt("SYisAduoLogin"));
+        }
+
+        [Fact]
+        public void L4_TheCountryPickedIsShownSavedAndReadBackAtTheNextStart()
+        {
+            PlayerPrefs.SetInt("SY_LastChooseCCode", -1);
+            UntilLoginScreen();
+            Assert.Contains("UILogin/lbArea \"请选择地区\"", Screen());
+            Type("Anchor_Center/UILogin/edUserName", "13900000003");
+            Type("Anchor_Center/UILogin/edPassword", "x");
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            CloseBox("请选择地区");
+            Assert.Equal(0, Sent<Login_Req>());
+
+            Tap("Anchor_Center/UILogin/OnClickChooseArea");
+            Until(() => Screen().Contains("goPrefab(Clone)[1]/lbName \"中国香港\""));
+            Tap("Anchor_Center_Up/UIPopupListUnity/goPrefab(Clone)[1]/OnClickSelf");
+            Until(() => Screen().Contains("UILogin/lbArea \"中国香港 +852\""));
+            Assert.Equal(2, PlayerPrefs.GetInt("SY_LastChooseCCode"));
+
+            Restart();
+            UntilLoginScreen();
+            Assert.Contains("UILogin/lbArea \"中国香港 +852\"", Screen());
+        }
+
+        [Fact]
+        public void L5_ChoosingEnglishSavesItAndReopensTheLoginLocalized()
+        {
+            UntilLoginScreen();
+            Assert.Contains("UILogin/ul_language \"English\"", Screen());
+            Tap("Anchor_Center/UILogin/OnClickChooseLanguage");
+            Until(() => Screen().Contains("Language2 \"English\""));
+            Tap(Screen().Split('\n').First(l => l.Contains("Language2 ")).Split(' ')[0]);
+
+            UntilLoginScreen();
+            Assert.Equal(2, LoginMgr.LanguageID);
+            Assert.Equal(2, PlayerPrefs.GetInt("SY_LastChooseLanguage"));
+            string screen = Screen();
+            Assert.Contains("UILogin/ul_language \"简体中文\"", screen);
+            Assert.Contains("UILogin/lbArea \"China +86\"", screen);
+        }
+
+        [Fact]
+        public void L6_AutoLoginRelogsAfterALostConnectionAndIsLoggedOutByASecondLogin()
+        {
+            PlayerPrefs.SetInt("SYisAduoLogin", LoginType.LOGIN_ZSDK);
+            PlayerPrefs.SetString("SYUserID", "13900000006");
+            PlayerPrefs.SetString("SYUserPassword", "pw");
+            Until(() => UIFormManager.IsActive<UIBroadcast>());
+            Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+            Until(() => UIFormManager.IsActive<UILobby>());
+            Assert.Equal(1, Sent<Login_Req>());
+
+            // The old token no longer logs in: 401005, a new token from the SDK, then the login.
+            server.DropConnections(true);
+            CloseBox("与服务器的连接已断开");
+            Until(() => Sent<Login_Req>() == 3 && UIFormManager.IsActive<UILobby>() && !LoginMgr.isReLogin);
+            Assert.Contains("getNewToken", UnityPlayer.Player.Activity.Requests.Select(r => r["uri"]));
+
+            using (new Device(server.Port, "m8613900000006"))
+                Until(() => UIFormManager.IsActive<UILogin>() && Screen().Contains("401007"));
+            Assert.False(Singleton<NetworkManager>.Instance.IsConnected);
+        }
+
+        [Fact]
+        public void L7_RegisterWithAVerificationCodeThenLogInAndLogOut()
+        {
+            UntilLoginScreen();
+            Tap("Anchor_Center/UILogin/OnClickRegister");
+            Type("Anchor_Center/UIRegister/inPhoneNum", "13900000007");
+            Tap("Anchor_Center/UIRegister/btnGetVail");
+            Until(() => console.ToString().Contains("verification code for 13900000007"));
+            string code = Regex.Match(console.ToString(), "13900000007: (\\d+)").Groups[1].Value;
+            Type("Anchor_Center/UIRegister/inVailNum", "000000" == code ? "111111" : "000000");
+            Type("Anchor_Center/UIRegister/inPassword", "pw7");
+            Tap("Anchor_Center/UIRegister/btnOK");
+            CloseBox("短信验证码错误");
+            Type("Anchor_Center/UIRegister/inVailNum", code);
+            Tap("Anchor_Center/UIRegister/btnOK");
+            CloseBox("注册成功");
+
+            Type("Anchor_Center/UILogin/edUserName", "13900000007");
+            Type("Anchor_Center/UILogin/edPassword", "wrong");
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            CloseBox("密码错误");
+            LoginAs("13900000007", "pw7");
+
+            ZSDK.Instance.ZSDKLogout();
+            UntilLoginScreen();
+            Assert.Equal(string.Empty, PlayerPrefs.GetString("SYUserPassword"));
+        }
+
+        [Fact]
+        public void L8_PushesAfterLoginReachTheirScreens()
+        {
+            LoginAs("13900000008");
+            Until(() => Sent<HearBeat_Res>() > 0 && Singleton<ServerTime>.Instance.nLastSyncServerTime > 0);
+            Assert.True(ClientSwitchUtility.GetSwitch(ClientSwitchType.CST_WECHAT_PAY));
+            Until(() => Screen().Contains("欢迎来到扑克俱乐部"));
+
+            PlayerLoop.AdvanceTime(11f);
+            Until(() => Sent<CPing_Req>() > 0);
+
+            UnityPlayer.Player.Activity.PushMessage("今晚八点比赛");
+            Until(() => Screen().Contains("今晚八点比赛"));
+        }
+    }
+}
