@@ -6,8 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The rules ClubManager computes for the club screens. (The applicant notice buffered before the club
-    /// list arrives is kept by ClientMsgHandler, which is not in the build yet: no test here.)
+    /// The rules ClubManager computes for the club screens.
     /// </summary>
     public class ClubRulesTests : GameTest
     {
@@ -99,6 +98,23 @@ namespace Game.Tests
             Assert.Null(ChatManager.Instance().GetClubChatData(2));
             Assert.Null(clubs.GetApplyerInfoList(2));
             Assert.NotNull(ChatManager.Instance().GetClubChatData(3));
+        }
+    
+        [Fact]
+        public void AnApplicantNoticeBeforeTheClubListIsBufferedUntilTheListArrives()
+        {
+            new Client();
+            PackHandler handler = Singleton<NetworkManager>.Instance.PackHandler;
+            clubs.isAlreadyGetClubData = false;
+            handler.Dispatch(Pack.Create(new VerifyJoinClub_Req { club_id = 3, applyer_id = 42, applyer_name = "ann", verify_msg = "hi" }, -1, 0, ""));
+            Assert.Empty(clubs.GetApplyerInfoList(3) ?? new List<ApplyerInfo>());
+
+            GetClubList_Res list = new GetClubList_Res();
+            list.clubinfo.Add(Club(3, founder: Me));
+            handler.Dispatch(Pack.Create(list, -1, 0, ""));
+
+            Assert.Equal(42, clubs.GetApplyerInfoList(3).Single().applyer_id);
+            Assert.True(clubs.isAlreadyGetClubData);
         }
     }
 }
