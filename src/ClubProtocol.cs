@@ -32,6 +32,33 @@ public static class ClubProtocol
 		Send(new CreateClub_Req { club_name = club_name, club_icon = club_icon, club_city = club_city });
 	}
 
+	// key: 俱乐部 ID 或名字
+	public static void SendLookupClub(string key)
+	{
+		Send(new LookupClub_Req { key = key });
+	}
+
+	public static void SendGetClubInfo(int club_id)
+	{
+		Send(new GetClubInfo_Req { club_id = club_id });
+	}
+
+	public static void SendGetGameInClubRuning(int club_id)
+	{
+		Send(new GetGameInClubRuning_Req { club_id = club_id });
+	}
+
+	// type: 0 文字，1 语音
+	public static void SendChatInClub(int club_id, int type, string msg)
+	{
+		Send(new ChatInClub_Req { club_id = club_id, type = type, msg = msg });
+	}
+
+	public static void SendGetVoiceInCLub(int club_id, int role_id, int time)
+	{
+		Send(new GetVoiceInCLub_Req { club_id = club_id, role_id = role_id, time = time });
+	}
+
 	public static void SendApplyClub(int club_id, string verify_msg)
 	{
 		Send(new ApplyClub_Req { club_id = club_id, verify_msg = verify_msg });
@@ -43,7 +70,7 @@ public static class ClubProtocol
 		Send(new VerifyJoinClub_Res { code = code, club_id = club_id, applyer_id = applyer_id, extinfo = extinfo });
 	}
 
-	// type: 1 升为管理员，0 降为普通成员
+	// type: 0 升为管理员，1 降为普通成员
 	public static void SendAdvancementClubMem(int club_id, int type, int role_id)
 	{
 		Send(new AdvancementClubMem_Req { club_id = club_id, type = type, role_id = role_id });

@@ -49,9 +49,16 @@ public class PlayerDeskInfo : MonoBehaviour
 		bool isFold = pos != null && pos.roleStatus == RoleStatus.FOLD;
 		spPlayerHead.color = isFold ? Color.gray : Color.white;
 		goAllinTips.SetActive(pos != null && pos.isallin);
-		if (pos == null || pos.hand1 <= 0 || !Singleton<RoomMgr>.Instance.PosIsShowPoker(pos.posid))
+		// 别人的手牌：亮过的，或结算时开出的（到下一局为止）
+		RoomMgr mgr = Singleton<RoomMgr>.Instance;
+		if (pos == null || pos.hand1 <= 0 || pos.posid == mgr.PlayerMainIsSitDown()
+			|| !(mgr.PosIsShowPoker(pos.posid) || mgr.GetCurrentGameStatus() == GameStatus.SETTLEMENT))
 		{
 			ShowOmahaHanderPocker(0, 0, 0, 0, false);
+		}
+		else
+		{
+			ShowOmahaHanderPocker(pos.hand1, pos.hand2, pos.hand3, pos.hand4, false);
 		}
 	}
 

@@ -24,6 +24,8 @@ public class PlayerItem : MonoBehaviour
 
 	void Awake()
 	{
+		goKeepPos.SetActive(false);
+		goSitDown.SetActive(false);
 		UIEventListener.Get(goSitDown).onClick = OnClickSitDown;
 		UIEventListener.Get(mPlayerInfo.spPlayerHead.gameObject).onClick = OnClickHead;
 	}

@@ -22,6 +22,15 @@ public class PlayerPocker : MonoBehaviour
 
 	private string m_strBack = "poker_back";
 
+	// 亮牌标记只在亮出时显示
+	void Awake()
+	{
+		foreach (UISprite eye in new UISprite[] { spEye1, spEye2, spOmahaEye1, spOmahaEye2, spOmahaEye3, spOmahaEye4 })
+		{
+			eye.gameObject.SetActive(false);
+		}
+	}
+
 	public void SetPockerInfo(int card1, int card2, bool isShowAni, float fDelay, PlayChipCallBack onEnd)
 	{
 		SetCard(spPoker1, card1);

@@ -205,6 +205,7 @@ public class ReView : MonoBehaviour
                 continue;
             }
 
+            info.m_isShowPoker = isShowPoker ? 1 : 0;
             info.m_RoleName = role_info.name;
             info.m_Head = role_info.icon;
             info.m_RoleId = role_info.id;

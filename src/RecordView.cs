@@ -52,6 +52,9 @@ public class RecordView : MonoBehaviour
 			go.SetActive(true);
 			TotalPlayerItem item = go.GetComponent<TotalPlayerItem>() ?? go.AddComponent<TotalPlayerItem>();
 			item.SetInfo(room.roleinfo[i], gs, i % 2 == 0);
+			// 点一行看这个玩家的信息（旁观的也能看）
+			int roleid = room.roleinfo[i].id;
+			UIEventListener.Get(go).onClick = g => UIFormManager.GetForm<UIGame>().OnClickLooker(roleid);
 			lstItems.Add(go);
 		}
 		grItems.Reposition();

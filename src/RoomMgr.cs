@@ -389,8 +389,22 @@ public class RoomMgr : Singleton<RoomMgr>
 		}
 		if (IsCurRoom(roomIdx))
 		{
+			KeepReviewFile(result);
 			Notify(l => l.NoteGameOver(result));
 		}
+	}
+
+	// 牌局结束：本局的回顾文件存到战绩的手牌详情读的地方（UIStatistics：TorsaBex/玩家_开始时间_房间）
+	private void KeepReviewFile(RoomRecord result)
+	{
+		string strFile = GetLocalFileName();
+		if (result == null || !System.IO.File.Exists(strFile))
+		{
+			return;
+		}
+		string strFold = UnityPlatformUtils.GetPersistPath() + "TorsaBex/";
+		System.IO.Directory.CreateDirectory(strFold);
+		System.IO.File.Copy(strFile, strFold + AvatarUtility.GetPlayerID() + "_" + result.starttime + "_" + result.roomid, true);
 	}
 	#endregion
 

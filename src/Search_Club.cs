@@ -2,7 +2,8 @@ using GameProtocol;
 using UnityEngine;
 
 /// <summary>
-/// A club row of the search results (UISearch); a tap shows the club's details.
+/// A club row of the search results (UISearch); a tap shows the club's details, asked again from
+/// the server (GetClubInfo) so they are up to date.
 /// </summary>
 public class Search_Club : MonoBehaviour
 {
@@ -39,5 +40,6 @@ public class Search_Club : MonoBehaviour
 		club._ReShowClubUI(UITypeEnum.Club_Search);
 		// 详情页返回到搜索结果
 		club.uiClub_SearchInfo.init(1);
+		ClubProtocol.SendGetClubInfo(m_ClubInfo.club_id);
 	}
 }

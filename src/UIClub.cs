@@ -8,6 +8,7 @@ public class UIClub : UIForm
 {
 	public UICreate_Have uiCreate_Have;
 	public UICreate_None uiCreate_None;
+	public UIClub_Join uiClub_Join;
 	public UISearch uiSearch;
 	public UIClub_SearchInfo uiClub_SearchInfo;
 	public UIClub_Add uiClub_Add;
@@ -31,7 +32,7 @@ public class UIClub : UIForm
 		SetTarget(ref uiClub_Apply.Target);
 		SetTarget(ref uiClub_Star.Target);
 		// 预制体的层次（占位体没有时补上）：资料页的星级图标在一个只给创始人点的按钮下，
-		// 审批开关有碰撞体，搜索详情的简介文字可选中复制
+		// 审批开关有碰撞体，拒绝理由的输入框在拒绝框里，成员行的操作按钮在操作栏里，搜索详情的简介文字可选中复制
 		if (uiClub_Admin.Star.transform.parent.GetComponent<UIButton>() == null)
 		{
 			GameObject starButton = NGUITools.AddChild(uiClub_Admin.gameObject);
@@ -44,9 +45,27 @@ public class UIClub : UIForm
 		{
 			uiClub_Admin.goSwitch.AddComponent<BoxCollider>();
 		}
+		if (uiClub_Apply.extInfo.transform.parent != uiClub_Apply.goRefuse.transform)
+		{
+			uiClub_Apply.extInfo.transform.parent = uiClub_Apply.goRefuse.transform;	// 拒绝理由在拒绝框里
+		}
+		UIClub_MemberInfo memberRow = uiClub_Member.prefab.GetComponent<UIClub_MemberInfo>();
+		if (memberRow.goUpDownUs.transform.parent != memberRow.goOperation.transform)
+		{
+			memberRow.goUpDownUs.transform.parent = memberRow.goOperation.transform;	// 成员行的升降、踢出在管理模式的操作栏里
+			memberRow.goKickUs.transform.parent = memberRow.goOperation.transform;
+		}
 		if (uiClub_SearchInfo.SelectLabel.GetComponent<UILabel>() == null)
 		{
-			uiClub_SearchInfo.SelectLabel.gameObject.AddComponent<UILabel>();
+			// 简介文字就是可选中复制的那个标签，两个选择柄也是它的
+			UIClub_SearchInfo info = uiClub_SearchInfo;
+			Destroy(info.ul_ClubAbout.gameObject);
+			Destroy(info.ul_Introduce.gameObject);
+			Destroy(info.SelectLabel.testTexStart.gameObject);
+			Destroy(info.SelectLabel.testTexEnd.gameObject);
+			info.ul_ClubAbout = info.ul_Introduce = info.SelectLabel.gameObject.AddComponent<UILabel>();
+			info.SelectLabel.testTexStart = info.ut_Start;
+			info.SelectLabel.testTexEnd = info.ut_End;
 		}
 		// 创建页的名字标签就是名字输入框的文字
 		UIInput nameInput = uiCreate_Have.uIn_ClubName;
@@ -86,6 +105,7 @@ public class UIClub : UIForm
 
 		uiCreate_Have.gameObject.SetActive(type == UITypeEnum.Create_Have);
 		uiCreate_None.gameObject.SetActive(type == UITypeEnum.Create_None);
+		uiClub_Join.gameObject.SetActive(type == UITypeEnum.Club_Join);
 		uiSearch.gameObject.SetActive(type == UITypeEnum.Search);
 		uiClub_SearchInfo.gameObject.SetActive(type == UITypeEnum.Club_Search);
 		uiClub_Add.gameObject.SetActive(type == UITypeEnum.Club_Add);
@@ -101,6 +121,7 @@ public class UIClub : UIForm
 		{
 			case UITypeEnum.Create_Have: uiCreate_Have._Show(); break;
 			case UITypeEnum.Create_None: uiCreate_None._Show(); break;
+			case UITypeEnum.Club_Join: uiClub_Join._Show(); break;
 			case UITypeEnum.Club_Search: uiClub_SearchInfo._Show(); break;
 			case UITypeEnum.Club_Add: uiClub_Add.SetDefaultContent(); break;
 			case UITypeEnum.Club_chat: uiClub_Chat._Show(); break;

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A row of the club's application list (UIClub_Apply): a join request with agree and refuse, or
-/// the answer an admin already gave.
+/// the answer an admin already gave. A tap on the applicant opens his card (UIMember_info type 3,
+/// with the clubs he is in).
 /// </summary>
 public class UIClub_ApplyInfo : MonoBehaviour
 {
@@ -41,6 +42,20 @@ public class UIClub_ApplyInfo : MonoBehaviour
 		}
 		UIEventListener.Get(goAgree).onClick = OnClickAgree;
 		UIEventListener.Get(goRefuse).onClick = OnClickRefuse;
+	}
+
+	public void btnApplyerInfo()
+	{
+		// 名片的资料由 GetOtherInfo 的回复补上（UIMember_info.OnShowOtherRoleInfo）
+		ClubUtility.SelectClubRoleInfo = null;
+		UIMember_info ui = UIFormManager.OpenForm<UIMember_info>(UILayerType.LATER_UP);
+		if (ui)
+		{
+			ui._Show(3);
+			FriendMgr.Instance.AddListener(ui);	// 回复可能先于名片的 Start 到达
+		}
+		UIWaitBlock.ShowUI(StringUtility.Localize(20000125, "获取信息中..."), 8.0f, true, true, true);
+		NetUtility.Send(new GetOtherInfo_Req { roleid = m_Info.applyer_id }, -1, 10, string.Empty);
 	}
 
 	void OnClickAgree(GameObject go)

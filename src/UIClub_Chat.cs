@@ -4,7 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The club's home page in UIClub: its chat (ChatManager), a line each, and its running games
-/// (UIClub_Games). Opening it reads the club's chat; the info button opens the club's data page.
+/// (UIClub_Games), asked from the server when the page opens. Opening it reads the club's chat;
+/// the info button opens the club's data page. A member types a line and sends it; a voice line
+/// (type 1) is fetched and played when tapped.
 /// </summary>
 public class UIClub_Chat : MonoBehaviour
 {
@@ -16,6 +18,8 @@ public class UIClub_Chat : MonoBehaviour
 	public GameObject btnInfo;		// 俱乐部资料
 	public GameObject btnBack;		// 回大厅
 	public AudioSource audioVoice;	// 播放语音
+	public UIInput uin_Chat;		// 输入的话
+	public GameObject btnSend;
 
 	private List<GameObject> m_lstLine = new List<GameObject>();
 
@@ -23,6 +27,7 @@ public class UIClub_Chat : MonoBehaviour
 	{
 		UIEventListener.Get(btnInfo).onClick = OnClickInfo;
 		UIEventListener.Get(btnBack).onClick = OnClickBack;
+		UIEventListener.Get(btnSend).onClick = OnClickSend;
 	}
 
 	public void _Show()
@@ -37,6 +42,7 @@ public class UIClub_Chat : MonoBehaviour
 		}
 		DrawChat();
 		UpdateClubGames(ClubUtility.SelectClubID);
+		ClubProtocol.SendGetGameInClubRuning(ClubUtility.SelectClubID);
 		ClubManager.Instance.UpdateNews();
 		ClubManager.Instance.OnUpdateClubItemNews();
 	}
@@ -104,6 +110,10 @@ public class UIClub_Chat : MonoBehaviour
 		go.name = string.Format("{0:D4}", m_lstLine.Count);
 		go.SetActive(true);
 		go.GetComponent<UILabel>().text = LineText(msg);
+		if (msg.type == 1)
+		{
+			UIEventListener.Get(go).onClick = line => ClubProtocol.SendGetVoiceInCLub(msg.club_id, msg.role_id, msg.time);
+		}
 		m_lstLine.Add(go);
 	}
 
@@ -119,7 +129,23 @@ public class UIClub_Chat : MonoBehaviour
 		}
 		RoleInfoInClub role = ClubManager.Instance.GetClubMember(msg.club_id, msg.role_id);
 		string name = role != null ? role.role_name : msg.role_id.ToString();
-		return name + ": " + msg.msg;
+		return name + ": " + (msg.type == 1 ? "[语音]" : msg.msg);
+	}
+
+	private void OnClickSend(GameObject go)
+	{
+		string text = uin_Chat.value;
+		if (string.IsNullOrEmpty(text))
+		{
+			return;
+		}
+		if (Singleton<WordFilterMgr>.Instance.IsFilted(text))
+		{
+			HUDInfo.ShowErrorMsg(StringUtility.Localize(20000322, "有非法字符,请检查后重新输入"));
+			return;
+		}
+		ClubProtocol.SendChatInClub(ClubUtility.SelectClubID, 0, text);
+		uin_Chat.value = string.Empty;
 	}
 
 	private void OnClickInfo(GameObject go)

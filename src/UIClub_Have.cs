@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby's club tab when the player has clubs: a row a club (name, members, unread count);
-/// a tap opens the club's home page. A club with news moves to the top.
+/// a tap opens the club's home page. A club with news moves to the top. Above the list, as on
+/// UIClub_None, a club is created or searched to join.
 /// </summary>
 public class UIClub_Have : MonoBehaviour
 {
@@ -67,6 +68,20 @@ public class UIClub_Have : MonoBehaviour
 			text += string.Format("  ({0})", news.chat_num + news.Admin_num);
 		}
 		go.GetComponent<UILabel>().text = text;
+	}
+
+	public void btnCreateClub()
+	{
+		CityMgr.SelectCity = null;
+		ClubManager.Instance.CurClubType = UITypeEnum.Create_Have;
+		UIFormManager.OpenForm<UIClub>(UILayerType.LATER_UP);
+	}
+
+	public void btnJoinClub()
+	{
+		ClubManager.Instance.CurClubType = UITypeEnum.Club_Join;
+		Singleton<ConfCity>.Instance.CurLevel = 0;
+		UIFormManager.OpenForm<UIClub>(UILayerType.LATER_UP);
 	}
 
 	private void OnClickClub(GameObject go)

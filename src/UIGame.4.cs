@@ -142,6 +142,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 	#region 打开、关闭
 	void Awake()
 	{
+		s_bScreenH = IsScreenH();
 		mInitColor = spBuySliderPic.color;
 		mPotItem.InitPot();
 		if (mReview.arItems == null)
@@ -175,6 +176,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		Bind(spRoomInfo.gameObject, this, "OnClickRoomInfo");
 		Bind(spReview.gameObject, this, "OnClickReview");
 		Bind(btnRecord, this, "OnClickZhanji");
+		Bind(goTaskBtn, this, "OnClickTask");
 		EventDelegate.Add(sdBuyBlind.onChange, OnBuyBetChange);
 		foreach (BasePlayerControl ctrl in new BasePlayerControl[] { mPlayeRiseInfo, mPlayeRiseInfoV })
 		{
@@ -228,6 +230,26 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		Bind(review.play, this, "OnCloseReview");
 		EventDelegate.Add(review.sdSteps.onChange, review.OnStepValueChange);
 		EventDelegate.Add(review.tgCollect.onChange, review.OnClickTgCollect);
+	}
+
+	private static bool IsScreenH()
+	{
+		return Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight;
+	}
+
+	// 设备转向：座位按朝向重排，操作换成横屏（mPlayeRiseInfo）或竖屏（mPlayeRiseInfoV）的
+	void Update()
+	{
+		if (IsScreenH() == s_bScreenH)
+		{
+			return;
+		}
+		s_bScreenH = IsScreenH();
+		if (arrPlayerItem.Length > 0)
+		{
+			ArrangeSeats(arrPlayerItem[0].mPlayerInfo.mIdx);
+		}
+		ShowRaiseInfo();
 	}
 
 	private static void Nest(GameObject parent, params Component[] children)
@@ -769,12 +791,6 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 
 	public void OnChatAction(int iFromPos, int iToPos, int id, string strRoleName)
 	{
-		CfgDef.CFG_Action action = ConfAction.Instance.GetExpressionByID(id);
-		// 没有表情动画的资源时不播
-		if (action == null || !(Resources.Load(sConfigPathInResource + action.m_Action) is GameObject))
-		{
-			return;
-		}
 		int iFirst = arrPlayerItem[0].mPlayerInfo.mIdx;
 		int iFrom = iFromPos < 0 ? -1 : Mgr.GetClientPosIdxByServerPosIdx(iFirst, iFromPos);
 		ShowAction(iFrom, Mgr.GetClientPosIdxByServerPosIdx(iFirst, iToPos), id, strRoleName);
@@ -925,6 +941,12 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 	public void OnCloseOtherRoleInfo()
 	{
 		mOtherRoleInfo.gameObject.SetActive(false);
+	}
+
+	// 待处理的申请（进房、带入）
+	public void OnClickTask()
+	{
+		UIPokerNews.ShowTips(gameObject.name);
 	}
 
 	public void OnClickRoomInfo()

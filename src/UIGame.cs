@@ -376,7 +376,6 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             }
         }
 
-        // A seat with no position info ends the whole loop, so later seats are not recoloured.
         foreach (PlayerItem item in arrPlayerItem)
         {
             if (item.mPlayerInfo == null)
@@ -386,7 +385,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             PosInfo posInfo = Singleton<RoomMgr>.Instance.GetPosInfoByPosID(item.mPlayerInfo.mIdx, -1);
             if (posInfo == null)
             {
-                return;
+                continue;
             }
             if (posInfo.roleStatus == RoleStatus.FOLD)
             {

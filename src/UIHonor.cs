@@ -48,7 +48,7 @@ public class UIHonor : UIForm
 		// Only the founder sees the More menu; other members see the explanation text instead.
 		us_More.gameObject.SetActive (AvatarUtility.GetPlayerID () == ClubUtility.GetClubFounderID () ? true : false);
 		ul_Illustrate.gameObject.SetActive (AvatarUtility.GetPlayerID () == ClubUtility.GetClubFounderID () ? false : true);
-        GameProtocol.ClubBaseInfo clubInfo = Singleton<ClubManager>.Instance.GetCurClubInfo(ClubUtility.SelectClubID);
+        GameProtocol.ClubBaseInfo clubInfo = ClubManager.Instance.GetCurClubInfo(ClubUtility.SelectClubID);
         if (clubInfo != null)
         {
             tgCheckSwitch.value = clubInfo.achi_switch == 1;
@@ -62,13 +62,13 @@ public class UIHonor : UIForm
 	public void OnShowAchievementData()
 	{
 		ttMemList.Clear ();
-		Dictionary<int, GameProtocol.RoleInfoInClub> claMemList = Singleton<ClubManager>.Instance.GetClubMemberList (ClubUtility.SelectClubID);
+		Dictionary<int, GameProtocol.RoleInfoInClub> claMemList = ClubManager.Instance.GetClubMemberList (ClubUtility.SelectClubID);
 		if (null != claMemList)
 		{
 			foreach (var v in claMemList)
 			{
 				//根据玩家id获取玩家的荣誉信息
-				GameProtocol.ClubAchievementInfo maInfo = Singleton<ClubManager>.Instance.GetClubMemberHonor(ClubUtility.SelectClubID, v.Key);
+				GameProtocol.ClubAchievementInfo maInfo = ClubManager.Instance.GetClubMemberHonor(ClubUtility.SelectClubID, v.Key);
 				CfgDef.ClubHonorInfo sRol = new CfgDef.ClubHonorInfo ();
 				sRol.m_id = v.Key;
 				sRol.m_icon = v.Value.icon_id;
@@ -128,7 +128,7 @@ public class UIHonor : UIForm
 		foreach (var v in ttMemList)
 		{
 			//根据玩家id获取玩家的荣誉信息
-			GameProtocol.ClubAchievementInfo maInfo = Singleton<ClubManager>.Instance.GetClubMemberHonor(ClubUtility.SelectClubID, v.m_id);
+			GameProtocol.ClubAchievementInfo maInfo = ClubManager.Instance.GetClubMemberHonor(ClubUtility.SelectClubID, v.m_id);
             if (maInfo != null && v.m_iCurHonorNum != maInfo.achievements)
 			{
 				v.m_iCurHonorNum = maInfo.achievements;
@@ -180,7 +180,7 @@ public class UIHonor : UIForm
     /// </summary>
     public void OnCheckSwich()
     {
-        GameProtocol.ClubBaseInfo clubInfo = Singleton<ClubManager>.Instance.GetCurClubInfo(ClubUtility.SelectClubID);
+        GameProtocol.ClubBaseInfo clubInfo = ClubManager.Instance.GetCurClubInfo(ClubUtility.SelectClubID);
         if (clubInfo != null)
         {
             // The local club info is updated immediately, without waiting for the server's reply.

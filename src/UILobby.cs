@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby: a discovery tab (UIFind) and a club tab, which shows UIClub_None when the player
-/// has no club and UIClub_Have when he has; the me button opens UIMe.
+/// has no club and UIClub_Have when he has; the me button opens UIMe. As a ClubManager listener
+/// the club tab follows the club list that arrives after the lobby opened (login, a join).
 /// </summary>
-public class UILobby : UIForm
+public class UILobby : UIForm, ClubManager.Listener
 {
 	public enum ChooseType
 	{
@@ -27,6 +28,15 @@ public class UILobby : UIForm
 		UIEventListener.Get(btnFind).onClick = go => _ReShowLobbyUI(ChooseType.FIND);
 		UIEventListener.Get(btnClub).onClick = go => _ReShowLobbyUI(ChooseType.CLUB);
 		UIEventListener.Get(btnMe).onClick = go => UIFormManager.OpenForm<UIMe>(UILayerType.LATER_UP, UIForm.ShowHideDirection.right_in);
+		ClubManager.Instance.AddListener(this);
+	}
+
+	void OnDestroy()
+	{
+		if (ClubManager.Instance != null)
+		{
+			ClubManager.Instance.RemoveListener(this);
+		}
 	}
 
 	protected override void _OnShow()
@@ -73,4 +83,37 @@ public class UILobby : UIForm
 			uiClub_Have._Show();
 		}
 	}
+
+	// 俱乐部列表里来了新俱乐部（登录后的列表、加入）：俱乐部页显示列表
+	public void OnAddClubItemObject(int club_id)
+	{
+		ClubManager.Instance.curLobbyClubType = ClubManager.Lobby_ClubType.Club_Have;
+		if (IsShowed() && m_CurChoose == ChooseType.CLUB)
+		{
+			InitClubInfo(ClubManager.Instance.curLobbyClubType);
+		}
+	}
+
+	// 未读数变了：刷新俱乐部行
+	public void UpdateNews()
+	{
+		if (uiClub_Have.gameObject.activeInHierarchy)
+		{
+			uiClub_Have._Show();
+		}
+	}
+
+	// 有人加入、退出、被移出：俱乐部人数变了
+	public void BroadcastAdminChange()
+	{
+		UpdateNews();
+	}
+
+	// 退出、被移出、解散时 ClubManager 重新取列表并切换大厅，其余变化大厅不显示
+	public void OnRemoveClubItemObject(int club_id) { }
+	public void OnAddApplyerInfoObject(ApplyerInfo applyInfo) { }
+	public void ModifyClubInfo(GameProtocol.ClubBaseInfo club_info) { }
+	public void BroadcastMemberChange(int club_id) { }
+	public void AdvancementClubMem(GameProtocol.AdvancementClubMem res) { }
+	public void UpdateClubGames(int club_id) { }
 }

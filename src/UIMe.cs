@@ -70,7 +70,9 @@ public class UIMe : UIForm
 		switch (msg.type)
 		{
 			case ClubNoticeType.ntc_type_join_club:
-				text = msg.result == 0 ? string.Format("你已加入俱乐部{0}", msg.club_name) : string.Format("加入俱乐部{0}的申请被拒绝", msg.club_name);
+				// ClubManager.OnApplyClub：0 已是成员（301004），1 已加入；服务器的拒绝为其他值
+				text = msg.result == 1 ? string.Format("你已加入俱乐部{0}", msg.club_name)
+					: msg.result == 0 ? string.Format("你已经是俱乐部{0}的成员", msg.club_name) : string.Format("加入俱乐部{0}的申请被拒绝", msg.club_name);
 				if (!string.IsNullOrEmpty(msg.extinfo))
 				{
 					text += "：" + msg.extinfo;

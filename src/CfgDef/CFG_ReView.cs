@@ -11,7 +11,7 @@ namespace CfgDef
         public int m_IsOmhaGame;
         public int m_JackPot;
         public long m_GameID;
-        public int m_iTableID;
+        public int m_iTableID = -1;     // 比赛（SNG）的桌号，普通牌局为 -1
         public int m_HandNum;
         public string strClubName = string.Empty;
         public List<int> m_CommunityPockers = new List<int>();

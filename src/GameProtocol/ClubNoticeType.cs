@@ -7,5 +7,6 @@ namespace GameProtocol
         ntc_type_be_removed = 2,
         ntc_type_founder_dismiss = 3,
         ClubNoticeType_CareerReward = 4,
+        ntc_type_share_club = 5,
     }
 }

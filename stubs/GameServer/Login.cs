@@ -37,9 +37,9 @@ namespace GameServer
                 role = new RoleInfo
                 {
                     roleid = id,
-                    rolebaseinfo = new RoleBaseInfo { roleid = id, name = "player" + id, desc = string.Empty },
+                    rolebaseinfo = new RoleBaseInfo { roleid = id, name = "player" + id, desc = string.Empty, create_time = Now },
                     roleexploits = new RoleExploits(),
-                    roletreasure = new RoleTreasure { gold = 10000, diamond = 100 },
+                    roletreasure = new RoleTreasure { gold = 10000, diamond = 100, vip = 201 },
                 };
                 roles[uid] = role;
             }

@@ -209,8 +209,13 @@ namespace UnityEngine
         static Object LoadPrefab(string path, Type type)
         {
             if (!type.IsAssignableFrom(typeof(GameObject))) return null;
-            Type script = FindScript(path.Substring(path.LastIndexOf('/') + 1));
-            return script == null ? null : Placeholder(script);
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            Type script = FindScript(name);
+            if (script != null) return Placeholder(script);
+            // A prefab of art alone (asked for as a GameObject, or in the Prefab folder): a blank
+            // object, as missing art is blank.
+            if (type != typeof(GameObject) && !path.StartsWith("Prefab/")) return null;
+            return new GameObject(name, true) { isAsset = true };
         }
 
         /// <summary>The MonoBehaviour class of that name in the loaded assemblies (any case when none matches exactly), or null.</summary>
@@ -236,14 +241,22 @@ namespace UnityEngine
         /// <summary>
         /// A prefab placeholder: an object named after the script, carrying it, outside the scene;
         /// every null GameObject or component field gets a child named after the field, three levels deep.
+        /// The root and the children made for GameObject fields carry the engine components (collider,
+        /// Animation, UIPanel) that the scripts ask them for; the game's SCRIPTPrefab class completes the rest.
         /// </summary>
         public static GameObject Placeholder(Type script)
         {
             GameObject go = new GameObject(script.Name, true);
             go.isAsset = true;
+            go.autoAddEngine = true;
             Component c = (Component)Activator.CreateInstance(script, true);
             go.Attach(c);
             FillFields(c, 3);
+            // What the prefab holds beyond the fields (positions, wiring) the game's added class
+            // SCRIPTPrefab lays out, when there is one, in its static Complete(GameObject).
+            Type layout = FindScript(script.Name + "Prefab", StringComparison.Ordinal);
+            MethodInfo complete = layout == null ? null : layout.GetMethod("Complete", BindingFlags.Public | BindingFlags.Static);
+            if (complete != null) complete.Invoke(null, new object[] { go });
             return go;
         }
 
@@ -283,6 +296,7 @@ namespace UnityEngine
                 if (f.FieldType == typeof(GameObject))
                 {
                     child.autoAdd = true;
+                    child.autoAddEngine = true;
                     f.SetValue(c, child);
                 }
                 else if (f.FieldType == typeof(Transform))

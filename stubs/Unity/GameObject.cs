@@ -11,6 +11,9 @@ namespace UnityEngine
         internal bool isAsset;
         // A placeholder child made for a GameObject field: GetComponent<T> of a MonoBehaviour adds T.
         internal bool autoAdd;
+        // A placeholder's root or such a child: GetComponent<T> of an engine component (a collider,
+        // an Animation, a UIPanel: what a prefab's objects carry for NGUI) adds T.
+        internal bool autoAddEngine;
 
         public int layer;
         public string tag = "Untagged";
@@ -95,6 +98,8 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             if (autoAdd && typeof(MonoBehaviour).IsAssignableFrom(type) && !type.IsAbstract)
+                return AddComponent(type);
+            if (autoAddEngine && typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly && !type.IsAbstract && type != typeof(Transform))
                 return AddComponent(type);
             return null;
         }

@@ -155,6 +155,7 @@ namespace UnityEngine
             copy.layer = source.layer;
             copy.tag = source.tag;
             copy.autoAdd = source.autoAdd;
+            copy.autoAddEngine = source.autoAddEngine;
             map[source] = copy;
             Transform st = source.transform, ct = copy.transform;
             ct.localPosition = st.localPosition;

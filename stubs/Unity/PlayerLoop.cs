@@ -32,6 +32,12 @@ namespace UnityEngine
         /// <summary>Empties the scene and all timers: a fresh start, as a new run of the player.</summary>
         public static void Reset()
         {
+            // The old scene unloads: its objects are destroyed, as static references to them then find.
+            foreach (GameObject go in new List<GameObject>(AllObjects(true)))
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             roots = new List<GameObject>();
             invokes = new List<InvokeEntry>();
             coroutines = new List<Coroutine>();
@@ -43,6 +49,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             Resources.ClearCache();
             Input.Clear();
+            Screen.Reset();
             Application.isQuitting = false;
         }
 

@@ -127,6 +127,14 @@ namespace UnityEngine
         }
     }
 
+    public enum ScreenOrientation
+    {
+        Portrait = 1,
+        PortraitUpsideDown = 2,
+        LandscapeLeft = 3,
+        LandscapeRight = 4,
+    }
+
     public static class Screen
     {
         public static int width = 1280;
@@ -135,6 +143,14 @@ namespace UnityEngine
         public static bool autorotateToLandscapeRight = true;
         public static bool autorotateToPortrait = true;
         public static bool autorotateToPortraitUpsideDown = true;
+        /// <summary>How the screen is turned: upright at start; the UnityPlayer's rotate turns it where autorotate allows.</summary>
+        public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+
+        internal static void Reset()
+        {
+            orientation = ScreenOrientation.Portrait;
+            autorotateToLandscapeLeft = autorotateToLandscapeRight = autorotateToPortrait = autorotateToPortraitUpsideDown = true;
+        }
     }
 
     public enum KeyCode

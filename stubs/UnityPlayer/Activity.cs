@@ -145,8 +145,9 @@ namespace UnityPlayer
                 case "sLogout":
                     return Reply("sLogoutCall", SDKConstValue.z_succ);
                 case "sPay":
-                    // 0: the order is paid; 1: it was not.
-                    return Reply("sPayCall", PayAnswersPaid ? "0" : "1");
+                    // 0: the order is paid; -2: it is still waiting to be paid (ZSDK.sPayCall shows
+                    // "请等待上笔订单处理完成！").
+                    return Reply("sPayCall", PayAnswersPaid ? "0" : "-2");
                 default:
                     console.WriteLine("sdk: " + uri + " accepted");
                     return null;

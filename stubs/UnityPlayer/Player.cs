@@ -78,6 +78,9 @@ namespace UnityPlayer
                 case "open":
                     Open(arg, output);
                     break;
+                case "rotate":
+                    Rotate(output);
+                    break;
                 case "invite":
                     LoginMgr.iTempInvitationCode = int.Parse(arg, CultureInfo.InvariantCulture);
                     break;
@@ -153,6 +156,8 @@ namespace UnityPlayer
             if (bar != null) line.Append(" value=" + bar.value.ToString("0.##", CultureInfo.InvariantCulture));
             UIPopupList popup = Widget<UIPopupList>(t);
             if (popup != null) line.Append(" popup=\"" + popup.value + "\"");
+            UISprite sprite = Widget<UISprite>(t);
+            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) line.Append(" sprite=" + sprite.spriteName);
             UIButton button = Widget<UIButton>(t);
             if (button != null && !button.isEnabled) line.Append(" (disabled)");
             sb.AppendLine(line.ToString());
@@ -215,11 +220,18 @@ namespace UnityPlayer
             return false;
         }
 
-        /// <summary>Typing: the input's value is set and submitted.</summary>
+        /// <summary>Typing: the input's value is set and submitted; on a slider, the number is where it is dragged to (0..1).</summary>
         public static void Type(string path, string text, TextWriter output)
         {
             GameObject go = Find(path);
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
+            UIProgressBar slider = go == null ? null : Widget<UIProgressBar>(go.transform);
+            float value;
+            if (input == null && slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                slider.value = value;
+                return;
+            }
             if (input == null)
             {
                 output.WriteLine("no input " + path);
@@ -227,6 +239,17 @@ namespace UnityPlayer
             }
             input.value = text;
             input.Submit();
+        }
+
+        /// <summary>Turns the device between upright and sideways, unless the game locked the rotation.</summary>
+        public static void Rotate(TextWriter output)
+        {
+            ScreenOrientation now = UnityEngine.Screen.orientation;
+            bool upright = now == ScreenOrientation.Portrait || now == ScreenOrientation.PortraitUpsideDown;
+            if (upright ? !UnityEngine.Screen.autorotateToLandscapeLeft : !UnityEngine.Screen.autorotateToPortrait)
+                output.WriteLine("rotation locked");
+            else
+                UnityEngine.Screen.orientation = upright ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
         }
 
         /// <summary>Opens a screen by its class: a form through UIFormManager, else its prefab under Anchor_Center.</summary>

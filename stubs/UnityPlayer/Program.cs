@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's start: runs frames about 30 times a second and reads commands
-// from standard input (show, tap PATH, type PATH TEXT, open TYPE, invite CODE, wait SECONDS, quit). The game server stand-in runs beside it unless
+// from standard input (show, tap PATH, type PATH TEXT, open TYPE, invite CODE, rotate, wait SECONDS, quit). The game server stand-in runs beside it unless
 // --no-server is given.
 using System;
 using System.Collections.Concurrent;
