@@ -180,6 +180,13 @@ namespace GameServer
             for (int i = 0; i < SEAT_COUNT; i++) t.info.pos.Add(new PosInfo { posid = i });
             tablesByCode[code] = t;
             tablesById[t.info.roomid] = t;
+            // A room opened by a club's founder is a game of that club.
+            Club club = clubs.Values.FirstOrDefault(c => c.IsFounder(owner.roleid));
+            if (club != null)
+            {
+                t.info.club_id = club.Info.club_id;
+                ClubRoomOpened(new Discover_Runing { club_id = club.Info.club_id, room_id = t.info.roomid, builder_id = owner.roleid, builder_name = owner.rolebaseinfo.name });
+            }
             return t;
         }
 
@@ -536,7 +543,9 @@ namespace GameServer
                 record.roleinfo.Add(rec);
             }
             record.pos_num = record.roleinfo.Count;
+            record.clubid = r.club_id;
             ToRoom(t, new BroadcastGameRecord { result = record });
+            if (r.club_id != 0) ClubGameOver(record);
             foreach (RoleInfoInRoom m in t.members.Values)
             {
                 RoleInfo role = TableRole(m.id);
