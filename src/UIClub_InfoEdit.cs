@@ -18,6 +18,13 @@ public class UIClub_InfoEdit : MonoBehaviour
 	{
 		UIEventListener.Get(btnCity).onClick = OnClickCity;
 		UIEventListener.Get(btnBack).onClick = OnClickBack;
+		EventDelegate.Add(uin_Intro.onSubmit, OnSubmitIntro);
+	}
+
+	// 修改简介：create_switch 为 -1 表示不改审核开关
+	private void OnSubmitIntro()
+	{
+		NetUtility.Send(new ModifyClubInfo_Req { club_id = ClubUtility.SelectClubID, create_switch = -1, intro = uin_Intro.value });
 	}
 
 	public void _Show()

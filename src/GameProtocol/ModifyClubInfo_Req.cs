@@ -7,5 +7,6 @@ namespace GameProtocol
     {
         public int club_id;
         public int create_switch;
+        public string intro;
     }
 }

@@ -477,9 +477,13 @@ namespace GameServer
         {
             Club c = ClubById(req.club_id);
             int code = c == null ? CODE_NO_CLUB : c.IsFounder(s.RoleId) ? 0 : CODE_BAD_REQUEST;
+            if (code == 0)
+            {
+                if (req.create_switch != -1) c.Info.create_switch = req.create_switch;
+                if (req.intro != null) c.Info.intro = req.intro;
+            }
             s.Send(new ModifyClubInfo_Res { code = code, clubinfo = code == 0 ? c.Info : null });
             if (code != 0) return;
-            c.Info.create_switch = req.create_switch;
             ClubBaseInfo i = c.Info;
             ToMembers(c, new ModifyClubInfo
             {

@@ -31,6 +31,8 @@ namespace Game.Tests
             {
                 founder.Send(new CreateClub_Req { club_name = "Aces", club_city = 1 });
                 clubId = founder.Wait<CreateClub_Res>().clubinfo.club_id;
+                founder.Send(new ModifyClubInfo_Req { club_id = clubId, create_switch = -1, intro = "周五晚八点开局" });
+                founder.Wait<ModifyClubInfo_Res>();
                 if (withMember)
                 {
                     founder.Send(new ModifyClubInfo_Req { club_id = clubId, create_switch = 0 });
@@ -312,12 +314,13 @@ namespace Game.Tests
             Tap("Anchor_Center/UIClub/uiSearch/grid/0000");
             string info = "Anchor_Center/UIClub/uiClub_SearchInfo";
             Until(() => Label(info + "/ul_ClubName") == "Aces");
-            // The intro is the label whose text can be selected and copied (empty: nothing to select).
+            // The intro is the label whose text can be selected and copied.
             UIClub_SearchInfo page = UIFormManager.GetForm<UIClub>().uiClub_SearchInfo;
             Assert.Same(page.SelectLabel.GetComponent<UILabel>(), page.ul_ClubAbout);
             Frames(2);
             Tap(info + "/SelectLabel");
-            Assert.Null(UnityPlayer.Player.Find(info + "/SelectLabel/goCopy"));
+            Tap(info + "/SelectLabel/OnClickCopy");
+            Assert.Equal("周五晚八点开局", NGUITools.clipboard);
 
             // Back covers the switch with a capture of the screen, which leaves after its animation.
             Tap(info + "/btnBack");
