@@ -132,15 +132,12 @@ namespace UnityEngine
                 Refresh(child.gameObject);
         }
 
-        /// <summary>One frame: queued work, Start, Update, LateUpdate, Invoke, coroutines, then destruction.</summary>
+        /// <summary>One frame: Start, queued work, Update, LateUpdate, Invoke, coroutines, then destruction.</summary>
         public static void Step()
         {
             Time.BeginFrame();
             Input.BeginFrame();
             FrameCount++;
-            Action work;
-            while (mainThread.TryDequeue(out work)) Run(work);
-
             List<Behaviour> live = LiveBehaviours();
             foreach (Behaviour b in live)
             {
@@ -150,6 +147,9 @@ namespace UnityEngine
                     Run(() => CallMessage(b, "Start", null, false));
                 }
             }
+            // Work from other threads (the network's packs) runs after Start, as a script's Update would run it.
+            Action work;
+            while (mainThread.TryDequeue(out work)) Run(work);
             foreach (Behaviour b in LiveBehaviours())
                 if (b.live && b.started) Run(() => CallMessage(b, "Update", null, false));
             foreach (Behaviour b in LiveBehaviours())
