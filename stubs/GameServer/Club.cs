@@ -142,7 +142,7 @@ namespace GameServer
             On<GetClubListWithRid_Req>((s, req) =>
             {
                 GetClubListWithRid_Res res = new GetClubListWithRid_Res();
-                if (ClubRole(req.role_id) == null) res.code = CODE_BAD_REQUEST;
+                if (RoleById(req.role_id) == null) res.code = CODE_BAD_REQUEST;
                 else res.clubinfo.AddRange(ClubsOf(req.role_id).Select(c => c.Info));
                 s.Send(res);
             });
@@ -161,11 +161,6 @@ namespace GameServer
         IEnumerable<Club> ClubsOf(int roleId)
         {
             return clubs.Values.Where(c => c.Member(roleId) != null);
-        }
-
-        RoleInfo ClubRole(int roleId)
-        {
-            return roles.Values.FirstOrDefault(r => r.roleid == roleId);
         }
 
         int ChatSentTo(Club c, int roleId)
@@ -273,7 +268,7 @@ namespace GameServer
             {
                 foreach (RoleInfoInClub m in c.Members)
                 {
-                    RoleInfo role = ClubRole(m.role_id);
+                    RoleInfo role = RoleById(m.role_id);
                     m.role_name = role.rolebaseinfo.name;
                     m.icon_id = role.rolebaseinfo.icon;
                     m.sex = role.rolebaseinfo.sex;
@@ -290,7 +285,7 @@ namespace GameServer
 
         void OnCreateClub(Session s, CreateClub_Req req)
         {
-            RoleInfo role = ClubRole(s.RoleId);
+            RoleInfo role = RoleById(s.RoleId);
             CFG_Shop vip = StoreItem(role.roletreasure.vip, 2);
             int founded = clubs.Values.Count(c => c.IsFounder(s.RoleId));
             int code = string.IsNullOrWhiteSpace(req.club_name) ? CODE_BAD_REQUEST
@@ -331,7 +326,7 @@ namespace GameServer
         void OnApplyClub(Session s, ApplyClub_Req req)
         {
             Club c = ClubById(req.club_id);
-            RoleInfo role = ClubRole(s.RoleId);
+            RoleInfo role = RoleById(s.RoleId);
             if (c == null)
             {
                 s.Send(new ApplyClub_Res { code = CODE_NO_CLUB });
@@ -379,7 +374,7 @@ namespace GameServer
         {
             Club c = ClubById(answer.club_id);
             ClubOptMsg request = c == null ? null : c.Requests.Find(r => r.role_id == answer.applyer_id && r.type == ClubOptMsgType.msgType_addMember);
-            RoleInfo applicant = ClubRole(answer.applyer_id);
+            RoleInfo applicant = RoleById(answer.applyer_id);
             int code = c == null ? CODE_NO_CLUB : !c.IsAdmin(s.RoleId) || request == null || applicant == null ? CODE_BAD_REQUEST
                 : answer.code == 0 && IsFull(c) ? CODE_CLUB_FULL : 0;
             s.Send(new VerifyJoinClub { code = code });
@@ -495,7 +490,7 @@ namespace GameServer
         void OnClubNotice(Session s, ClubNoticSelfHelp_Req req)
         {
             Club c = ClubById(req.club_id);
-            RoleTreasure treasure = ClubRole(s.RoleId).roletreasure;
+            RoleTreasure treasure = RoleById(s.RoleId).roletreasure;
             int code = c == null ? CODE_NO_CLUB : !c.IsAdmin(s.RoleId) ? CODE_BAD_REQUEST : treasure.diamond < noticeFee.iNum ? CODE_NO_DIAMOND : 0;
             s.Send(new ClubNoticSelfHelp_Res { code = code });
             if (code != 0) return;
@@ -550,7 +545,7 @@ namespace GameServer
                 if (c.Running.Remove(record.roomid)) ToMembers(c, new BCCloseRoom_InClub { room_id = record.roomid });
                 long id = nextGameId++;
                 clubGameRecords[id] = record;
-                RoleInfo owner = ClubRole(c.Info.founder_id);
+                RoleInfo owner = RoleById(c.Info.founder_id);
                 c.Records.Add(new HistoryRecord_InClub
                 {
                     id = id, room_name = record.roomname, sb = record.sb, bb = record.bb, hands = record.totalhand, game_type = record.game_type,
@@ -693,12 +688,12 @@ namespace GameServer
         void OnShareClub(Session s, ShareClub_Req req)
         {
             Club c = ClubById(req.club_id);
-            RoleInfo to = ClubRole(req.role_id);
+            RoleInfo to = RoleById(req.role_id);
             int code = c == null ? CODE_NO_CLUB : c.Member(s.RoleId) == null || to == null ? CODE_BAD_REQUEST : c.Member(req.role_id) != null ? CODE_ALREADY_MEMBER : 0;
             s.Send(new ShareClub_Res { code = code });
             if (code != 0) return;
             ClubNoticeMsg shared = Notice(c, ClubNoticeType.ntc_type_share_club, 0);
-            shared.notification = string.Format("{0}向你分享了俱乐部{1}（ID:{2}）", ClubRole(s.RoleId).rolebaseinfo.name, c.Info.club_name, c.Info.club_id);
+            shared.notification = string.Format("{0}向你分享了俱乐部{1}（ID:{2}）", RoleById(s.RoleId).rolebaseinfo.name, c.Info.club_name, c.Info.club_id);
             PushNotification push = new PushNotification();
             push.club_msg.Add(shared);
             Tell(req.role_id, push, shared);
@@ -712,7 +707,7 @@ namespace GameServer
         {
             CFG_Shop goods = StoreItem(req.goods_id, 3);
             Club c = ClubById(req.club_id);
-            RoleTreasure treasure = ClubRole(s.RoleId).roletreasure;
+            RoleTreasure treasure = RoleById(s.RoleId).roletreasure;
             int code = goods == null ? CODE_NO_GOODS : c == null ? CODE_NO_CLUB : !c.IsFounder(s.RoleId) || goods.m_ID < c.Info.club_lvl ? CODE_BAD_REQUEST
                 : treasure.diamond < (int)goods.m_Cost ? CODE_NO_DIAMOND : 0;
             StoreBuyGoods_Res res = new StoreBuyGoods_Res { code = code, goods_id = req.goods_id, club_id = req.club_id };

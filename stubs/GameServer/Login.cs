@@ -46,6 +46,14 @@ namespace GameServer
             return role;
         }
 
+        /// <summary>The role of that id, or null.</summary>
+        RoleInfo RoleById(int roleId)
+        {
+            foreach (RoleInfo role in roles.Values)
+                if (role.roleid == roleId) return role;
+            return null;
+        }
+
         void OnLogin(Session s, Login_Req req)
         {
             if (BannedUids.Contains(req.uid))

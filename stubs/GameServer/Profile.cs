@@ -75,14 +75,14 @@ namespace GameServer
 
         void OnGetOtherInfo(Session s, GetOtherInfo_Req req)
         {
-            RoleInfo role = ClubRole(req.roleid);
+            RoleInfo role = RoleById(req.roleid);
             s.Send(role == null ? new GetOtherInfo_Res { code = CODE_BAD_REQUEST } : new GetOtherInfo_Res { code = 0, roleinfo = role });
         }
 
         // An empty remark with no tag deletes it; a tag used for the first time joins the role's tags.
         void OnSetRemarks(Session s, SetRemarks_Req req)
         {
-            if (s.RoleId == 0 || ClubRole(req.role_id) == null || req.role_id == s.RoleId)
+            if (s.RoleId == 0 || RoleById(req.role_id) == null || req.role_id == s.RoleId)
             {
                 s.Send(new SetRemarks_Res { code = CODE_BAD_REQUEST, role_id = req.role_id });
                 return;
@@ -105,7 +105,7 @@ namespace GameServer
         // flop puts money in voluntarily, a raise before the flop is a preflop raise.
         void CountAction(Table t, int hand, int roleId, OperGame_Req req, bool preflop, int highest, int bet)
         {
-            RoleInfo role = ClubRole(roleId);
+            RoleInfo role = RoleById(roleId);
             if (role == null) return;
             RoleExploits e = role.roleexploits;
             string key = t.info.roomid + "/" + hand + "/" + roleId;
@@ -132,7 +132,7 @@ namespace GameServer
         {
             foreach (RoleRecordInRoom rec in t.records.Values)
             {
-                RoleInfo role = ClubRole(rec.roleid);
+                RoleInfo role = RoleById(rec.roleid);
                 if (role == null || rec.hand == 0) continue;
                 int acted;
                 gameHands.TryGetValue(t.info.roomid + "/" + rec.roleid, out acted);
@@ -146,7 +146,7 @@ namespace GameServer
         // A VIP card for its cost in diamonds, for its days from now; not below the card the role has.
         void OnBuyVip(Session s, StoreBuyGoods_Req req)
         {
-            RoleInfo role = ClubRole(s.RoleId);
+            RoleInfo role = RoleById(s.RoleId);
             CfgDef.CFG_Shop card = StoreItem(req.goods_id, 2);
             StoreBuyGoods_Res res = new StoreBuyGoods_Res { goods_id = req.goods_id };
             if (role == null) res.code = CODE_BAD_REQUEST;

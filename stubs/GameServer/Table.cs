@@ -83,13 +83,6 @@ namespace GameServer
         }
 
         #region rooms and members
-        RoleInfo TableRole(int roleId)
-        {
-            foreach (RoleInfo role in roles.Values)
-                if (role.roleid == roleId) return role;
-            return null;
-        }
-
         // The room the role is in now
         Table TableOf(int roleId)
         {
@@ -206,7 +199,7 @@ namespace GameServer
 
         void OnEnterRoom(Session s, EnterRoom_Req req)
         {
-            RoleInfo role = TableRole(s.RoleId);
+            RoleInfo role = RoleById(s.RoleId);
             if (role == null) return;
             Table t;
             if (!tablesByCode.TryGetValue(req.invitation_code, out t)) t = OpenTable(req.invitation_code, role);
@@ -308,7 +301,7 @@ namespace GameServer
         // Chips for gold (and the fee), within the room's cap and the player's limit
         void BuyChips(Table t, Session s, RoleInfoInRoom me, int num, int position)
         {
-            RoleInfo role = TableRole(me.id);
+            RoleInfo role = RoleById(me.id);
             long cost = num + BuyCost(num);
             if (num <= 0 || role.roletreasure.gold < cost || me.jetton + num > MaxCarry(t) || (me.maxbuy != -1 && me.total + num > me.maxbuy))
             {
@@ -519,7 +512,7 @@ namespace GameServer
             foreach (PosInfo p in r.pos)
                 if (t.handRunning && p.bet > 0) t.members[RoleAt(p)].jetton += p.bet;
             r.room_status = (int)RoomStatus.RST_GameOver;
-            RoleInfo owner = TableRole(r.owner_id);
+            RoleInfo owner = RoleById(r.owner_id);
             RoomRecord record = new RoomRecord
             {
                 roomid = r.roomid,
@@ -548,7 +541,7 @@ namespace GameServer
             if (r.club_id != 0) ClubGameOver(record);
             foreach (RoleInfoInRoom m in t.members.Values)
             {
-                RoleInfo role = TableRole(m.id);
+                RoleInfo role = RoleById(m.id);
                 if (role == null || m.id == t.botId) continue;
                 role.roletreasure.gold += m.jetton;
                 m.jetton = 0;
@@ -992,7 +985,7 @@ namespace GameServer
         {
             Table t = TableOf(s.RoleId);
             PosInfo p = t == null ? null : SeatOf(t, s.RoleId);
-            RoleInfo role = TableRole(s.RoleId);
+            RoleInfo role = RoleById(s.RoleId);
             if (p == null || !t.handRunning || t.info.oper_pos != p.posid)
             {
                 s.Send(new ApplyDelay_Res { code = 100002 });
@@ -1023,7 +1016,7 @@ namespace GameServer
                 s.Send(new ChatInRoom_Res { code = 100002 });
                 return;
             }
-            if (!PayItem(TableRole(s.RoleId), (int)action.m_Cost, action.m_Num))
+            if (!PayItem(RoleById(s.RoleId), (int)action.m_Cost, action.m_Num))
             {
                 s.Send(new ChatInRoom_Res { code = action.m_Cost == CFG_Item.ITEM_GOLD_ID ? 402000 : 100002 }, t.info.roomid);
                 return;

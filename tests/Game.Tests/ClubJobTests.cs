@@ -20,23 +20,12 @@ namespace Game.Tests
         public ClubJobTests()
         {
             UnityEngine.Debug.Output = console;     // the game's log goes with the screen into a failure's message
-            ForgetSelection();
         }
 
         public override void Dispose()
         {
             base.Dispose();
             UnityEngine.Debug.Output = System.Console.Error;
-            ForgetSelection();
-        }
-
-        // What the club screens chose is static, as in the game: a fresh start has nothing chosen.
-        static void ForgetSelection()
-        {
-            ClubUtility.SelectClubID = 0;
-            ClubUtility.SelectRoleID = 0;
-            ClubUtility.SelectClubRoleInfo = null;
-            ClubUtility.SelectSearchClub = null;
         }
 
         Device Phone(string number)

@@ -30,6 +30,11 @@ namespace Game.Tests
             LoginMgr.iTempInvitationCode = -1;
             LoginMgr.isReLogin = false;
             UILogin.bCloseedShowBroadCast = false;
+            // What the club screens chose is static, as in the game: a fresh start has nothing chosen.
+            ClubUtility.SelectClubID = 0;
+            ClubUtility.SelectRoleID = 0;
+            ClubUtility.SelectClubRoleInfo = null;
+            ClubUtility.SelectSearchClub = null;
             PlayerLoop.Reset();
         }
 
