@@ -3,7 +3,11 @@
 // blinds, hole cards, turn order, flop, turn and river, side pots, settlement with the winner found
 // by the client's own CardUtility, the 7-2 bonus and the next hand; a bot that checks or calls when
 // one player sits alone; time bank, shown cards, stand up, keep seat, leave, host operations, the
-// black list, emotes and the game record when the host dismisses the room.
+// black list, emotes and the game record when the host dismisses the room. The code's tens digit
+// adds options: 1 a straddle (the seat after the big blind puts in two big blinds when three or more
+// play), 2 insurance and 4 squeezing, both before the turn and the river of a board that runs out
+// with fewer than two who can still bet: the one ahead may insure, then the one behind squeezes the
+// card; no request to buy or to move the card is known, so each ends when its time is up.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +30,8 @@ namespace GameServer
         /// after the button, then flop, turn and river (cards are rank × 10 + suit, rank 2-14, suit 1-4).
         /// </summary>
         public readonly List<int> StackedCards = new List<int>();
+        /// <summary>Seconds the one ahead has to buy insurance, and the one behind to squeeze a card.</summary>
+        public int InsuranceSeconds = 15, SqueezeSeconds = 10;
 
         const int SEAT_COUNT = 6;
         const int DELAY_SECONDS = 20;   // one extra time
@@ -46,7 +52,8 @@ namespace GameServer
             public readonly Dictionary<int, int> delays = new Dictionary<int, int>();  // role → extra times this hand
             public readonly List<int> deck = new List<int>();
             public int code, dealer = -1, highest, minRaise, handNum, maxPot, startTime, serial, botId;
-            public bool handRunning;
+            public bool handRunning, insurance, squeeze;
+            public int paused;      // before a card of a board that runs out: 1 insured, 2 squeezed
             public Timer timer;
         }
 
@@ -161,13 +168,15 @@ namespace GameServer
             Table t = new Table { code = code };
             int para = code % 10;
             t.blind = blindSets.Find(b => b.m_idx == para) ?? blindSets.Find(b => b.m_idx == 4);
+            t.insurance = (code / 10 % 10 & 2) != 0;
+            t.squeeze = (code / 10 % 10 & 4) != 0;
             t.info = new RoomInfo
             {
                 roomid = nextRoomId++,
                 owner_id = owner.roleid,
                 oper_pos = -1,
                 room_status = (int)RoomStatus.RST_Waitting,
-                option = new RoomOptions { name = owner.rolebaseinfo.name + "的牌局", para_id = t.blind.m_idx, small_buy = 100, game_type = GameType.TEXAS, voice = true },
+                option = new RoomOptions { name = owner.rolebaseinfo.name + "的牌局", para_id = t.blind.m_idx, small_buy = 100, game_type = GameType.TEXAS, voice = true, straddle = (code / 10 % 10 & 1) != 0 },
                 potinfo = new PotInfo(),
             };
             for (int i = 0; i < SEAT_COUNT; i++) t.info.pos.Add(new PosInfo { posid = i });
@@ -633,6 +642,7 @@ namespace GameServer
             }
             t.handRunning = true;
             t.handNum++;
+            t.paused = 0;
             t.showdown.Clear();
             t.shown.Clear();
             t.delays.Clear();
@@ -658,25 +668,23 @@ namespace GameServer
             }
             PutChips(t, r.pos[sb], t.blind.m_SmallBlind);
             PutChips(t, r.pos[bb], t.blind.m_BigBlind);
+            int straddle = r.option.straddle && ready.Count >= 3 ? NextSeat(t, bb, InHand) : -1;
+            if (straddle != -1) PutChips(t, r.pos[straddle], 2 * t.blind.m_BigBlind);
             t.highest = r.pos.Max(p => p.num);
             t.minRaise = t.blind.m_BigBlind;
             t.toAct.Clear();
             foreach (PosInfo p in ready)
                 if (!p.isallin) t.toAct.Add(p.posid);
 
-            int first = NextSeat(t, bb, p => t.toAct.Contains(p.posid));
-            if (first == -1 || (t.toAct.Count == 1 && r.pos[first].num >= t.highest))
-            {
-                // the blinds put everyone but one all in
-                r.oper_pos = -1;
-                SendRoomInfo(t);
-                DealHands(t);
-                NextStreet(t);
-                return;
-            }
-            SetTurn(t, first);
+            int first = NextSeat(t, straddle != -1 ? straddle : bb, p => t.toAct.Contains(p.posid));
+            // the blinds may put everyone but one all in
+            bool runout = first == -1 || (t.toAct.Count == 1 && r.pos[first].num >= t.highest);
+            r.oper_pos = -1;
+            if (!runout) SetTurn(t, first);
             SendRoomInfo(t);
+            if (straddle != -1) ToRoom(t, new ChooseStraddle { pos = straddle });
             DealHands(t);
+            if (runout) NextStreet(t);
         }
 
         void DealHands(Table t)
@@ -819,6 +827,7 @@ namespace GameServer
                     Settle(t);
                     return;
                 }
+                if (r.game_status != GameStatus.GST_Shuffle && r.pos.Count(p => p.roleStatus == RoleStatus.RS_GAME_PLAY) < 2 && Pause(t)) return;
                 GameStatus next = r.game_status == GameStatus.GST_Shuffle ? GameStatus.GST_Flop : r.game_status == GameStatus.GST_Flop ? GameStatus.GST_Turn : GameStatus.GST_River;
                 Deal deal = new Deal { type = (int)next, time = Now };
                 for (int i = next == GameStatus.GST_Flop ? 3 : 1; i > 0; i--) deal.card.Add(DrawCard(t));
@@ -838,6 +847,50 @@ namespace GameServer
                 r.oper_pos = -1;
                 SendRoomInfo(t);
             }
+        }
+
+        // Before the turn or the river of a board that runs out: in an insurance room the one ahead may
+        // insure, in a squeeze room the one behind squeezes the card (only that player is told which);
+        // the card waits while either lasts. True while it waits.
+        bool Pause(Table t)
+        {
+            List<PosInfo> live = t.info.pos.FindAll(InHand);
+            Dictionary<PosInfo, long> strength = live.ToDictionary(p => p, p => Strength(p, t.info.potinfo.card));
+            long best = strength.Values.Max();
+            if (t.paused == 0)
+            {
+                t.paused = 1;
+                if (t.insurance && strength.Values.Count(v => v == best) == 1)
+                {
+                    ToRoom(t, new InsuranceBegin());
+                    ScheduleRoom(t, InsuranceSeconds * 1000, () =>
+                    {
+                        ToRoom(t, new InsuranceTimeOut());
+                        NextStreet(t);
+                    });
+                    return true;
+                }
+            }
+            if (t.paused == 1)
+            {
+                t.paused = 2;
+                if (t.squeeze)
+                {
+                    int behind = RoleAt(live.OrderBy(p => strength[p]).First());
+                    RubBegin rub = new RubBegin { rub_role_id = behind, end_time = Now + SqueezeSeconds };
+                    ToRoom(t, rub, behind);
+                    Session s = SessionOf(behind);
+                    if (s != null) s.Send(new RubBegin { rub_role_id = behind, end_time = rub.end_time, rub_card = t.deck[0] }, t.info.roomid);
+                    ScheduleRoom(t, SqueezeSeconds * 1000, () =>
+                    {
+                        ToRoom(t, new RubTimeOut());
+                        NextStreet(t);
+                    });
+                    return true;
+                }
+            }
+            t.paused = 0;
+            return false;
         }
 
         // Main pot and side pots: amount → the seats that can win it

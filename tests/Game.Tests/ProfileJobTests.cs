@@ -197,7 +197,7 @@ namespace Game.Tests
 
             // Signed out on the platform, he comes back through a table's invitation and plays a hand.
             ZSDK.Instance.ZSDKLogout();
-            EnterByInvitation("13900000001", 555551);
+            EnterByInvitation("13900000001", 555501);
             PlayOneHand();
             Dismiss();
             Tap("Anchor_Center/UIStatistics/" + (Label("Anchor_Center/UIStatistics/lbShark") == "player10001" ? "OnClickShark" : "OnClickFish"));
@@ -211,13 +211,13 @@ namespace Game.Tests
         [Fact]
         public void P3_NewsLetsTheHostAcceptAndRefuseEnterRequestsAndAcceptAHigherBuyInLimit()
         {
-            EnterByInvitation("13900000001", 555551);
+            EnterByInvitation("13900000001", 555501);
             Tap(Game + "/OnClickLock");
             Until(() => Mgr.GetRoomInfoByRoomID().option.stranger);
             using (Device b = new Device(server.Port, "m8613900000002"))
             using (Device c = new Device(server.Port, "m8613900000003"))
             {
-                b.Send(new EnterRoom_Req { invitation_code = 555551 });
+                b.Send(new EnterRoom_Req { invitation_code = 555501 });
                 Assert.Equal(202030, b.Wait<EnterRoom_Res>().code);
                 Until(() => Screen().Contains("UIMessagrNote/lbNote \"房间:[00ccff]player10001的牌局[-]有新的申请。\""));
                 Tap("Anchor_Center_Up/UIMessagrNote");
@@ -229,7 +229,7 @@ namespace Game.Tests
                 Assert.Equal(0, b.Wait<ApplyEnterRoom>().code);
                 Assert.Equal("已同意", Label("Anchor_Center/UIPokerNews/grInfo/1NoteMessage00/lbResult"));
 
-                c.Send(new EnterRoom_Req { invitation_code = 555551 });
+                c.Send(new EnterRoom_Req { invitation_code = 555501 });
                 Until(() => UnityPlayer.Player.Find(row) != null);
                 Assert.Contains("[4bb9cc]player10003[-]", Label(row + "/lbInfo"));
                 Tap(row + "/btnRefuse");
@@ -238,9 +238,9 @@ namespace Game.Tests
                 Assert.Null(UnityPlayer.Player.Find(row));
 
                 // Let in, the first one enters; the refused one is asked about again.
-                b.Send(new EnterRoom_Req { invitation_code = 555551 });
+                b.Send(new EnterRoom_Req { invitation_code = 555501 });
                 Assert.Equal(0, b.Wait<EnterRoom_Res>().code);
-                c.Send(new EnterRoom_Req { invitation_code = 555551 });
+                c.Send(new EnterRoom_Req { invitation_code = 555501 });
                 Assert.Equal(202030, c.Wait<EnterRoom_Res>().code);
 
                 // In the room, the first one asks for a higher buy-in limit: agreed, it is his.
@@ -330,7 +330,7 @@ namespace Game.Tests
 
             // At a table, the hand just played is bookmarked in the review; the records page lists it.
             ZSDK.Instance.ZSDKLogout();
-            EnterByInvitation("13900000003", 555551);
+            EnterByInvitation("13900000003", 555501);
             PlayOneHand();
             Tap(Game + "/spReview");
             Until(() => UnityPlayer.Player.Find(Game + "/mReview/tgCollect") != null);

@@ -14,7 +14,7 @@ namespace Game.Tests
     /// </summary>
     public class TableJobTests : JobTest
     {
-        const int CODE = 123454;
+        const int CODE = 123404;
         const string G = "Anchor_Center/UIGame/";
         const string ME = G + "mMainRoleItem/";
         const string V = G + "mPlayeRiseInfoV/";    // the controls upright
@@ -103,10 +103,10 @@ namespace Game.Tests
         }
 
         // A second player's device entering the same room; with a seat, it buys 2,000 and sits there.
-        Device Join(string uid, int seat = -1, int buy = 2000)
+        Device Join(string uid, int seat = -1, int buy = 2000, int code = CODE)
         {
             Device d = new Device(server.Port, uid);
-            d.Send(new EnterRoom_Req { invitation_code = CODE });
+            d.Send(new EnterRoom_Req { invitation_code = code });
             int room = d.Wait<EnterRoom_Res>().room_id;
             if (seat >= 0)
             {
@@ -746,6 +746,45 @@ namespace Game.Tests
             Assert.Contains(G + "mRecordView/grItems/Record00/goMy", screen);
             Assert.Contains(G + "mRecordView/grItems/Record01/lbName \"机器人\"", screen);
             Assert.Contains(G + "mRecordView/grItems/Record01/lbWin \"-40\"", screen);
+        }
+
+        [Fact]
+        public void T15_StraddleInsuranceAndSqueezeInARoomWithThoseOptions()
+        {
+            server.InsuranceSeconds = server.SqueezeSeconds = 1;
+            // a code with 7 as its tens digit: straddle, insurance and squeezing
+            EnterByInvitation(code: 123474);
+            Assert.Contains(G + "lbRoomSet \"盲注：10/20/40\"", Screen());
+            // A holds aces, B kings, I 3 4; the board 9 10 Q, then 2 and 6
+            server.StackedCards.AddRange(new[] { 141, 142, 131, 132, 33, 44, 91, 102, 124, 21, 63 });
+            using (Device a = Join("m8613900000002", 1, code: 123474))
+            using (Device b = Join("m8613900000003", 2, code: 123474))
+            {
+                SitAndBuy(0);
+                Tap(G + "btnBegin");
+
+                // on the button after the blinds, I straddle 40; A goes all in, B calls, I call all in
+                Until(() => Screen().Contains(G + "lbStraddle \"Straddle:player10001\""));
+                Assert.Equal(40, Mgr.GetPosInfoByPosID(0).num);
+                Act(a, 1, OperType.Oper_ALLIN);
+                Act(b, 2, OperType.Oper_CALL, 1980);
+                UntilMyTurn();
+                MyAction(V + "goCheckOrCall");
+
+                // before the turn and the river, aces may insure, then I, behind, squeeze the card
+                foreach (string card in new[] { "poker_21", "poker_63" })
+                {
+                    Until(() => Screen().Contains("HUDInfo/lbMsg \"保险购买中\""));
+                    a.Wait<InsuranceBegin>();
+                    a.Wait<InsuranceTimeOut>();
+                    Until(() => Game.mRuPokerItem.gameObject.activeSelf);
+                    Assert.Contains(G + "mRuPokerItem/spPoker sprite=" + card, Screen());
+                    Assert.Equal(0, b.Wait<RubBegin>().rub_card);
+                    Until(() => !Game.mRuPokerItem.gameObject.activeSelf);
+                }
+                UntilStatus(GameStatus.SETTLEMENT);
+                Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/lbWin \"+6,000\""));
+            }
         }
 
         void Program(string line)

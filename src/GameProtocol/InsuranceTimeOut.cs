@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace GameProtocol
+{
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic)]
+    public class InsuranceTimeOut
+    {
+    }
+}
