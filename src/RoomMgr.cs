@@ -807,7 +807,8 @@ public class RoomMgr : Singleton<RoomMgr>
 		if (IsCurRoom(roomIdx))
 		{
 			m_TempDeuceSeven = info;
-			Notify(l => l.OnDeuceSeven(info));
+			// 动画会从名单里删掉付过的人，给它一份拷贝，本局回顾读完整的名单
+			Notify(l => l.OnDeuceSeven(ProtoBuf.Serializer.DeepClone(info)));
 		}
 	}
 

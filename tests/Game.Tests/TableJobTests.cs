@@ -735,6 +735,9 @@ namespace Game.Tests
             // the review keeps that both showed their cards (the replay file's seventh column)
             Until(() => Mgr.GetReviewCount() == 1);
             Assert.Equal(new[] { 1, 1 }, Mgr.GetRevireInfo(0).m_lstAllRoleInfo.Select(r => r.m_isShowPoker));
+            // and the bonus: mine, and the bot's loss on top of the pot
+            Assert.Equal(new[] { 20, 0 }, Mgr.GetRevireInfo(0).m_lstAllRoleInfo.Select(r => r.m_iDeuceSevenNum));
+            Assert.Equal(new[] { 40, -40 }, Mgr.GetRevireInfo(0).m_lstAllRoleInfo.Select(r => r.m_WinNum));
             Assert.Equal(new[] { "1", "1" }, System.IO.File.ReadAllLines(Mgr.GetLocalFileName()).Where(l => l.Split('\t').Length > 9).Select(l => l.Split('\t')[6]));
 
             // the scoreboard: each player's buy-in and result
