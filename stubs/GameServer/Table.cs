@@ -166,17 +166,17 @@ namespace GameServer
         Table OpenTable(int code, RoleInfo owner)
         {
             Table t = new Table { code = code };
-            int para = code % 10;
+            int para = code % 10, options = code / 10 % 10;
             t.blind = blindSets.Find(b => b.m_idx == para) ?? blindSets.Find(b => b.m_idx == 4);
-            t.insurance = (code / 10 % 10 & 2) != 0;
-            t.squeeze = (code / 10 % 10 & 4) != 0;
+            t.insurance = (options & 2) != 0;
+            t.squeeze = (options & 4) != 0;
             t.info = new RoomInfo
             {
                 roomid = nextRoomId++,
                 owner_id = owner.roleid,
                 oper_pos = -1,
                 room_status = (int)RoomStatus.RST_Waitting,
-                option = new RoomOptions { name = owner.rolebaseinfo.name + "的牌局", para_id = t.blind.m_idx, small_buy = 100, game_type = GameType.TEXAS, voice = true, straddle = (code / 10 % 10 & 1) != 0 },
+                option = new RoomOptions { name = owner.rolebaseinfo.name + "的牌局", para_id = t.blind.m_idx, small_buy = 100, game_type = GameType.TEXAS, voice = true, straddle = (options & 1) != 0 },
                 potinfo = new PotInfo(),
             };
             for (int i = 0; i < SEAT_COUNT; i++) t.info.pos.Add(new PosInfo { posid = i });
@@ -854,6 +854,7 @@ namespace GameServer
         // the card waits while either lasts. True while it waits.
         bool Pause(Table t)
         {
+            if (!t.insurance && !t.squeeze) return false;
             List<PosInfo> live = t.info.pos.FindAll(InHand);
             Dictionary<PosInfo, long> strength = live.ToDictionary(p => p, p => Strength(p, t.info.potinfo.card));
             long best = strength.Values.Max();
@@ -863,12 +864,7 @@ namespace GameServer
                 if (t.insurance && strength.Values.Count(v => v == best) == 1)
                 {
                     ToRoom(t, new InsuranceBegin());
-                    ScheduleRoom(t, InsuranceSeconds * 1000, () =>
-                    {
-                        ToRoom(t, new InsuranceTimeOut());
-                        NextStreet(t);
-                    });
-                    return true;
+                    return HoldCard(t, InsuranceSeconds, new InsuranceTimeOut());
                 }
             }
             if (t.paused == 1)
@@ -881,16 +877,22 @@ namespace GameServer
                     ToRoom(t, rub, behind);
                     Session s = SessionOf(behind);
                     if (s != null) s.Send(new RubBegin { rub_role_id = behind, end_time = rub.end_time, rub_card = t.deck[0] }, t.info.roomid);
-                    ScheduleRoom(t, SqueezeSeconds * 1000, () =>
-                    {
-                        ToRoom(t, new RubTimeOut());
-                        NextStreet(t);
-                    });
-                    return true;
+                    return HoldCard(t, SqueezeSeconds, new RubTimeOut());
                 }
             }
             t.paused = 0;
             return false;
+        }
+
+        // The card waits that long; then the room is told the wait is over and the board goes on
+        bool HoldCard(Table t, int seconds, object end)
+        {
+            ScheduleRoom(t, seconds * 1000, () =>
+            {
+                ToRoom(t, end);
+                NextStreet(t);
+            });
+            return true;
         }
 
         // Main pot and side pots: amount → the seats that can win it
