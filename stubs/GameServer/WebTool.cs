@@ -1,5 +1,5 @@
-// Stand-in for the game's web tool: the version JSON (major equal to the client's version code),
-// the review JSON (review 0), a notice, and the hands each player bookmarked in the review (kept
+// Stand-in for the game's web tool: the version JSON (major equal to the client's version code,
+// or the one --major gives), the review JSON (review 0, or 1 with --review), a notice, and the hands each player bookmarked in the review (kept
 // by record/.../save, dropped by record/.../cancel, listed by record/list/PLAYER), over HTTP on 127.0.0.1.
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,17 @@ namespace GameServer
 
         /// <summary>The review switch the review JSON gives: 1 puts the client in review mode.</summary>
         public static int Review = 0;
+
+        /// <summary>The version code the version JSON gives as major; null gives the client's own.</summary>
+        public static string Major = null;
+
+        /// <summary>Reads the runner's switches: --review (review mode) and --major N (the version served).</summary>
+        public static void Options(string[] args)
+        {
+            if (Array.IndexOf(args, "--review") >= 0) Review = 1;
+            int major = Array.IndexOf(args, "--major");
+            if (major >= 0 && major + 1 < args.Length) Major = args[major + 1];
+        }
 
         public WebTool(string baseUrl)
         {
@@ -64,7 +75,7 @@ namespace GameServer
 
         string Answer(string path)
         {
-            if (path.EndsWith("/version")) return "[{\"major\":" + TagDef.BundleVersionCode + ",\"download\":\"\"}]";
+            if (path.EndsWith("/version")) return "[{\"major\":" + (Major ?? TagDef.BundleVersionCode) + ",\"download\":\"\"}]";
             if (path.EndsWith("/review")) return "[{\"review\":" + Review + ",\"multilang\":1}]";
             if (path.EndsWith("/notice")) return "[{\"title\":\"公告\",\"content\":\"欢迎来到扑克俱乐部，祝您游戏愉快！\"}]";
             if (path.Contains("/record/")) return Record(path.Substring(path.IndexOf("/record/") + "/record/".Length));

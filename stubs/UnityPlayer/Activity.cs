@@ -2,7 +2,9 @@
 // with a JSON request, and the answer comes back as Java's UnitySendMessage to ZSDK's
 // ZSDKPlatformCallBack in the next frame. Sign-in of any phone number (uid from the number, a new
 // token), guest and Facebook sign-in, verification codes (printed to the console), share
-// (accepted). Pay always answers unpaid; only a test's own call may set it to paid.
+// (accepted). Pay always answers unpaid; only a test's own call may set it to paid. The accounts
+// (passwords, and the guest account a phone was bound to) are kept in the data folder's
+// sdk-accounts.json, as the SDK's server keeps them between starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,10 +16,12 @@ namespace UnityPlayer
     public class Activity
     {
         readonly Dictionary<string, string> passwords = new Dictionary<string, string>();
+        readonly Dictionary<string, string> bound = new Dictionary<string, string>();  // phone -> the guest's uid
         readonly Dictionary<string, string> codes = new Dictionary<string, string>();
         readonly System.Random random = new System.Random();
         readonly TextWriter console;
         int nextGuest = 1;
+        string signedIn;    // uid of the account signed in now
 
         /// <summary>Whether an order is paid; false unless a test sets it.</summary>
         public bool PayAnswersPaid;
@@ -28,6 +32,15 @@ namespace UnityPlayer
         public Activity(TextWriter console)
         {
             this.console = console;
+            if (!File.Exists(AccountsFile)) return;
+            Dictionary<string, object> saved = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(AccountsFile));
+            foreach (KeyValuePair<string, object> p in (Dictionary<string, object>)saved["passwords"]) passwords[p.Key] = p.Value.ToString();
+            foreach (KeyValuePair<string, object> p in (Dictionary<string, object>)saved["bound"]) bound[p.Key] = p.Value.ToString();
+        }
+
+        static string AccountsFile
+        {
+            get { return Path.Combine(Application.persistentDataPath, "sdk-accounts.json"); }
         }
 
         /// <summary>Makes this the activity that the game's AndroidJavaClass finds.</summary>
@@ -69,7 +82,7 @@ namespace UnityPlayer
         {
             Dictionary<string, object> res = Reply("sLoginCall", SDKConstValue.z_succ);
             res["type"] = type;
-            res["uid"] = uid;
+            res["uid"] = signedIn = uid;
             res["token"] = Guid.NewGuid().ToString("N");
             return res;
         }
@@ -96,7 +109,8 @@ namespace UnityPlayer
                             res["type"] = "login";
                             return res;
                         }
-                        return Login("login", "m" + Str(req, "code").TrimStart('+') + phone);
+                        string guest;
+                        return Login("login", bound.TryGetValue(phone, out guest) ? guest : "m" + Str(req, "code").TrimStart('+') + phone);
                     }
                 case "visitorLogin":
                     return Login("vlogin", phone.Length > 0 ? phone : "guest" + nextGuest++);
@@ -128,6 +142,8 @@ namespace UnityPlayer
                     if (!CodeMatches(req))
                         return Reply(uri + "Call", SDKConstValue.z_error_vaildnum);
                     passwords[phone] = Str(req, "password");
+                    if (uri == "sVisAccount") bound[phone] = signedIn;
+                    File.WriteAllText(AccountsFile, Json.Serialize(new Dictionary<string, object> { { "passwords", passwords }, { "bound", bound } }));
                     // ZSDK's register callback reads z_login_info_faild as registered.
                     return Reply(uri + "Call", uri == "sRregisterByMobileNums" ? SDKConstValue.z_login_info_faild : SDKConstValue.z_succ);
                 case "sExitClubVaildNums":

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player's start: runs frames about 30 times a second and reads commands
 // from standard input (show, tap PATH, type PATH TEXT, open TYPE, invite CODE, rotate, wait SECONDS, quit). The game server stand-in runs beside it unless
-// --no-server is given.
+// --no-server is given; --review and --major N are the web tool's switches (stubs/GameServer).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -13,6 +13,7 @@ namespace UnityPlayer
     {
         public static int Main(string[] args)
         {
+            GameServer.WebTool.Options(args);
             if (Array.IndexOf(args, "--no-server") < 0)
                 new GameServer.Server().Start(TagDef.ServerPort, TagDef.WebUrl);
             Player.BuildScene(Console.Out);

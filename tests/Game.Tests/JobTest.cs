@@ -42,6 +42,7 @@ namespace Game.Tests
         {
             Singleton<NetworkManager>.Instance.Disconnect(false);
             GameServer.WebTool.Review = 0;
+            GameServer.WebTool.Major = null;
             server.Stop();
             base.Dispose();
         }

@@ -38,6 +38,11 @@ namespace Game.Tests
             Assert.Contains("UILogin/edPassword input=\"pw\"", screen);
             Assert.Contains("UILogin/lbArea \"中国香港 +852\"", screen);
             Assert.Contains("sInit", UnityPlayer.Player.Activity.Requests.Select(r => r["uri"]));
+
+            // The web tool serves a newer version: the start asks for the update.
+            GameServer.WebTool.Major = "101";
+            Restart();
+            Until(() => Screen().Contains("游戏客户端必须更新才能继续游戏!"));
         }
 
         [Fact]
@@ -65,7 +70,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void L3_GuestLoginInReviewModeAndFacebookLogin()
+        public void L3_GuestLoginInReviewModeBindingAPhoneAndFacebookLogin()
         {
             GameServer.WebTool.Review = 1;
             UntilLoginScreen();
@@ -74,6 +79,24 @@ namespace Game.Tests
             Tap("Anchor_Center/UILogin/OnClickGuest");
             Until(() => UIFormManager.IsActive<UILobby>());
             Assert.Equal("guest1", PlayerPrefs.GetString("SYGAMEUserID"));
+
+            // The guest binds a phone from its page; that phone then signs in to the guest's role.
+            RoleBaseInfo guest = Singleton<PlayerMain>.Instance.MainRole.rolebaseinfo;
+            Tap("Anchor_Center/UILobby/btnMe");
+            Tap("Anchor_Center/UIMe/btnBindPhone");
+            Type("Anchor_Center/UIRegister/inPhoneNum", "13900000033");
+            Tap("Anchor_Center/UIRegister/btnGetVail");
+            Until(() => console.ToString().Contains("verification code for 13900000033"));
+            Type("Anchor_Center/UIRegister/inVailNum", Regex.Match(console.ToString(), "13900000033: (\\d+)").Groups[1].Value);
+            Type("Anchor_Center/UIRegister/inPassword", "pw3");
+            Tap("Anchor_Center/UIRegister/btnOK");
+            CloseBox("账号绑定成功");
+            Restart();
+            Until(() => UIFormManager.IsActive<UIBroadcast>());
+            Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+            Until(() => UIFormManager.IsActive<UILobby>());
+            Assert.Equal(guest.roleid, AvatarUtility.GetPlayerID());
+            Assert.Equal(guest.name, Singleton<PlayerMain>.Instance.MainRole.rolebaseinfo.name);
 
             ZSDK.Instance.ZSDKLogout();
             UntilLoginScreen();
