@@ -144,6 +144,12 @@ namespace Game.Tests
             string screen = Screen();
             Assert.Contains("UILogin/ul_language \"简体中文\"", screen);
             Assert.Contains("UILogin/lbArea \"China +86\"", screen);
+            Assert.Contains("UILogin/ul_Number \"Phone number\"", screen);
+            Assert.Contains("UILogin/ul_Login \"Log in\"", screen);
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            Until(() => UIFormManager.IsActive<UIMessageBox>());
+            Assert.Contains("UIMessageBox/lbTitle \"Tips\"", Screen());
+            CloseBox("UIMessageBox/lbContent \"Please enter your account!\"");
         }
 
         [Fact]
