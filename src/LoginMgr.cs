@@ -34,7 +34,7 @@ public class LoginMgr
 
 	/// <summary>
 	/// The server accepted the login: the account and login type are kept for the next start,
-	/// and the lobby opens, or the room of a pending invitation is entered.
+	/// and the lobby opens; the room of a pending invitation is entered over it.
 	/// </summary>
 	public void OnLoginOK()
 	{
@@ -54,9 +54,8 @@ public class LoginMgr
 		UIFormManager.CloseForm<UILogin>();
 		if (iTempInvitationCode != -1)
 		{
-			// 邀请码进入房间，EnterRoom_Res 之后打开牌桌
+			// 邀请码进入房间，EnterRoom_Res 之后在大厅上打开牌桌；进不去则留在大厅
 			Singleton<RoomMgr>.Instance.SendEnterRoom(iTempInvitationCode);
-			return;
 		}
 		if (!UIFormManager.IsActive<UIGame>())
 			UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.right_out, UIAnchorType.CENTER, true, null, true);

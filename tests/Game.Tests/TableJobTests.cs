@@ -143,6 +143,19 @@ namespace Game.Tests
             }
             Assert.Contains(G + "btnBegin", screen);
             Assert.Equal(CODE, Got<EnterRoom_Req>().Single().invitation_code);
+
+            // the app opened again by another host's invitation: its locked room refuses me, I am left in the lobby
+            using (Device host = Join("m8613900000002", code: 123414))
+            {
+                host.Send(new HouseOwnerOper_Req { oper = OperTypeByHouseOwner.LOCK_ROOM });
+                host.Wait<HouseOwnerOper_Res>();
+                Restart();
+                LoginMgr.iTempInvitationCode = 123414;
+                Until(() => UIFormManager.IsActive<UIBroadcast>());
+                Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+                Until(() => UIFormManager.IsActive<UILobby>() && Screen().Contains("该牌局需要房主审核才能加入"));
+                Assert.False(UIFormManager.IsActive<UIGame>());
+            }
         }
 
         [Fact]
@@ -429,8 +442,8 @@ namespace Game.Tests
             Assert.DoesNotContain(G + "mMeuaItem/btnStandUp", Screen());
 
             Tap(G + "mMeuaItem/btnLeave");
-            Until(() => UIFormManager.IsActive<UILobby>());
-            Assert.False(UIFormManager.IsActive<UIGame>());
+            Until(() => !UIFormManager.IsActive<UIGame>());
+            Assert.True(UIFormManager.IsActive<UILobby>());
             Assert.Equal(new[] { OptionType.KEEP_SEAT, OptionType.CANCEL_KEEP_SEAT, OptionType.STAND_UP, OptionType.LEAVE_ROOM }, Got<OperOption_Req>().Select(r => r.type));
         }
 
