@@ -599,6 +599,11 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		if (type == GameStatus.GST_Shuffle)
 		{
 			mCommunityPockers.HideAllPokers();
+			// 新的一局：服务器清了亮牌，上一局亮的牌放下
+			for (int which = 1; which <= 4; which++)
+			{
+				OnShowPokerRes(which, false);
+			}
 			ShowAllRoleInfo(true);
 		}
 		else

@@ -406,6 +406,7 @@ namespace Game.Tests
                 Assert.Contains(ME + "mPlayerPocker/spEye1", Screen());
                 Assert.DoesNotContain(ME + "mPlayerPocker/spEye2", Screen());
                 Assert.Equal(new[] { 1 }, Got<ShowPoker_Req>().Select(r => r.which));
+                server.NextHandDelayMs = 2000;
                 MyAction(V + "goFold");
                 UntilStatus(GameStatus.SETTLEMENT);
 
@@ -416,6 +417,16 @@ namespace Game.Tests
                 other.Send(new ShowPoker_Req { which = 2, isshow = true });
                 Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142"));
                 Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand1 sprite=poker_141", Screen());
+
+                // the next hand my card is hidden again; shown again, it reaches the other player
+                UntilStatus(GameStatus.GST_Shuffle);
+                Until(() => Mgr.GetPosInfoByPosID(0).hand1 > 0);
+                Assert.DoesNotContain(ME + "mPlayerPocker/spEye1", Screen());
+                Tap(ME + "mPlayerPocker/spPoker1");
+                Until(() => Game.mMainRoleItem.isShowPoker1);
+                Assert.True(Got<ShowPoker_Req>().Last().isshow);
+                Act(other, 1, OperType.Oper_FOLD);
+                Assert.Equal(Mgr.GetPosInfoByPosID(0).hand1, other.Wait<ShowPoker>().value1);
             }
         }
 
