@@ -55,6 +55,9 @@ public class MeuaItem : MonoBehaviour
 		btnBuy.SetActive(isSit);
 		btnStandUp.SetActive(isSit);
 		btnKeepSeat.SetActive(isSit);
-		goCreater.SetActive(AvatarUtility.MainRoleIsCreater());
+		foreach (GameObject go in new GameObject[] { goCreater, btnPause, btnLock, btnBanChat, btnDismiss })
+		{
+			go.SetActive(AvatarUtility.MainRoleIsCreater());
+		}
 	}
 }

@@ -174,6 +174,11 @@ namespace Game.Tests
                 Until(() => Mgr.PlayerMainIsSitDown() == 2);
                 Assert.Equal(2, Got<SitDown_Req>().Last().pos);
                 Assert.Contains(ME + "mPlayerInfo/lbJetton \"2,000\"", Screen());
+                // not the host: my menu has none of the host's buttons (T10)
+                Tap(G + "spMeua");
+                Assert.Contains(G + "mMeuaItem/btnStandUp", Screen());
+                Assert.Empty(new[] { "goCreater", "btnPause", "btnLock", "btnBanChat", "btnDismiss" }.Where(Screen().Contains));
+                Tap(G + "spMeua");
 
                 // the host bars me from the seats: I am stood up, and a seat no longer takes me
                 host.Send(new InsertBlackList_Req { roleid = AvatarUtility.GetPlayerID(), ban = 2 });
