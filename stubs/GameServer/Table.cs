@@ -407,6 +407,7 @@ namespace GameServer
             ToRoom(t, new OperOption { roleid = me.id, type = req.type, time = Now }, me.id);
             if (req.type == OptionType.LEAVE_ROOM) t.info.roleinfo.Remove(me);
             AfterFold(t, folded);
+            if (req.type == OptionType.STAND_UP && !t.handRunning) SendRoomInfo(t);
             if (req.type == OptionType.CANCEL_KEEP_SEAT) TryStartHand(t);
         }
 
@@ -462,6 +463,7 @@ namespace GameServer
             ToRoom(t, new OperOption { roleid = m.id, type = type, time = Now }, except);
             if (type == OptionType.LEAVE_ROOM) t.info.roleinfo.Remove(m);
             AfterFold(t, folded);
+            if (type == OptionType.STAND_UP && !t.handRunning) SendRoomInfo(t);
         }
         #endregion
 

@@ -452,7 +452,8 @@ namespace Game.Tests
             Tap(G + "mMeuaItem/btnStandUp");
             Until(() => Mgr.PlayerMainIsSitDown() == -1);
             Assert.DoesNotContain(ME, Screen());
-            Assert.Contains(G + "PlayerItem0/goSitDown", Screen());
+            // every free seat offers itself again
+            Until(() => Enumerable.Range(0, 6).All(i => Screen().Contains(G + "PlayerItem" + i + "/goSitDown")));
             // standing, the menu offers no chips or seat buttons
             Tap(G + "spMeua");
             Assert.DoesNotContain(G + "mMeuaItem/btnStandUp", Screen());
