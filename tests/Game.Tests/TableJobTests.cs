@@ -701,8 +701,17 @@ namespace Game.Tests
         [Fact]
         public void T14_DismissingShowsTheStatisticsWithTheHandReplayAndShare()
         {
+            server.NextHandDelayMs = 100;
             StartAgainstTheBot();
             MyAction(V + "goFold");
+            // the next hand I fold from the big blind too
+            Until(() => Mgr.GetReviewCount() == 1);
+            UntilStatus(GameStatus.GST_Shuffle);
+            UntilMyTurn();
+            server.NextHandDelayMs = 60000;
+            Tap(V + "goFold");
+            Tap(MessageBoxOk);
+            Until(() => Mgr.GetReviewCount() == 2);
             UntilStatus(GameStatus.SETTLEMENT);
 
             Menu("btnDismiss");
@@ -716,22 +725,29 @@ namespace Game.Tests
             string screen = Screen();
             Assert.Contains(ST + "lbRoomName \"房间：player10001的牌局\"", screen);
             Assert.Contains(ST + "lbSBBlind \"10/20\"", screen);
-            Assert.Contains(ST + "lbTotalTimes \"1\"", screen);
+            Assert.Contains(ST + "lbTotalTimes \"2\"", screen);
             Assert.Contains(ST + "grPreab/4RoleItem00/lbName \"机器人\"", screen);
-            Assert.Contains(ST + "grPreab/4RoleItem00/lbResult \"+10\"", screen);
-            Assert.Contains(ST + "grPreab/4RoleItem01/lbResult \"-10\"", screen);
+            Assert.Contains(ST + "grPreab/4RoleItem00/lbResult \"+30\"", screen);
+            Assert.Contains(ST + "grPreab/4RoleItem01/lbResult \"-30\"", screen);
             Assert.Contains(ST + "lbShark \"机器人\"", screen);
             Assert.Contains(ST + "lbBigFish \"player10001\"", screen);
             Assert.DoesNotContain(ST + "BtnDetail (disabled)", screen);
-            // the chips went back into gold: 10,000 less the buy-in fee and the 10 lost
-            Until(() => AvatarUtility.GetPlayerGold() == 10000 - 40 - 10);
+            // the chips went back into gold: 10,000 less the buy-in fee and the 30 lost
+            Until(() => AvatarUtility.GetPlayerGold() == 10000 - 40 - 30);
 
             // the hands of the game from the replay file
             Tap(ST + "OnClickHandDetail");
             Until(() => UIFormManager.IsActive<UIReviewDetail>());
             Frames(2);
-            Assert.Contains("Anchor_Center/UIReviewDetail/lbCurrOrTotal \"1/1\"", Screen());
+            Assert.Contains("Anchor_Center/UIReviewDetail/lbCurrOrTotal \"2/2\"", Screen());
+            Assert.Contains("Anchor_Center/UIReviewDetail/grItems/ReItem01/lbWinNum \"[ff5f5f]+20[-]\"", Screen());
+            // a step back: hand 1, bookmarked at the web tool
+            Tap("Anchor_Center/UIReviewDetail/OnClickBtnLeft");
+            Assert.Contains("Anchor_Center/UIReviewDetail/lbCurrOrTotal \"1/2\"", Screen());
             Assert.Contains("Anchor_Center/UIReviewDetail/grItems/ReItem01/lbWinNum \"[ff5f5f]+10[-]\"", Screen());
+            Tap("Anchor_Center/UIReviewDetail/tgCollect");
+            Until(() => Screen().Contains("收藏成功"));
+            Until(() => new System.Net.Http.HttpClient().GetStringAsync(TagDef.GetPokerRecordCollectUrl() + "/list/" + AvatarUtility.GetPlayerID()).Result.Contains("第 1 手"));
             Tap("Anchor_Center/UIReviewDetail/OnClose");
             Until(() => !UIFormManager.IsActive<UIReviewDetail>());
 
