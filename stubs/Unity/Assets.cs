@@ -213,9 +213,13 @@ namespace UnityEngine
             Type script = FindScript(name);
             if (script != null) return Placeholder(script);
             // A prefab of art alone (asked for as a GameObject, or in the Prefab folder): a blank
-            // object, as missing art is blank.
+            // object, as missing art is blank. It carries a blank atlas of the frames that frame
+            // animations ask for, "1" to "13" (the longest emote's), so an animation plays and ends.
             if (type != typeof(GameObject) && !path.StartsWith("Prefab/")) return null;
-            return new GameObject(name, true) { isAsset = true };
+            GameObject art = new GameObject(name, true) { isAsset = true };
+            UIAtlas atlas = art.AddComponent<UIAtlas>();
+            for (int i = 1; i <= 13; i++) atlas.spriteList.Add(new UISpriteData { name = i.ToString() });
+            return art;
         }
 
         /// <summary>The MonoBehaviour class of that name in the loaded assemblies (any case when none matches exactly), or null.</summary>

@@ -591,7 +591,9 @@ namespace Game.Tests
                 ChatInRoom_Req emote = Got<ChatInRoom_Req>().Single();
                 Assert.Equal(new[] { 1, 3 }, new[] { emote.id, emote.topos });
                 Until(() => AvatarUtility.GetPlayerGold() == gold - 20);
-                Frames(30);
+                // it plays, then leaves the table
+                Until(() => Screen().Contains(G + "Action_Egg"));
+                Until(() => !Screen().Contains("Action_Egg"));
                 Assert.DoesNotContain("Exception", log.ToString());
             }
             finally
