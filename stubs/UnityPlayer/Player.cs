@@ -179,7 +179,7 @@ namespace UnityPlayer
             return found.Length > 0 ? found[0] : null;
         }
 
-        /// <summary>A tap, as NGUI's camera delivers it: press, release, click.</summary>
+        /// <summary>A tap, as NGUI's camera delivers it: press, release, click; none to a disabled button.</summary>
         public static void Tap(string path, TextWriter output)
         {
             GameObject go = Find(path);
@@ -188,6 +188,8 @@ namespace UnityPlayer
                 if (!TapWiredMethod(path)) output.WriteLine("no object " + path);
                 return;
             }
+            UIButton button = Widget<UIButton>(go.transform);
+            if (button != null && !button.isEnabled) return;
             Input.pointerTarget = go;
             UICamera.Notify(go, "OnPress", true);
             UICamera.Notify(go, "OnPress", false);

@@ -390,6 +390,10 @@ namespace Game.Tests
             Assert.Equal(100 - 2 - 4 - 8 - 16 * 5, AvatarUtility.GetPlayerJewel());
             Assert.Contains(G + "goAddTime/lbAddTimeCost \"-16\"", Screen());
             Assert.Contains(G + "goAddTime/btnAddTime (disabled)", Screen());
+            // a tap on the disabled button asks nothing
+            Tap(G + "goAddTime/btnAddTime");
+            Frames(5);
+            Assert.Equal(9, Got<ApplyDelay_Req>().Count);
             int left;
             Until(() => int.TryParse(Game.mMainRoleItem.mPlayerInfo.lbTimer.text, out left) && left > 180);
         }
