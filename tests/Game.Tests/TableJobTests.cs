@@ -143,6 +143,19 @@ namespace Game.Tests
             }
             Assert.Contains(G + "btnBegin", screen);
             Assert.Equal(CODE, Got<EnterRoom_Req>().Single().invitation_code);
+
+            // the app opened again by another host's invitation: its locked room refuses me, I am left in the lobby
+            using (Device host = Join("m8613900000002", code: 123414))
+            {
+                host.Send(new HouseOwnerOper_Req { oper = OperTypeByHouseOwner.LOCK_ROOM });
+                host.Wait<HouseOwnerOper_Res>();
+                Restart();
+                LoginMgr.iTempInvitationCode = 123414;
+                Until(() => UIFormManager.IsActive<UIBroadcast>());
+                Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+                Until(() => UIFormManager.IsActive<UILobby>() && Screen().Contains("该牌局需要房主审核才能加入"));
+                Assert.False(UIFormManager.IsActive<UIGame>());
+            }
         }
 
         [Fact]
@@ -161,6 +174,11 @@ namespace Game.Tests
                 Until(() => Mgr.PlayerMainIsSitDown() == 2);
                 Assert.Equal(2, Got<SitDown_Req>().Last().pos);
                 Assert.Contains(ME + "mPlayerInfo/lbJetton \"2,000\"", Screen());
+                // not the host: my menu has none of the host's buttons (T10)
+                Tap(G + "spMeua");
+                Assert.Contains(G + "mMeuaItem/btnStandUp", Screen());
+                Assert.Empty(new[] { "goCreater", "btnPause", "btnLock", "btnBanChat", "btnDismiss" }.Where(Screen().Contains));
+                Tap(G + "spMeua");
 
                 // the host bars me from the seats: I am stood up, and a seat no longer takes me
                 host.Send(new InsertBlackList_Req { roleid = AvatarUtility.GetPlayerID(), ban = 2 });
@@ -372,6 +390,10 @@ namespace Game.Tests
             Assert.Equal(100 - 2 - 4 - 8 - 16 * 5, AvatarUtility.GetPlayerJewel());
             Assert.Contains(G + "goAddTime/lbAddTimeCost \"-16\"", Screen());
             Assert.Contains(G + "goAddTime/btnAddTime (disabled)", Screen());
+            // a tap on the disabled button asks nothing
+            Tap(G + "goAddTime/btnAddTime");
+            Frames(5);
+            Assert.Equal(9, Got<ApplyDelay_Req>().Count);
             int left;
             Until(() => int.TryParse(Game.mMainRoleItem.mPlayerInfo.lbTimer.text, out left) && left > 180);
         }
@@ -393,6 +415,7 @@ namespace Game.Tests
                 Assert.Contains(ME + "mPlayerPocker/spEye1", Screen());
                 Assert.DoesNotContain(ME + "mPlayerPocker/spEye2", Screen());
                 Assert.Equal(new[] { 1 }, Got<ShowPoker_Req>().Select(r => r.which));
+                server.NextHandDelayMs = 2000;
                 MyAction(V + "goFold");
                 UntilStatus(GameStatus.SETTLEMENT);
 
@@ -403,6 +426,16 @@ namespace Game.Tests
                 other.Send(new ShowPoker_Req { which = 2, isshow = true });
                 Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142"));
                 Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand1 sprite=poker_141", Screen());
+
+                // the next hand my card is hidden again; shown again, it reaches the other player
+                UntilStatus(GameStatus.GST_Shuffle);
+                Until(() => Mgr.GetPosInfoByPosID(0).hand1 > 0);
+                Assert.DoesNotContain(ME + "mPlayerPocker/spEye1", Screen());
+                Tap(ME + "mPlayerPocker/spPoker1");
+                Until(() => Game.mMainRoleItem.isShowPoker1);
+                Assert.True(Got<ShowPoker_Req>().Last().isshow);
+                Act(other, 1, OperType.Oper_FOLD);
+                Assert.Equal(Mgr.GetPosInfoByPosID(0).hand1, other.Wait<ShowPoker>().value1);
             }
         }
 
@@ -423,14 +456,15 @@ namespace Game.Tests
             Tap(G + "mMeuaItem/btnStandUp");
             Until(() => Mgr.PlayerMainIsSitDown() == -1);
             Assert.DoesNotContain(ME, Screen());
-            Assert.Contains(G + "PlayerItem0/goSitDown", Screen());
+            // every free seat offers itself again
+            Until(() => Enumerable.Range(0, 6).All(i => Screen().Contains(G + "PlayerItem" + i + "/goSitDown")));
             // standing, the menu offers no chips or seat buttons
             Tap(G + "spMeua");
             Assert.DoesNotContain(G + "mMeuaItem/btnStandUp", Screen());
 
             Tap(G + "mMeuaItem/btnLeave");
-            Until(() => UIFormManager.IsActive<UILobby>());
-            Assert.False(UIFormManager.IsActive<UIGame>());
+            Until(() => !UIFormManager.IsActive<UIGame>());
+            Assert.True(UIFormManager.IsActive<UILobby>());
             Assert.Equal(new[] { OptionType.KEEP_SEAT, OptionType.CANCEL_KEEP_SEAT, OptionType.STAND_UP, OptionType.LEAVE_ROOM }, Got<OperOption_Req>().Select(r => r.type));
         }
 
@@ -561,7 +595,9 @@ namespace Game.Tests
                 ChatInRoom_Req emote = Got<ChatInRoom_Req>().Single();
                 Assert.Equal(new[] { 1, 3 }, new[] { emote.id, emote.topos });
                 Until(() => AvatarUtility.GetPlayerGold() == gold - 20);
-                Frames(30);
+                // it plays, then leaves the table
+                Until(() => Screen().Contains(G + "Action_Egg"));
+                Until(() => !Screen().Contains("Action_Egg"));
                 Assert.DoesNotContain("Exception", log.ToString());
             }
             finally
@@ -671,8 +707,17 @@ namespace Game.Tests
         [Fact]
         public void T14_DismissingShowsTheStatisticsWithTheHandReplayAndShare()
         {
+            server.NextHandDelayMs = 100;
             StartAgainstTheBot();
             MyAction(V + "goFold");
+            // the next hand I fold from the big blind too
+            Until(() => Mgr.GetReviewCount() == 1);
+            UntilStatus(GameStatus.GST_Shuffle);
+            UntilMyTurn();
+            server.NextHandDelayMs = 60000;
+            Tap(V + "goFold");
+            Tap(MessageBoxOk);
+            Until(() => Mgr.GetReviewCount() == 2);
             UntilStatus(GameStatus.SETTLEMENT);
 
             Menu("btnDismiss");
@@ -686,22 +731,29 @@ namespace Game.Tests
             string screen = Screen();
             Assert.Contains(ST + "lbRoomName \"房间：player10001的牌局\"", screen);
             Assert.Contains(ST + "lbSBBlind \"10/20\"", screen);
-            Assert.Contains(ST + "lbTotalTimes \"1\"", screen);
+            Assert.Contains(ST + "lbTotalTimes \"2\"", screen);
             Assert.Contains(ST + "grPreab/4RoleItem00/lbName \"机器人\"", screen);
-            Assert.Contains(ST + "grPreab/4RoleItem00/lbResult \"+10\"", screen);
-            Assert.Contains(ST + "grPreab/4RoleItem01/lbResult \"-10\"", screen);
+            Assert.Contains(ST + "grPreab/4RoleItem00/lbResult \"+30\"", screen);
+            Assert.Contains(ST + "grPreab/4RoleItem01/lbResult \"-30\"", screen);
             Assert.Contains(ST + "lbShark \"机器人\"", screen);
             Assert.Contains(ST + "lbBigFish \"player10001\"", screen);
             Assert.DoesNotContain(ST + "BtnDetail (disabled)", screen);
-            // the chips went back into gold: 10,000 less the buy-in fee and the 10 lost
-            Until(() => AvatarUtility.GetPlayerGold() == 10000 - 40 - 10);
+            // the chips went back into gold: 10,000 less the buy-in fee and the 30 lost
+            Until(() => AvatarUtility.GetPlayerGold() == 10000 - 40 - 30);
 
             // the hands of the game from the replay file
             Tap(ST + "OnClickHandDetail");
             Until(() => UIFormManager.IsActive<UIReviewDetail>());
             Frames(2);
-            Assert.Contains("Anchor_Center/UIReviewDetail/lbCurrOrTotal \"1/1\"", Screen());
+            Assert.Contains("Anchor_Center/UIReviewDetail/lbCurrOrTotal \"2/2\"", Screen());
+            Assert.Contains("Anchor_Center/UIReviewDetail/grItems/ReItem01/lbWinNum \"[ff5f5f]+20[-]\"", Screen());
+            // a step back: hand 1, bookmarked at the web tool
+            Tap("Anchor_Center/UIReviewDetail/OnClickBtnLeft");
+            Assert.Contains("Anchor_Center/UIReviewDetail/lbCurrOrTotal \"1/2\"", Screen());
             Assert.Contains("Anchor_Center/UIReviewDetail/grItems/ReItem01/lbWinNum \"[ff5f5f]+10[-]\"", Screen());
+            Tap("Anchor_Center/UIReviewDetail/tgCollect");
+            Until(() => Screen().Contains("收藏成功"));
+            Until(() => new System.Net.Http.HttpClient().GetStringAsync(TagDef.GetPokerRecordCollectUrl() + "/list/" + AvatarUtility.GetPlayerID()).Result.Contains("第 1 手"));
             Tap("Anchor_Center/UIReviewDetail/OnClose");
             Until(() => !UIFormManager.IsActive<UIReviewDetail>());
 
