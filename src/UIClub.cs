@@ -2,9 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// The club form: it holds every club panel as a child and shows one at a time, the one of the
-/// UITypeEnum given to _ReShowClubUI (ClubManager.CurClubType when the form opens).
+/// UITypeEnum given to _ReShowClubUI (ClubManager.CurClubType when the form opens). As a
+/// ClubManager listener the open panel follows the club's changes: applicants, the club's data,
+/// its news and members (after a member change the member list is asked again: UpdatePlayerTag).
 /// </summary>
-public class UIClub : UIForm
+public class UIClub : UIForm, ClubManager.Listener, ClubManager.ItemListener
 {
 	public UICreate_Have uiCreate_Have;
 	public UICreate_None uiCreate_None;
@@ -22,6 +24,8 @@ public class UIClub : UIForm
 	void Awake()
 	{
 		ClubManager.CreateClubManager();
+		ClubManager.Instance.AddListener((ClubManager.Listener)this);
+		ClubManager.Instance.AddListener((ClubManager.ItemListener)this);
 		// 面板的 Target 指回本界面（预制体里连好的）
 		SetTarget(ref uiCreate_None.Target);
 		SetTarget(ref uiSearch.Target);
@@ -76,6 +80,15 @@ public class UIClub : UIForm
 				Destroy(nameInput.label.gameObject);
 			}
 			nameInput.label = uiCreate_Have.ClubName;
+		}
+	}
+
+	void OnDestroy()
+	{
+		if (ClubManager.Instance != null)
+		{
+			ClubManager.Instance.RemoveListener((ClubManager.Listener)this);
+			ClubManager.Instance.RemoveListener((ClubManager.ItemListener)this);
 		}
 	}
 
@@ -145,4 +158,63 @@ public class UIClub : UIForm
 		ClubManager.Instance.isSwitchUI_GetClubList = true;
 		ClubProtocol.SendGetClubList();
 	}
+
+	// 申请列表开着时新申请者立刻出现
+	public void OnAddApplyerInfoObject(ApplyerInfo applyInfo)
+	{
+		if (uiClub_Apply.gameObject.activeInHierarchy && applyInfo.club_id == ClubUtility.SelectClubID)
+		{
+			uiClub_Apply.AddApplyInfo(applyInfo);
+		}
+	}
+
+	public void ModifyClubInfo(GameProtocol.ClubBaseInfo club_info)
+	{
+		if (uiClub_Admin.gameObject.activeInHierarchy && club_info.club_id == ClubUtility.SelectClubID)
+		{
+			uiClub_Admin.ModifyClubInfo(club_info);
+		}
+	}
+
+	public void UpdateNews()
+	{
+		if (uiClub_Admin.gameObject.activeInHierarchy)
+		{
+			uiClub_Admin.UpdateNewsNum();
+		}
+	}
+
+	// 有人加入、退出、被移出，成员列表重新取到：资料页的人数、成员页跟着变
+	public void BroadcastAdminChange()
+	{
+		if (uiClub_Admin.gameObject.activeInHierarchy)
+		{
+			uiClub_Admin.UpdateDataShow();
+		}
+		if (uiClub_Member.gameObject.activeInHierarchy)
+		{
+			uiClub_Member._Show();
+		}
+	}
+
+	public void UpdatePlayerTag()
+	{
+		BroadcastAdminChange();
+	}
+
+	// 我被升降职：成员页里我的标记
+	public void AdvancementClubMem(GameProtocol.AdvancementClubMem res)
+	{
+		if (uiClub_Member.gameObject.activeInHierarchy)
+		{
+			uiClub_Member.AdvancementClubMem(res);
+		}
+	}
+
+	// 俱乐部的增删由大厅处理
+	public void OnAddClubItemObject(int club_id) { }
+	public void OnRemoveClubItemObject(int club_id) { }
+	public void BroadcastMemberChange(int club_id) { }
+	public void UpdateClubGames(int club_id) { }
+	public void OnUpdateClubItemObject() { }
 }

@@ -386,7 +386,7 @@ namespace Game.Tests
             Assert.Equal(0, LastSent<ModifyClubInfo_Req>().create_switch);
             member.Send(new ApplyClub_Req { club_id = clubId });
             Assert.Equal(0, member.Wait<ApplyClub_Res>().code);
-            UntilShows("ClubGrid/" + clubId + " \"Aces  2/50");
+            UntilShows("uiClub_Admin/ClubMember \"俱乐部成员：2/50\"");
 
             Tap(Club + "uiClub_Admin/tgCheckMsg");
             Tap(Club + "uiClub_Admin/OnCheckMsg");
@@ -468,6 +468,9 @@ namespace Game.Tests
             Assert.Equal("人满了", refused.extinfo);
             Until(() => !Screen().Contains("uiClub_Apply/grid/0000/ul_Name"));
             Assert.Equal(new[] { 0, 1 }, server.Received.Where(p => p.Name == "VerifyJoinClub_Res").Select(p => p.GetMessage<VerifyJoinClub_Res>().code));
+            // An applicant arriving while the list is open shows at once.
+            second.Send(new ApplyClub_Req { club_id = clubId, verify_msg = "再试一次" });
+            PathOf("/ul_Msg \"再试一次\"");
             first.Dispose();
             second.Dispose();
         }
@@ -523,6 +526,11 @@ namespace Game.Tests
             // One admin at one star.
             Tap(Club + "uiClub_Member/grid/000" + RowOf(b.RoleId) + "/btnUp_Down");
             CloseBox("当前俱乐部等级最大拥有1位管理员");
+            // The admin kicks b: my open page follows.
+            a.Send(new KickCLub_Req { club_id = clubId, role_id = b.RoleId });
+            UntilShows("uiClub_Member/ul_Num \"(2/50)\"");
+            Tap(Club + "uiClub_Member/btnAdmin");
+            row = Club + "uiClub_Member/grid/000" + RowOf(a.RoleId) + "/";
             Tap(row + "btnUp_Down");
             Assert.Equal(1, a.Wait<AdvancementClubMem>().type);
 
@@ -530,7 +538,7 @@ namespace Game.Tests
             CloseBox("是否确定将" + Name(a.RoleId) + "踢出俱乐部？");
             BroadcastMemChange kicked = Next<BroadcastMemChange>(a, c => c.type == MemChangeType.remove_member);
             Assert.Equal(a.RoleId, kicked.who);
-            UntilShows("uiClub_Member/ul_Num \"(2/50)\"");
+            UntilShows("uiClub_Member/ul_Num \"(1/50)\"");
             Assert.DoesNotContain("\"" + Name(a.RoleId) + "\"", Screen());
             a.Dispose();
             b.Dispose();
