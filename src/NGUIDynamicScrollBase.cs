@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A long list drawn with a few recycled rows: BaseOnEnable makes one screen of rows (plus one)
-/// from prefab under grid; as panel scrolls, BaseUpdate moves them and ResetItemData fills each
-/// with the data at its index. Setting DataListCount gives the list its length and refills it.
+/// A long list drawn with a few recycled rows: at most one screen of rows (plus one) made from
+/// prefab under grid, as many as there are data (m_cellList holds only filled rows); as panel
+/// scrolls, BaseUpdate moves them and ResetItemData fills each with the data at its index.
+/// Setting DataListCount gives the list its length and refills it.
 /// </summary>
 public abstract class NGUIDynamicScrollBase : MonoBehaviour
 {
@@ -36,12 +37,8 @@ public abstract class NGUIDynamicScrollBase : MonoBehaviour
 	protected void BaseOnEnable()
 	{
 		m_maxLine = Mathf.CeilToInt(panel.finalClipRegion.w / cellHeight) + 1;
-		m_cellList = new GameObject[m_maxLine];
+		m_cellList = new GameObject[0];	// 行随数据条数由 Refill 增减
 		prefab.SetActive(false);	// 模板本身不显示
-		for (int i = 0; i < m_maxLine; i++)
-		{
-			m_cellList[i] = NGUITools.AddChild(grid.gameObject, prefab);
-		}
 		m_iFirstIndex = 0;
 	}
 
@@ -76,15 +73,22 @@ public abstract class NGUIDynamicScrollBase : MonoBehaviour
 		{
 			return;
 		}
+		// 行数跟数据走：多的删掉，不够一屏时补上
+		int rows = Mathf.Min(m_maxLine, m_iDataCount);
+		for (int i = rows; i < m_cellList.Length; i++)
+		{
+			Destroy(m_cellList[i]);
+		}
+		int made = m_cellList.Length;
+		System.Array.Resize(ref m_cellList, rows);
+		for (int i = made; i < rows; i++)
+		{
+			m_cellList[i] = NGUITools.AddChild(grid.gameObject, prefab);
+		}
 		for (int i = 0; i < m_cellList.Length; i++)
 		{
 			GameObject go = m_cellList[i];
 			int index = m_iFirstIndex + i;
-			if (index >= m_iDataCount)
-			{
-				go.SetActive(false);
-				continue;
-			}
 			go.SetActive(true);
 			go.transform.localPosition = new Vector3(0f, -index * cellHeight, 0f);
 			ResetItemData(go, index);

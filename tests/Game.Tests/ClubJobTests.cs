@@ -540,6 +540,9 @@ namespace Game.Tests
             Assert.Equal(a.RoleId, kicked.who);
             UntilShows("uiClub_Member/ul_Num \"(1/50)\"");
             Assert.DoesNotContain("\"" + Name(a.RoleId) + "\"", Screen());
+            Tap(Club + "uiClub_Member/btnAdmin");   // on and off: every row walked is a member's
+            Tap(Club + "uiClub_Member/btnAdmin");
+            Assert.DoesNotContain("Exception", console.ToString());
             a.Dispose();
             b.Dispose();
         }
