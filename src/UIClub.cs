@@ -53,11 +53,14 @@ public class UIClub : UIForm, ClubManager.Listener, ClubManager.ItemListener
 		{
 			uiClub_Apply.extInfo.transform.parent = uiClub_Apply.goRefuse.transform;	// 拒绝理由在拒绝框里
 		}
-		UIClub_MemberInfo memberRow = uiClub_Member.prefab.GetComponent<UIClub_MemberInfo>();
-		if (memberRow.goUpDownUs.transform.parent != memberRow.goOperation.transform)
+		foreach (GameObject row in new GameObject[] { uiClub_Member.prefab, uiClub_Member.SearchInfo })
 		{
-			memberRow.goUpDownUs.transform.parent = memberRow.goOperation.transform;	// 成员行的升降、踢出在管理模式的操作栏里
-			memberRow.goKickUs.transform.parent = memberRow.goOperation.transform;
+			UIClub_MemberInfo memberRow = row.GetComponent<UIClub_MemberInfo>();
+			if (memberRow.goUpDownUs.transform.parent != memberRow.goOperation.transform)
+			{
+				memberRow.goUpDownUs.transform.parent = memberRow.goOperation.transform;	// 成员行、搜索行的升降、踢出在管理模式的操作栏里
+				memberRow.goKickUs.transform.parent = memberRow.goOperation.transform;
+			}
 		}
 		if (uiClub_SearchInfo.SelectLabel.GetComponent<UILabel>() == null)
 		{

@@ -499,6 +499,7 @@ namespace Game.Tests
             string screen = Screen();
             Assert.Contains("uiClub_Member/SearchPanel/0000/ul_Name \"" + Name(b.RoleId) + "\"", screen);
             Assert.DoesNotContain("SearchPanel/0001", screen);
+            Assert.DoesNotMatch("SearchPanel/0000/(goOperation/)?go(Kick|UpDown)Us", screen);    // admin buttons only in 管理
             a.Dispose();
             b.Dispose();
         }
