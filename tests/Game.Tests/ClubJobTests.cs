@@ -721,6 +721,10 @@ namespace Game.Tests
             Tap("Anchor_Center/UIHonorDetails/BtnModifyOk");
             UntilShows("UIHonorDetails/ul_CurHonor \"4\"");
             Assert.Equal(-2, LastSent<ModifyClubRoleAchievement_Req>().modifys);
+            string details = Screen();
+            Assert.Contains("goPlusItem(Clone)/content \"[878787]在俱乐部的手数共[-][53bfe2]300[-][878787]手[-]\"", details);
+            Assert.Contains("goPlusItem(Clone)/honor \"6\"", details);
+            Assert.Matches("创始人点数修正\"\\s+\\S+/honor \"-2\"", details);
             Back("Anchor_Center/UIHonorDetails/btnBack");
 
             Tap("Anchor_Center/UIHonor/OpenMore");
