@@ -28,6 +28,11 @@ public class Area : MonoBehaviour
 			return;
 		}
 
+		// 全屏的城市列表先关掉，它盖住的界面才显示出来
+		if (ui)
+		{
+			ui.OnClose();
+		}
 		CityMgr.SelectCity = m_City;
 		UICreate_Have create = FindObjectOfType<UICreate_Have>();
 		if (create)
@@ -38,10 +43,6 @@ public class Area : MonoBehaviour
 		if (edit)
 		{
 			edit.SetCity(m_City);
-		}
-		if (ui)
-		{
-			ui.OnClose();
 		}
 	}
 }

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A screen opened through UIFormManager. _OnShow runs each time it is shown and _OnHide each
-/// time it is hidden; a form with isDestroy set is destroyed when hidden instead of kept.
+/// time it is hidden; a form with isDestroy set is destroyed when hidden instead of kept. A
+/// full-screen form shows the forms it covered (m_coveredForms) again when it is hidden.
 /// </summary>
 public class UIForm : MonoBehaviour
 {
@@ -23,6 +25,7 @@ public class UIForm : MonoBehaviour
 	public UIAnchorType mAnchor = UIAnchorType.CENTER;
 
 	private bool m_bShowed = false;
+	internal List<UIForm> m_coveredForms = new List<UIForm>();	// 全屏显示时藏起的下层界面
 
 	public virtual bool isBlockRoleController
 	{
@@ -47,6 +50,14 @@ public class UIForm : MonoBehaviour
 			return;
 		m_bShowed = false;
 		_OnHide();
+		foreach (UIForm covered in m_coveredForms)
+		{
+			if (covered != null && covered.m_bShowed)
+			{
+				covered.gameObject.SetActive(true);
+			}
+		}
+		m_coveredForms.Clear();
 		if (isDestroy)
 		{
 			UIFormManager.Forget(this);

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Opens, finds and closes the forms. A form is made once from its prefab (Prefab/ and its name)
-/// under its anchor or the named parent, and kept until it is destroyed.
+/// under its anchor or the named parent, and kept until it is destroyed. A full-screen form hides
+/// the forms beneath it (shown before it under the same parent) while it shows.
 /// </summary>
 public class UIFormManager : Singleton<UIFormManager>
 {
@@ -47,7 +48,22 @@ public class UIFormManager : Singleton<UIFormManager>
 			form.transform.SetAsFirstSibling();
 		if (bShow)
 			form.Show();
+		if (bShow && bFullScreen)
+			Instance.CoverBeneath(form);
 		return form;
+	}
+
+	private void CoverBeneath(UIForm top)
+	{
+		foreach (UIForm form in forms.Values)
+		{
+			if (form != null && form != top && form.IsShowed() && form.transform.parent == top.transform.parent
+				&& form.transform.GetSiblingIndex() < top.transform.GetSiblingIndex())
+			{
+				form.gameObject.SetActive(false);
+				top.m_coveredForms.Add(form);
+			}
+		}
 	}
 
 	public static T GetForm<T>() where T : UIForm
@@ -94,8 +110,8 @@ public class UIFormManager : Singleton<UIFormManager>
 	{
 		foreach (UIForm form in new List<UIForm>(forms.Values))
 		{
-			if (form != null && form.IsShowed())
-				form.Hide();
+			if (form != null)
+				form.Hide();	// 被全屏界面藏起的也关掉
 		}
 	}
 }

@@ -726,6 +726,7 @@ namespace Game.Tests
             Assert.Contains("goPlusItem(Clone)/honor \"6\"", details);
             Assert.Matches("创始人点数修正\"\\s+\\S+/honor \"-2\"", details);
             Back("Anchor_Center/UIHonorDetails/btnBack");
+            UntilShows("uiHonorList/grid/0000/ul_HonorNum \"4\"");   // the board covered by the details is drawn again
 
             Tap("Anchor_Center/UIHonor/OpenMore");
             Tap("Anchor_Center/UIHonor/OpenClear");

@@ -156,6 +156,8 @@ namespace Game.Tests
             Tap(Card + "/btnHonor");
             Until(() => Screen().Contains("UIHonorDetails/ul_MemberID \"ID: 10002\""));
             Assert.Contains("UIHonorDetails/ul_MemberNick \"备注：Shark\"", Screen());
+            Tap("Anchor_Center/UIHonorDetails/btnBack");   // the full-screen details cover the card
+            Until(() => !UIFormManager.IsActive<UIHonorDetails>());
             Tap(Card + "/btnHaveClub");
             Until(() => Screen().Contains("UIClubList/ClubList/0000ClubInfo(Clone)/ul_Name \"Aces\""));
 
