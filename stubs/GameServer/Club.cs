@@ -542,6 +542,7 @@ namespace GameServer
             {
                 Club c = ClubById(record.clubid);
                 if (c == null) return;
+                record.club_name = c.Info.club_name;
                 if (c.Running.Remove(record.roomid)) ToMembers(c, new BCCloseRoom_InClub { room_id = record.roomid });
                 long id = nextGameId++;
                 clubGameRecords[id] = record;
@@ -676,7 +677,7 @@ namespace GameServer
             foreach (RoleInfoInClub m in c.Members)
             {
                 ClubAchievementModifyInfo events = c.Achievements[m.role_id].modifyInfo ?? new ClubAchievementModifyInfo();
-                events.events.Add(new ClubAchievementModifyEventInfo { is_empty_time = Now, modify_time = Now });
+                events.events.Add(new ClubAchievementModifyEventInfo { is_empty_time = 1, modify_time = Now });     // 1: a clear, not a correction
                 c.Achievements[m.role_id] = new ClubAchievementInfo { role_id = m.role_id, start_time = Now, modifyInfo = events };
             }
             ToMembers(c, MemChange(c, MemChangeType.dump_honor, s.RoleId));

@@ -3,8 +3,8 @@
 // cards bought with diamonds (club stars are the club part's, the host's answers the table part's).
 // The exploits are counted from what the players do at the tables: hands played, chips bet,
 // voluntary and preflop-raised hands, bets, raises and calls as they act; games, results and the
-// hands dealt without acting (the bot's) when the host ends a game. Hands won, showdowns, 3-bets
-// and c-bets are not counted.
+// hands dealt without acting (the bot's) and games won when the host ends a game; hands won at
+// each settlement. Showdowns, 3-bets and c-bets are not counted.
 using System;
 using System.Collections.Generic;
 using GameProtocol;
@@ -126,8 +126,8 @@ namespace GameServer
             if (preflop && raise && countedHands.Add(key + "/pb")) e.pbh++;
         }
 
-        // The host ended the game: each player's game, its result, and the hands dealt to him in which
-        // he did not act.
+        // The host ended the game: each player's game, its result (a game won when above 0), and the
+        // hands dealt to him in which he did not act.
         void CountGame(Table t)
         {
             foreach (RoleRecordInRoom rec in t.records.Values)
@@ -140,7 +140,15 @@ namespace GameServer
                 role.roleexploits.tg++;
                 role.roleexploits.th += Math.Max(0, rec.hand - acted);
                 role.roleexploits.tr += rec.result;
+                if (rec.result > 0) role.roleexploits.wg++;
             }
+        }
+
+        // A hand won: he took chips from a pot (the analysis' win rate is wh over vph).
+        void CountWin(int roleId)
+        {
+            RoleInfo role = RoleById(roleId);
+            if (role != null) role.roleexploits.wh++;
         }
 
         // A VIP card for its cost in diamonds, for its days from now; not below the card the role has.

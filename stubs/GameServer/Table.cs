@@ -546,8 +546,8 @@ namespace GameServer
             }
             record.pos_num = record.roleinfo.Count;
             record.clubid = r.club_id;
+            if (r.club_id != 0) ClubGameOver(record);     // the record gets the club's name
             ToRoom(t, new BroadcastGameRecord { result = record });
-            if (r.club_id != 0) ClubGameOver(record);
             foreach (RoleInfoInRoom m in t.members.Values)
             {
                 RoleInfo role = RoleById(m.id);
@@ -954,6 +954,7 @@ namespace GameServer
             {
                 t.members[RoleAt(p)].jetton += won[p];
                 settle.result.Add(new SettltNode { posnum = p.posid, grade = won[p], hand1 = showdown ? p.hand1 : 0, hand2 = showdown ? p.hand2 : 0 });
+                if (won[p] > 0) CountWin(RoleAt(p));
                 if (showdown) t.showdown.Add(p.posid);
             }
 

@@ -651,6 +651,7 @@ namespace Game.Tests
             Tap(row + "/OnBtnReqDetail");
             UntilShows("UIStatistics/lbTime");
             Assert.Contains("总时长", Screen());
+            Assert.Contains("UIStatistics/lbClubName \"Aces\"", Screen());
             Assert.Equal(1, Sent<GetGameRecord_Req>());
             Tap("Anchor_Center/UIStatistics/OnBack");
             Until(() => !UIFormManager.IsActive<UIStatistics>());
@@ -734,6 +735,9 @@ namespace Game.Tests
             Next<BroadcastMemChange>(a, c => c.type == MemChangeType.dump_honor);
             UntilShows("uiHonorList/grid/0000/ul_HonorNum \"0\"");
             Assert.DoesNotContain("ul_HonorNum \"4\"", Screen());
+            Tap("Anchor_Center/UIHonor/uiHonorList/grid/0000/BtnHonorDetails");
+            UntilShows("创始人点数清空\"");
+            Back("Anchor_Center/UIHonorDetails/btnBack");
 
             // Showing the board to outsiders; and as one, another club's shown board.
             Tap("Anchor_Center/UIHonor/tgCheckSwitch");

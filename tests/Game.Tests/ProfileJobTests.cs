@@ -200,12 +200,13 @@ namespace Game.Tests
             // Signed out on the platform, he comes back through a table's invitation and plays a hand.
             ZSDK.Instance.ZSDKLogout();
             EnterByInvitation("13900000001", 555501);
+            server.StackedCards.AddRange(new[] { 21, 32, 23, 31, 144, 134, 124, 114, 104 });   // both play the board's royal flush: a hand won each
             PlayOneHand();
             Dismiss();
             Tap("Anchor_Center/UIStatistics/" + (Label("Anchor_Center/UIStatistics/lbShark") == "player10001" ? "OnClickShark" : "OnClickFish"));
             Until(() => Label(Analysis + "/lbCreater") == "player10001");
             Assert.Equal(new[] { "ID:10001", "1", "1", "1" }, new[] { "lbID", "lbTG", "lbTH", "lbHpD" }.Select(l => Label(Analysis + "/" + l)));
-            Until(() => Label(Analysis + "/lbVPIP").EndsWith("%") && Label(Analysis + "/lbWR").EndsWith("%"));
+            Until(() => Label(Analysis + "/lbVPIP").EndsWith("%") && Label(Analysis + "/lbWR") == "100%");
             Tap(Analysis + "/OnClickCheckCareer");
             Assert.Contains("tbItem/0001uiCareerItem(Clone)/lbDoing \"1%\"", Screen());
         }
