@@ -74,8 +74,6 @@ public class StringSelectionLabel : MonoBehaviour
 		{
 			return;
 		}
-		// Ctrl+C copies the plain text, while the copy button copies selectStr with its tags still
-		// in place.
 		bool isControl = (Event.current.modifiers & EventModifiers.Control) != 0;
 		KeyCode keyCode = Event.current.keyCode;
 		if (keyCode == KeyCode.C && isControl)
@@ -143,7 +141,7 @@ public class StringSelectionLabel : MonoBehaviour
 		// An empty selection is not copied, but the selection still closes.
 		if (!(selectStr == string.Empty))
 		{
-			DORSALIO_Clipboard.CopyToClipboard(selectStr);
+			DORSALIO_Clipboard.CopyToClipboard(getStringWithInformal(selectStr));
 		}
 		CloseCopy();
 	}

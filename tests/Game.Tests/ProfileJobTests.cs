@@ -31,7 +31,7 @@ namespace Game.Tests
             {
                 founder.Send(new CreateClub_Req { club_name = "Aces", club_city = 1 });
                 clubId = founder.Wait<CreateClub_Res>().clubinfo.club_id;
-                founder.Send(new ModifyClubInfo_Req { club_id = clubId, create_switch = -1, intro = "周五晚八点开局" });
+                founder.Send(new ModifyClubInfo_Req { club_id = clubId, create_switch = -1, intro = "[b]周五晚八点开局" });
                 founder.Wait<ModifyClubInfo_Res>();
                 if (withMember)
                 {
