@@ -386,7 +386,7 @@ namespace Game.Tests
             Assert.Equal(0, LastSent<ModifyClubInfo_Req>().create_switch);
             member.Send(new ApplyClub_Req { club_id = clubId });
             Assert.Equal(0, member.Wait<ApplyClub_Res>().code);
-            UntilShows("ClubGrid/" + clubId + " \"Aces  2/50");
+            UntilShows("uiClub_Admin/ClubMember \"俱乐部成员：2/50\"");
 
             Tap(Club + "uiClub_Admin/tgCheckMsg");
             Tap(Club + "uiClub_Admin/OnCheckMsg");
@@ -468,6 +468,9 @@ namespace Game.Tests
             Assert.Equal("人满了", refused.extinfo);
             Until(() => !Screen().Contains("uiClub_Apply/grid/0000/ul_Name"));
             Assert.Equal(new[] { 0, 1 }, server.Received.Where(p => p.Name == "VerifyJoinClub_Res").Select(p => p.GetMessage<VerifyJoinClub_Res>().code));
+            // An applicant arriving while the list is open shows at once.
+            second.Send(new ApplyClub_Req { club_id = clubId, verify_msg = "再试一次" });
+            PathOf("/ul_Msg \"再试一次\"");
             first.Dispose();
             second.Dispose();
         }
@@ -496,6 +499,7 @@ namespace Game.Tests
             string screen = Screen();
             Assert.Contains("uiClub_Member/SearchPanel/0000/ul_Name \"" + Name(b.RoleId) + "\"", screen);
             Assert.DoesNotContain("SearchPanel/0001", screen);
+            Assert.DoesNotMatch("SearchPanel/0000/(goOperation/)?go(Kick|UpDown)Us", screen);    // admin buttons only in 管理
             a.Dispose();
             b.Dispose();
         }
@@ -523,6 +527,11 @@ namespace Game.Tests
             // One admin at one star.
             Tap(Club + "uiClub_Member/grid/000" + RowOf(b.RoleId) + "/btnUp_Down");
             CloseBox("当前俱乐部等级最大拥有1位管理员");
+            // The admin kicks b: my open page follows.
+            a.Send(new KickCLub_Req { club_id = clubId, role_id = b.RoleId });
+            UntilShows("uiClub_Member/ul_Num \"(2/50)\"");
+            Tap(Club + "uiClub_Member/btnAdmin");
+            row = Club + "uiClub_Member/grid/000" + RowOf(a.RoleId) + "/";
             Tap(row + "btnUp_Down");
             Assert.Equal(1, a.Wait<AdvancementClubMem>().type);
 
@@ -530,8 +539,11 @@ namespace Game.Tests
             CloseBox("是否确定将" + Name(a.RoleId) + "踢出俱乐部？");
             BroadcastMemChange kicked = Next<BroadcastMemChange>(a, c => c.type == MemChangeType.remove_member);
             Assert.Equal(a.RoleId, kicked.who);
-            UntilShows("uiClub_Member/ul_Num \"(2/50)\"");
+            UntilShows("uiClub_Member/ul_Num \"(1/50)\"");
             Assert.DoesNotContain("\"" + Name(a.RoleId) + "\"", Screen());
+            Tap(Club + "uiClub_Member/btnAdmin");   // on and off: every row walked is a member's
+            Tap(Club + "uiClub_Member/btnAdmin");
+            Assert.DoesNotContain("Exception", console.ToString());
             a.Dispose();
             b.Dispose();
         }
@@ -639,6 +651,7 @@ namespace Game.Tests
             Tap(row + "/OnBtnReqDetail");
             UntilShows("UIStatistics/lbTime");
             Assert.Contains("总时长", Screen());
+            Assert.Contains("UIStatistics/lbClubName \"Aces\"", Screen());
             Assert.Equal(1, Sent<GetGameRecord_Req>());
             Tap("Anchor_Center/UIStatistics/OnBack");
             Until(() => !UIFormManager.IsActive<UIStatistics>());
@@ -709,7 +722,12 @@ namespace Game.Tests
             Tap("Anchor_Center/UIHonorDetails/BtnModifyOk");
             UntilShows("UIHonorDetails/ul_CurHonor \"4\"");
             Assert.Equal(-2, LastSent<ModifyClubRoleAchievement_Req>().modifys);
+            string details = Screen();
+            Assert.Contains("goPlusItem(Clone)/content \"[878787]在俱乐部的手数共[-][53bfe2]300[-][878787]手[-]\"", details);
+            Assert.Contains("goPlusItem(Clone)/honor \"6\"", details);
+            Assert.Matches("创始人点数修正\"\\s+\\S+/honor \"-2\"", details);
             Back("Anchor_Center/UIHonorDetails/btnBack");
+            UntilShows("uiHonorList/grid/0000/ul_HonorNum \"4\"");   // the board covered by the details is drawn again
 
             Tap("Anchor_Center/UIHonor/OpenMore");
             Tap("Anchor_Center/UIHonor/OpenClear");
@@ -717,6 +735,9 @@ namespace Game.Tests
             Next<BroadcastMemChange>(a, c => c.type == MemChangeType.dump_honor);
             UntilShows("uiHonorList/grid/0000/ul_HonorNum \"0\"");
             Assert.DoesNotContain("ul_HonorNum \"4\"", Screen());
+            Tap("Anchor_Center/UIHonor/uiHonorList/grid/0000/BtnHonorDetails");
+            UntilShows("创始人点数清空\"");
+            Back("Anchor_Center/UIHonorDetails/btnBack");
 
             // Showing the board to outsiders; and as one, another club's shown board.
             Tap("Anchor_Center/UIHonor/tgCheckSwitch");

@@ -31,7 +31,7 @@ namespace Game.Tests
             {
                 founder.Send(new CreateClub_Req { club_name = "Aces", club_city = 1 });
                 clubId = founder.Wait<CreateClub_Res>().clubinfo.club_id;
-                founder.Send(new ModifyClubInfo_Req { club_id = clubId, create_switch = -1, intro = "周五晚八点开局" });
+                founder.Send(new ModifyClubInfo_Req { club_id = clubId, create_switch = -1, intro = "[b]周五晚八点开局" });
                 founder.Wait<ModifyClubInfo_Res>();
                 if (withMember)
                 {
@@ -156,6 +156,8 @@ namespace Game.Tests
             Tap(Card + "/btnHonor");
             Until(() => Screen().Contains("UIHonorDetails/ul_MemberID \"ID: 10002\""));
             Assert.Contains("UIHonorDetails/ul_MemberNick \"备注：Shark\"", Screen());
+            Tap("Anchor_Center/UIHonorDetails/btnBack");   // the full-screen details cover the card
+            Until(() => !UIFormManager.IsActive<UIHonorDetails>());
             Tap(Card + "/btnHaveClub");
             Until(() => Screen().Contains("UIClubList/ClubList/0000ClubInfo(Clone)/ul_Name \"Aces\""));
 
@@ -198,12 +200,13 @@ namespace Game.Tests
             // Signed out on the platform, he comes back through a table's invitation and plays a hand.
             ZSDK.Instance.ZSDKLogout();
             EnterByInvitation("13900000001", 555501);
+            server.StackedCards.AddRange(new[] { 21, 32, 23, 31, 144, 134, 124, 114, 104 });   // both play the board's royal flush: a hand won each
             PlayOneHand();
             Dismiss();
             Tap("Anchor_Center/UIStatistics/" + (Label("Anchor_Center/UIStatistics/lbShark") == "player10001" ? "OnClickShark" : "OnClickFish"));
             Until(() => Label(Analysis + "/lbCreater") == "player10001");
             Assert.Equal(new[] { "ID:10001", "1", "1", "1" }, new[] { "lbID", "lbTG", "lbTH", "lbHpD" }.Select(l => Label(Analysis + "/" + l)));
-            Until(() => Label(Analysis + "/lbVPIP").EndsWith("%") && Label(Analysis + "/lbWR").EndsWith("%"));
+            Until(() => Label(Analysis + "/lbVPIP").EndsWith("%") && Label(Analysis + "/lbWR") == "100%");
             Tap(Analysis + "/OnClickCheckCareer");
             Assert.Contains("tbItem/0001uiCareerItem(Clone)/lbDoing \"1%\"", Screen());
         }
