@@ -122,7 +122,11 @@ namespace GameServer
             if (raise && highest > 0) e.rn++;
             else if (raise) e.bn++;
             else if (call) e.cn++;
-            if (preflop && (raise || call) && countedHands.Add(key + "/vp")) e.vph++;
+            if (preflop && (raise || call) && countedHands.Add(key + "/vp"))
+            {
+                e.vph++;
+                if (countedHands.Contains(key + "/won")) e.wh++;    // the hand ended with this action
+            }
             if (preflop && raise && countedHands.Add(key + "/pb")) e.pbh++;
         }
 
@@ -144,11 +148,13 @@ namespace GameServer
             }
         }
 
-        // A hand won: he took chips from a pot (the analysis' win rate is wh over vph).
-        void CountWin(int roleId)
+        // A hand won: he took chips from a pot in a hand he entered voluntarily (the analysis' win
+        // rate is wh over vph); the action that puts him in may be counted after the settlement.
+        void CountWin(Table t, int roleId)
         {
             RoleInfo role = RoleById(roleId);
-            if (role != null) role.roleexploits.wh++;
+            string key = t.info.roomid + "/" + t.handNum + "/" + roleId;
+            if (role != null && countedHands.Add(key + "/won") && countedHands.Contains(key + "/vp")) role.roleexploits.wh++;
         }
 
         // A VIP card for its cost in diamonds, for its days from now; not below the card the role has.

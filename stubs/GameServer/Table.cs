@@ -956,7 +956,7 @@ namespace GameServer
             {
                 t.members[RoleAt(p)].jetton += won[p];
                 settle.result.Add(new SettltNode { posnum = p.posid, grade = won[p], hand1 = showdown ? p.hand1 : 0, hand2 = showdown ? p.hand2 : 0 });
-                if (won[p] > 0) CountWin(RoleAt(p));
+                if (won[p] > 0) CountWin(t, RoleAt(p));
                 if (showdown) t.showdown.Add(p.posid);
             }
 

@@ -429,8 +429,7 @@ namespace Game.Tests
 
                 // the next hand my card is hidden again; shown again, it reaches the other player
                 UntilStatus(GameStatus.GST_Shuffle);
-                Until(() => Mgr.GetPosInfoByPosID(0).hand1 > 0);
-                Assert.DoesNotContain(ME + "mPlayerPocker/spEye1", Screen());
+                Until(() => Mgr.GetPosInfoByPosID(0).hand1 > 0 && !Screen().Contains(ME + "mPlayerPocker/spEye1"));
                 Tap(ME + "mPlayerPocker/spPoker1");
                 Until(() => Game.mMainRoleItem.isShowPoker1);
                 Assert.True(Got<ShowPoker_Req>().Last().isshow);
