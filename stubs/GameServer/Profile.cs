@@ -101,6 +101,12 @@ namespace GameServer
             }
         }
 
+        // One player's hand of a room, as countedHands keys it.
+        static string HandKey(Table t, int hand, int roleId)
+        {
+            return t.info.roomid + "/" + hand + "/" + roleId;
+        }
+
         // An action the table took: the hand is played, its chips are bet, a call or raise before the
         // flop puts money in voluntarily, a raise before the flop is a preflop raise.
         void CountAction(Table t, int hand, int roleId, OperGame_Req req, bool preflop, int highest, int bet)
@@ -108,7 +114,7 @@ namespace GameServer
             RoleInfo role = RoleById(roleId);
             if (role == null) return;
             RoleExploits e = role.roleexploits;
-            string key = t.info.roomid + "/" + hand + "/" + roleId;
+            string key = HandKey(t, hand, roleId);
             if (countedHands.Add(key))
             {
                 e.th++;
@@ -153,7 +159,7 @@ namespace GameServer
         void CountWin(Table t, int roleId)
         {
             RoleInfo role = RoleById(roleId);
-            string key = t.info.roomid + "/" + t.handNum + "/" + roleId;
+            string key = HandKey(t, t.handNum, roleId);
             if (role != null && countedHands.Add(key + "/won") && countedHands.Contains(key + "/vp")) role.roleexploits.wh++;
         }
 

@@ -405,9 +405,7 @@ namespace GameServer
             PosInfo folded = leaves && seated ? Unseat(t, me) : null;
             s.Send(new OperOption_Res { code = 0, type = req.type, time = Now }, t.info.roomid);
             ToRoom(t, new OperOption { roleid = me.id, type = req.type, time = Now }, me.id);
-            if (req.type == OptionType.LEAVE_ROOM) t.info.roleinfo.Remove(me);
-            AfterFold(t, folded);
-            if (req.type == OptionType.STAND_UP && !t.handRunning) SendRoomInfo(t);
+            AfterLeave(t, me, req.type, folded);
             if (req.type == OptionType.CANCEL_KEEP_SEAT) TryStartHand(t);
         }
 
@@ -461,6 +459,13 @@ namespace GameServer
         {
             PosInfo folded = m.position != -1 ? Unseat(t, m) : null;
             ToRoom(t, new OperOption { roleid = m.id, type = type, time = Now }, except);
+            AfterLeave(t, m, type, folded);
+        }
+
+        // Once the room is told: one who left the room is gone, the hand goes on without a seat that
+        // folded, and with no hand running the room's info shows the seat free again.
+        void AfterLeave(Table t, RoleInfoInRoom m, OptionType type, PosInfo folded)
+        {
             if (type == OptionType.LEAVE_ROOM) t.info.roleinfo.Remove(m);
             AfterFold(t, folded);
             if (type == OptionType.STAND_UP && !t.handRunning) SendRoomInfo(t);
