@@ -65,13 +65,13 @@ public class UIRegister : UIForm
 			switch (m_Type)
 			{
 				case VailNumType.CHANGEPASS:
-					lbTitle.text = "忘记密码";
+					lbTitle.text = StringUtility.Localize(10000090, "忘记密码");
 					break;
 				case VailNumType.ACCOUNTBINDING:
-					lbTitle.text = "绑定手机";
+					lbTitle.text = StringUtility.Localize(10000093, "绑定手机");
 					break;
 				default:
-					lbTitle.text = "注册";
+					lbTitle.text = StringUtility.Localize(10000091, "注册");
 					break;
 			}
 		}
@@ -121,7 +121,7 @@ public class UIRegister : UIForm
 		}
 		if (Value(inPhoneNum).Length == 0)
 		{
-			Tips("请输入手机号");
+			Tips(StringUtility.Localize(20000165, "请输入手机号"));
 			return false;
 		}
 		return true;
@@ -134,7 +134,7 @@ public class UIRegister : UIForm
 			return;
 		}
 		strPhoneNum = Value(inPhoneNum);
-		UIWaitBlock.ShowUI("获取验证码...", 8f, true, false, true);
+		UIWaitBlock.ShowUI(StringUtility.Localize(20000167, "获取验证码") + "...", 8f, true, false, true);
 		ZSDK.Instance.ZSDKGetVailNum(m_Type, AreaCode, strPhoneNum);
 	}
 
@@ -143,7 +143,7 @@ public class UIRegister : UIForm
 	{
 		m_fNextGetTime = Time.time + TagDef.fRegisterWaitTime;
 		ShowGetVailWait();
-		HUDInfo.ShowErrorMsg("验证码已发送");
+		HUDInfo.ShowErrorMsg(StringUtility.Localize(20000168, "验证码已发送"));
 	}
 
 	public void OnClickOK(GameObject go)
@@ -159,7 +159,7 @@ public class UIRegister : UIForm
 		}
 		if (Value(inPassword).Length == 0)
 		{
-			Tips("请输入密码");
+			Tips(StringUtility.Localize(20000164, "请输入密码！"));
 			return;
 		}
 		strPhoneNum = Value(inPhoneNum);
@@ -191,7 +191,7 @@ public class UIRegister : UIForm
 	public void OnChangePassOK()
 	{
 		OnClose();
-		Tips("密码修改成功，请用新密码登录");
+		Tips(StringUtility.Localize(20000183, "密码修改成功，请用新密码登录"));
 	}
 
 	public void OnClickClose(GameObject go)
@@ -214,7 +214,7 @@ public class UIRegister : UIForm
 		m_iShownWait = iWait;
 		if (lbGetVail != null)
 		{
-			lbGetVail.text = iWait > 0 ? string.Format("{0}秒", iWait) : "获取验证码";
+			lbGetVail.text = iWait > 0 ? string.Format(StringUtility.Localize(20000166, "{0}秒后重新获取"), iWait) : StringUtility.Localize(20000167, "获取验证码");
 		}
 	}
 

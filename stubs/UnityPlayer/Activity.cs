@@ -1,10 +1,11 @@
 // Stand-in for the Android activity that holds the platform SDK: ZSDK calls ZSDKPlatformRequest
 // with a JSON request, and the answer comes back as Java's UnitySendMessage to ZSDK's
 // ZSDKPlatformCallBack in the next frame. Sign-in of any phone number (uid from the number, a new
-// token), guest and Facebook sign-in, verification codes (printed to the console), share
-// (accepted). Pay always answers unpaid; only a test's own call may set it to paid. The accounts
-// (passwords, and the guest account a phone was bound to) are kept in the data folder's
-// sdk-accounts.json, as the SDK's server keeps them between starts.
+// token), guest and Facebook sign-in (a new id each; a guest bound to a phone signs in by the phone),
+// verification codes (printed to the console; a phone that has an account is not bound or registered
+// again), share (accepted). Pay always answers unpaid; only a test's own call may set it to paid.
+// The accounts (passwords, and the guest account a phone was bound to) are kept in the data
+// folder's sdk-accounts.json, as the SDK's server keeps them between starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +21,6 @@ namespace UnityPlayer
         readonly Dictionary<string, string> codes = new Dictionary<string, string>();
         readonly System.Random random = new System.Random();
         readonly TextWriter console;
-        int nextGuest = 1;
         string signedIn;    // uid of the account signed in now
 
         /// <summary>Whether an order is paid; false unless a test sets it.</summary>
@@ -87,6 +87,12 @@ namespace UnityPlayer
             return res;
         }
 
+        // An id that no earlier sign-in had, on any device: the SDK's server makes it, not the device.
+        static string NewId(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
+        }
+
         bool CodeMatches(Dictionary<string, object> req)
         {
             string code;
@@ -113,9 +119,15 @@ namespace UnityPlayer
                         return Login("login", bound.TryGetValue(phone, out guest) ? guest : "m" + Str(req, "code").TrimStart('+') + phone);
                     }
                 case "visitorLogin":
-                    return Login("vlogin", phone.Length > 0 ? phone : "guest" + nextGuest++);
+                    if (bound.ContainsValue(phone))
+                    {
+                        Dictionary<string, object> res = Reply("sLoginCall", SDKConstValue.z_visitor_bind_by_other);
+                        res["type"] = "vlogin";
+                        return res;
+                    }
+                    return Login("vlogin", phone.Length > 0 ? phone : NewId("guest"));
                 case "sFacebookLogin":
-                    return Login("facebook_login", "fb" + nextGuest++);
+                    return Login("facebook_login", NewId("fb"));
                 case "getNewToken":
                     {
                         Dictionary<string, object> res = Reply("sGetNewTokenCall", SDKConstValue.z_succ);
@@ -125,6 +137,14 @@ namespace UnityPlayer
                 case "sGetVaildNum":
                 case "sGetExitClubVaildNum":
                     {
+                        // A phone that has an account can't be bound or registered again.
+                        string itype = Str(req, "itype");
+                        if ((itype == "bindmobile" || itype == "register") && passwords.ContainsKey(phone))
+                        {
+                            Dictionary<string, object> used = Reply(uri + "Call", SDKConstValue.z_mobile_use_error);
+                            used["itype"] = itype;
+                            return used;
+                        }
                         string code = random.Next(100000, 1000000).ToString();
                         codes[phone] = code;
                         console.WriteLine("verification code for " + phone + ": " + code);
@@ -141,6 +161,8 @@ namespace UnityPlayer
                 case "sVisAccount":
                     if (!CodeMatches(req))
                         return Reply(uri + "Call", SDKConstValue.z_error_vaildnum);
+                    if (uri == "sVisAccount" && passwords.ContainsKey(phone))
+                        return Reply(uri + "Call", SDKConstValue.z_bind_by_other);
                     passwords[phone] = Str(req, "password");
                     if (uri == "sVisAccount") bound[phone] = signedIn;
                     File.WriteAllText(AccountsFile, Json.Serialize(new Dictionary<string, object> { { "passwords", passwords }, { "bound", bound } }));

@@ -78,7 +78,8 @@ namespace Game.Tests
 
             Tap("Anchor_Center/UILogin/OnClickGuest");
             Until(() => UIFormManager.IsActive<UILobby>());
-            Assert.Equal("guest1", PlayerPrefs.GetString("SYGAMEUserID"));
+            string guestId = PlayerPrefs.GetString("SYGAMEUserID");
+            Assert.StartsWith("guest", guestId);
 
             // The guest binds a phone from its page; that phone then signs in to the guest's role.
             RoleBaseInfo guest = Singleton<PlayerMain>.Instance.MainRole.rolebaseinfo;
@@ -97,6 +98,22 @@ namespace Game.Tests
             Until(() => UIFormManager.IsActive<UILobby>());
             Assert.Equal(guest.roleid, AvatarUtility.GetPlayerID());
             Assert.Equal(guest.name, Singleton<PlayerMain>.Instance.MainRole.rolebaseinfo.name);
+
+            // The bound guest signs in by its phone only; the guest button gives a new role, which
+            // can't take the phone that has an account.
+            ZSDK.Instance.ZSDKLogout();
+            UntilLoginScreen();
+            PlayerPrefs.SetString("SYGAMEUserID", guestId);
+            Tap("Anchor_Center/UILogin/OnClickGuest");
+            CloseBox("该游客已绑定手机号，请使用手机号登录");
+            Tap("Anchor_Center/UILogin/OnClickGuest");
+            Until(() => UIFormManager.IsActive<UILobby>());
+            Assert.NotEqual(guest.roleid, AvatarUtility.GetPlayerID());
+            Tap("Anchor_Center/UILobby/btnMe");
+            Tap("Anchor_Center/UIMe/btnBindPhone");
+            Type("Anchor_Center/UIRegister/inPhoneNum", "13900000033");
+            Tap("Anchor_Center/UIRegister/btnGetVail");
+            CloseBox("该手机号已绑定");
 
             ZSDK.Instance.ZSDKLogout();
             UntilLoginScreen();
@@ -150,6 +167,11 @@ namespace Game.Tests
             Until(() => UIFormManager.IsActive<UIMessageBox>());
             Assert.Contains("UIMessageBox/lbTitle \"Tips\"", Screen());
             CloseBox("UIMessageBox/lbContent \"Please enter your account!\"");
+            Tap("Anchor_Center/UILogin/OnClickRegister");
+            Tap("Anchor_Center/UIRegister/btnOK");
+            CloseBox("UIMessageBox/lbContent \"Please enter your phone number\"");
+            Assert.Contains("UIRegister/lbTitle \"Sign up\"", Screen());
+            Assert.Contains("UIRegister/lbGetVail \"Get code\"", Screen());
         }
 
         [Fact]
