@@ -51,7 +51,7 @@ public class PlayerDeskInfo : MonoBehaviour
 		goAllinTips.SetActive(pos != null && pos.isallin);
 		// 别人的手牌：亮过的，或结算时开出的（到下一局为止）
 		RoomMgr mgr = Singleton<RoomMgr>.Instance;
-		if (pos == null || pos.hand1 <= 0 || pos.posid == mgr.PlayerMainIsSitDown()
+		if (pos == null || pos.hand1 + pos.hand2 + pos.hand3 + pos.hand4 <= 0 || pos.posid == mgr.PlayerMainIsSitDown()
 			|| !(mgr.PosIsShowPoker(pos.posid) || mgr.GetCurrentGameStatus() == GameStatus.SETTLEMENT))
 		{
 			ShowOmahaHanderPocker(0, 0, 0, 0, false);

@@ -289,6 +289,12 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 	public void OnCloseUi()
 	{
 		OnClose();
+		// 邀请码登录没取过俱乐部列表：取一次，回来时切换大厅
+		if (!ClubManager.Instance.isAlreadyGetClubData)
+		{
+			ClubManager.Instance.isSwitchUI_GetClubList = true;
+			ClubProtocol.SendGetClubList();
+		}
 		if (!UIFormManager.IsActive<UILobby>())
 		{
 			UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN);
@@ -439,7 +445,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 			{
 				item.mPlayerPocker.SetOmahaPockerInfo(bInHand ? -1 : -2, bInHand ? -1 : -2, bInHand ? -1 : -2, bInHand ? -1 : -2, false, 0f, null);
 			}
-			if (pos != null && pos.hand1 > 0 && Mgr.PosIsShowPoker(posid) && posid != mySeat)
+			if (pos != null && pos.hand1 + pos.hand2 + pos.hand3 + pos.hand4 > 0 && Mgr.PosIsShowPoker(posid) && posid != mySeat)
 			{
 				item.mPlayerInfo.ShowOmahaHanderPocker(pos.hand1, pos.hand2, pos.hand3, pos.hand4, false);
 			}

@@ -902,7 +902,7 @@ namespace GameServer
             return true;
         }
 
-        // Main pot and side pots: amount → the seats that can win it
+        // Main pot and side pots: amount → the seats that can win it (not the part of a bet that nobody matched)
         static List<KeyValuePair<int, List<PosInfo>>> Pots(Table t)
         {
             List<KeyValuePair<int, List<PosInfo>>> pots = new List<KeyValuePair<int, List<PosInfo>>>();
@@ -918,9 +918,16 @@ namespace GameServer
                     pots.Add(new KeyValuePair<int, List<PosInfo>>(amount, can));
                 prev = cap;
             }
-            int rest = t.info.pos.Sum(p => Math.Max(0, p.bet - prev));
-            if (rest > 0 && pots.Count > 0) pots[pots.Count - 1] = new KeyValuePair<int, List<PosInfo>>(pots[pots.Count - 1].Key + rest, pots[pots.Count - 1].Value);
+            int rest = t.info.pos.Sum(p => Math.Max(0, p.bet - prev) - Uncalled(t, p));
+            if (rest != 0 && pots.Count > 0) pots[pots.Count - 1] = new KeyValuePair<int, List<PosInfo>>(pots[pots.Count - 1].Key + rest, pots[pots.Count - 1].Value);
+            pots.RemoveAll(pot => pot.Key == 0);
             return pots;
+        }
+
+        // The part of a bet that no other seat matched is no pot: it goes back to that player
+        static int Uncalled(Table t, PosInfo p)
+        {
+            return InHand(p) ? Math.Max(0, p.bet - t.info.pos.Where(o => o != p).Max(o => o.bet)) : 0;
         }
 
         // The hand's strength by the client's CardUtility: type, then the five cards' ranks in its order
@@ -956,6 +963,8 @@ namespace GameServer
                 for (int i = 0; i < winners.Count; i++)
                     won[winners[i]] += pot.Key / winners.Count + (i < pot.Key % winners.Count ? 1 : 0);
             }
+            foreach (PosInfo p in live)
+                won[p] += Uncalled(t, p);
             BroadcastSettle settle = new BroadcastSettle { hand_num = t.handNum, time = Now };
             foreach (PosInfo p in live)
             {

@@ -130,6 +130,11 @@ namespace Game.Tests
         [Fact]
         public void T1_AnInvitationOpensItsRoomWithSeatsBlindsAndTableStyle()
         {
+            using (Device me = new Device(server.Port, "m8613900000001"))
+            {
+                me.Send(new CreateClub_Req { club_name = "皇家", club_city = 101 });
+                me.Wait<CreateClub_Res>();
+            }
             EnterByInvitation();
 
             string screen = Screen();
@@ -143,6 +148,9 @@ namespace Game.Tests
             }
             Assert.Contains(G + "btnBegin", screen);
             Assert.Equal(CODE, Got<EnterRoom_Req>().Single().invitation_code);
+            // leaving the table, the lobby lists my club
+            Menu("btnLeave");
+            Until(() => Screen().Contains("Anchor_Center/UILobby/uiClub_Have/ClubGrid/100001 \"皇家  1/50\""));
 
             // the app opened again by another host's invitation: its locked room refuses me, I am left in the lobby
             using (Device host = Join("m8613900000002", code: 123414))
@@ -314,10 +322,10 @@ namespace Game.Tests
         public void T6_AHandWithASidePotFromHoleCardsToTheSettlement()
         {
             EnterByInvitation();
-            // A holds aces and 2,000, B kings and 4,000, I queens and 4,000; the board gives no more
+            // A holds aces and 2,000, B kings and 3,600, I queens and 4,000; the board gives no more
             server.StackedCards.AddRange(new[] { 141, 142, 131, 132, 121, 122, 23, 54, 74, 93, 104 });
             using (Device a = Join("m8613900000002", 1))
-            using (Device b = Join("m8613900000003", 2, 4000))
+            using (Device b = Join("m8613900000003", 2, 3600))
             {
                 Tap(G + "PlayerItem0/goSitDown");
                 Type(G + "goAddBet/sdBuyBlind", "0.25");
@@ -348,24 +356,28 @@ namespace Game.Tests
                 Assert.Contains(G + "mCommunityPockers/spPoker4 sprite=poker_93", Screen());
                 Assert.Contains(G + "mPotItem/pot1/lbPlayerBetInDeakNum \"6,000\"", Screen());
                 Assert.Contains(G + "mPotItem/pot2/lbPlayerBetInDeakNum \"1,000\"", Screen());
+                // I go all in with 1,500, B calls all in with 1,100: the 400 nobody matched is no pot
                 Act(b, 2, OperType.Oper_CHECK);
                 UntilMyTurn();
-                MyAction(V + "goCheckOrCall");
-                UntilStatus(GameStatus.GST_River);
-                Act(b, 2, OperType.Oper_CHECK);
-                UntilMyTurn();
-                Assert.Contains(G + "mCommunityPockers/spPoker5 sprite=poker_104", Screen());
-                MyAction(V + "goCheckOrCall");
+                Tap(V + "goRaise");
+                Type(V + "sdSelectRaiseNum", "1");
+                Tap(V + "spAddTo");
+                Act(b, 2, OperType.Oper_ALLIN);
 
-                // aces take the main pot, kings the side pot; their cards are opened
+                // aces take the main pot, kings the side pot, my 400 comes back; their cards are opened
                 UntilStatus(GameStatus.SETTLEMENT);
                 Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/lbWin \"+6,000\""));
                 string screen = Screen();
-                Assert.Contains(G + "PlayerItem2/mPlayerInfo/lbWin \"+1,000\"", screen);
+                Assert.Contains(G + "mCommunityPockers/spPoker5 sprite=poker_104", screen);
+                Assert.Contains(G + "PlayerItem2/mPlayerInfo/lbWin \"+3,200\"", screen);
+                Assert.Contains(ME + "mPlayerInfo/lbWin \"+400\"", screen);
                 Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand1 sprite=poker_141", screen);
                 Assert.Contains(G + "PlayerItem2/mPlayerInfo/spHand2 sprite=poker_132", screen);
                 Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/lbJetton \"6,000\""));
-                Assert.Contains(ME + "mPlayerInfo/lbJetton \"1,500\"", Screen());
+                Assert.Contains(ME + "mPlayerInfo/lbJetton \"400\"", Screen());
+                Tap(G + "spReview");
+                Frames(2);
+                Assert.Contains(G + "mReview/lbTotalBet \"[53bfe2]底池:9,200[-]\"", Screen());
             }
         }
 
@@ -416,16 +428,19 @@ namespace Game.Tests
                 Assert.DoesNotContain(ME + "mPlayerPocker/spEye2", Screen());
                 Assert.Equal(new[] { 1 }, Got<ShowPoker_Req>().Select(r => r.which));
                 server.NextHandDelayMs = 2000;
+                other.Send(new ShowPoker_Req { which = 2, isshow = true });
+                other.Wait<ShowPoker_Res>();
                 MyAction(V + "goFold");
                 UntilStatus(GameStatus.SETTLEMENT);
 
-                // my 7 is shown to the other player once the hand is over; its two aces to me
+                // my 7 is shown to the other player once the hand is over; its second ace alone to me, then both
                 ShowPoker mine = other.Wait<ShowPoker>();
                 Assert.Equal(new[] { 0, 72, 0 }, new[] { mine.pos, mine.value1, mine.value2 });
+                Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142", Screen());
+                Assert.DoesNotContain(G + "PlayerItem1/mPlayerInfo/spHand1", Screen());
                 other.Send(new ShowPoker_Req { which = 1, isshow = true });
-                other.Send(new ShowPoker_Req { which = 2, isshow = true });
-                Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142"));
-                Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand1 sprite=poker_141", Screen());
+                Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/spHand1 sprite=poker_141"));
+                Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142", Screen());
 
                 // the next hand my card is hidden again; shown again, it reaches the other player
                 UntilStatus(GameStatus.GST_Shuffle);
