@@ -436,7 +436,7 @@ namespace Game.Tests
                 // my 7 is shown to the other player once the hand is over; its second ace alone to me, then both
                 ShowPoker mine = other.Wait<ShowPoker>();
                 Assert.Equal(new[] { 0, 72, 0 }, new[] { mine.pos, mine.value1, mine.value2 });
-                Assert.Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142", Screen());
+                Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/spHand2 sprite=poker_142"));
                 Assert.DoesNotContain(G + "PlayerItem1/mPlayerInfo/spHand1", Screen());
                 other.Send(new ShowPoker_Req { which = 1, isshow = true });
                 Until(() => Screen().Contains(G + "PlayerItem1/mPlayerInfo/spHand1 sprite=poker_141"));
