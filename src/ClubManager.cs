@@ -616,7 +616,7 @@ public class ClubManager
                 UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.right_out, UIAnchorType.CENTER, true,null,true);
             // An empty reply switches the lobby to the no-club view.
             curLobbyClubType = clubInfo.Count == 0 ? ClubManager.Lobby_ClubType.Club_None : ClubManager.Lobby_ClubType.Club_Have;
-            UILobby ui = UILobby.FindObjectOfType<UILobby>();
+            UILobby ui = UIFormManager.GetForm<UILobby>();
 
             if (ui)
             { 
@@ -1215,7 +1215,7 @@ public class ClubManager
 
                 if (UIFormManager.IsActive<UIClub>() && ClubUtility.SelectClubID == res.info.club_id)
                 {
-                    UIClub uiClub = UIClub.FindObjectOfType<UIClub>();
+                    UIClub uiClub = UIFormManager.GetForm<UIClub>();
                     if (uiClub)
                     {
                         uiClub.OnKickClubMsg(StringUtility.Localize(30030083, "您被移除了俱乐部！"));
@@ -1236,7 +1236,7 @@ public class ClubManager
                 #region 更新大厅的俱乐部列表
                 if (UIFormManager.IsActive<UILobby>())
                 {
-                    UILobby ui = UILobby.FindObjectOfType<UILobby>();
+                    UILobby ui = UIFormManager.GetForm<UILobby>();
                     if (ui && ui.GetCurrentLobbyChoose() == UILobby.ChooseType.CLUB)
                     {
                         Instance.isSwitchUI_GetClubList = true;

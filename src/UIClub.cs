@@ -36,7 +36,7 @@ public class UIClub : UIForm, ClubManager.Listener, ClubManager.ItemListener
 		SetTarget(ref uiClub_Apply.Target);
 		SetTarget(ref uiClub_Star.Target);
 		// 预制体的层次（占位体没有时补上）：资料页的星级图标在一个只给创始人点的按钮下，
-		// 审批开关有碰撞体，拒绝理由的输入框在拒绝框里，成员行的操作按钮在操作栏里，搜索详情的简介文字可选中复制
+		// 审批开关有碰撞体，拒绝理由的输入框在拒绝框里，成员行的操作按钮在操作栏里，成员列表与搜索结果各在其拖动区里，搜索详情的简介文字可选中复制
 		if (uiClub_Admin.Star.transform.parent.GetComponent<UIButton>() == null)
 		{
 			GameObject starButton = NGUITools.AddChild(uiClub_Admin.gameObject);
@@ -61,6 +61,15 @@ public class UIClub : UIForm, ClubManager.Listener, ClubManager.ItemListener
 				memberRow.goUpDownUs.transform.parent = memberRow.goOperation.transform;	// 成员行、搜索行的升降、踢出在管理模式的操作栏里
 				memberRow.goKickUs.transform.parent = memberRow.goOperation.transform;
 			}
+		}
+		UIClub_Member member = uiClub_Member;
+		if (member.grid.transform.parent != member.Drag.transform)
+		{
+			// 成员列表在 Drag 里，搜索结果和它的行模板在 SearchDrag 里：搜索时只显示结果
+			member.grid.transform.parent = member.Drag.transform;
+			member.panel.transform.parent = member.Drag.transform;
+			member.SearchPanel.transform.parent = member.SearchDrag.transform;
+			member.SearchInfo.transform.parent = member.SearchDrag.transform;
 		}
 		if (uiClub_SearchInfo.SelectLabel.GetComponent<UILabel>() == null)
 		{

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// A screen opened through UIFormManager. _OnShow runs each time it is shown and _OnHide each
 /// time it is hidden; a form with isDestroy set is destroyed when hidden instead of kept. A
-/// full-screen form shows the forms it covered (m_coveredForms) again when it is hidden.
+/// full-screen form shows the forms it covered (m_coveredForms) again when it is hidden; a covered
+/// form still counts as shown.
 /// </summary>
 public class UIForm : MonoBehaviour
 {
@@ -26,6 +27,7 @@ public class UIForm : MonoBehaviour
 
 	private bool m_bShowed = false;
 	internal List<UIForm> m_coveredForms = new List<UIForm>();	// 全屏显示时藏起的下层界面
+	internal bool m_bCovered = false;	// 被全屏界面藏起的仍算显示着
 
 	public virtual bool isBlockRoleController
 	{
@@ -34,7 +36,7 @@ public class UIForm : MonoBehaviour
 
 	public bool IsShowed()
 	{
-		return m_bShowed && this != null && gameObject.activeInHierarchy;
+		return m_bShowed && this != null && (gameObject.activeInHierarchy || m_bCovered);
 	}
 
 	public void Show()
@@ -52,6 +54,7 @@ public class UIForm : MonoBehaviour
 		_OnHide();
 		foreach (UIForm covered in m_coveredForms)
 		{
+			covered.m_bCovered = false;
 			if (covered != null && covered.m_bShowed)
 			{
 				covered.gameObject.SetActive(true);

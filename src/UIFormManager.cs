@@ -57,10 +57,11 @@ public class UIFormManager : Singleton<UIFormManager>
 	{
 		foreach (UIForm form in forms.Values)
 		{
-			if (form != null && form != top && form.IsShowed() && form.transform.parent == top.transform.parent
+			if (form != null && form != top && form.IsShowed() && !form.m_bCovered && form.transform.parent == top.transform.parent
 				&& form.transform.GetSiblingIndex() < top.transform.GetSiblingIndex())
 			{
 				form.gameObject.SetActive(false);
+				form.m_bCovered = true;
 				top.m_coveredForms.Add(form);
 			}
 		}

@@ -51,8 +51,11 @@ public class UILobby : UIForm, ClubManager.Listener
 
 	public void _ReShowLobbyUI(ChooseType type)
 	{
-		// 俱乐部的各页叠在大厅上，回到大厅时关掉
+		// 俱乐部的各页叠在大厅上，回到大厅时关掉（荣誉详情藏起的大厅随之显示）
 		UIFormManager.CloseForm<UIClub>();
+		UIFormManager.CloseForm<UIHonor>();
+		UIFormManager.CloseForm<UIHonorDetails>();
+		UIFormManager.CloseForm<UIDismissClub>();
 		m_CurChoose = type;
 		uiFind.gameObject.SetActive(type == ChooseType.FIND);
 		if (type == ChooseType.FIND)

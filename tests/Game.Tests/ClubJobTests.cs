@@ -493,13 +493,19 @@ namespace Game.Tests
             UntilMatches("grid/0000/ul_Hands \"120\"[\\s\\S]*grid/0001/ul_Hands \"50\"[\\s\\S]*grid/0002/ul_Hands \"10\"");
             Tap(Club + "uiClub_Member/OnClickHandsSort");
             UntilMatches("grid/0000/ul_Hands \"10\"[\\s\\S]*grid/0002/ul_Hands \"120\"");
+            Assert.DoesNotContain("uiClub_Member/SearchInfo", Screen());   // no search row before a search
 
             Type(Club + "uiClub_Member/uin_Search", b.RoleId.ToString());
             Frames(3);
             string screen = Screen();
-            Assert.Contains("uiClub_Member/SearchPanel/0000/ul_Name \"" + Name(b.RoleId) + "\"", screen);
+            Assert.DoesNotContain("uiClub_Member/Drag", screen);   // the results only
+            Assert.Contains("uiClub_Member/SearchDrag/SearchPanel/0000/ul_Name \"" + Name(b.RoleId) + "\"", screen);
             Assert.DoesNotContain("SearchPanel/0001", screen);
             Assert.DoesNotMatch("SearchPanel/0000/(goOperation/)?go(Kick|UpDown)Us", screen);    // admin buttons only in 管理
+            Type(Club + "uiClub_Member/uin_Search", "");
+            Frames(3);
+            Assert.Contains("uiClub_Member/Drag/grid/0002/ul_Hands \"120\"", Screen());
+            Assert.DoesNotContain("uiClub_Member/SearchDrag", Screen());
             a.Dispose();
             b.Dispose();
         }
@@ -512,26 +518,29 @@ namespace Game.Tests
             Device b = Phone("13900000003");
             Join(a, clubId);
             Join(b, clubId);
+            int theirs = Found(b, "Theirs", approval: false);
+            using (Device me = Phone(Me)) Join(me, theirs);
             LoginAs(Me);
+            Until(() => ClubManager.Instance.GetClubMemberList(theirs) != null);    // its members drawn before mine
             OpenInfo(clubId);
             Tap(Club + "uiClub_Admin/btnGoMember");
             UntilShows("uiClub_Member/ul_Num \"(3/50)\"");
             Tap(Club + "uiClub_Member/btnAdmin");
             UntilShows("uiClub_Member/ul_Admin \"完成\"");
-            string row = Club + "uiClub_Member/grid/000" + RowOf(a.RoleId) + "/";
+            string row = Club + "uiClub_Member/Drag/grid/000" + RowOf(a.RoleId) + "/";
             Assert.Contains(row + "goOperation/goKickUs", Screen());
 
             Tap(row + "btnUp_Down");
             Assert.Equal(0, a.Wait<AdvancementClubMem>().type);
             UntilShows(row.Substring("Anchor_Center/".Length) + "goAdminTag sprite=administrator");
             // One admin at one star.
-            Tap(Club + "uiClub_Member/grid/000" + RowOf(b.RoleId) + "/btnUp_Down");
+            Tap(Club + "uiClub_Member/Drag/grid/000" + RowOf(b.RoleId) + "/btnUp_Down");
             CloseBox("当前俱乐部等级最大拥有1位管理员");
             // The admin kicks b: my open page follows.
             a.Send(new KickCLub_Req { club_id = clubId, role_id = b.RoleId });
             UntilShows("uiClub_Member/ul_Num \"(2/50)\"");
             Tap(Club + "uiClub_Member/btnAdmin");
-            row = Club + "uiClub_Member/grid/000" + RowOf(a.RoleId) + "/";
+            row = Club + "uiClub_Member/Drag/grid/000" + RowOf(a.RoleId) + "/";
             Tap(row + "btnUp_Down");
             Assert.Equal(1, a.Wait<AdvancementClubMem>().type);
 
@@ -544,6 +553,25 @@ namespace Game.Tests
             Tap(Club + "uiClub_Member/btnAdmin");   // on and off: every row walked is a member's
             Tap(Club + "uiClub_Member/btnAdmin");
             Assert.DoesNotContain("Exception", console.ToString());
+
+            // A member of b's club: b's card shows no promote or kick; kicked while the honor details cover the club.
+            Back(Club + "uiClub_Member/btnBack");
+            Back(Club + "uiClub_Admin/btnBack");
+            Back(Club + "uiClub_Chat/btnBack");
+            OpenInfo(theirs);
+            Tap(Club + "uiClub_Admin/btnGoMember");
+            Tap(Club + "uiClub_Member/Drag/grid/000" + RowOf(b.RoleId) + "/btnMemberInfo");
+            UntilShows("UIMember_info/ul_MemberName \"" + Name(b.RoleId) + "\"");
+            Assert.DoesNotMatch("UIMember_info/(goAdmin/|goKickMem/)?go(Up_Down|Kick)\\b", Screen());
+            Back("Anchor_Center/UIMember_info/btnBack");
+            Back(Club + "uiClub_Member/btnBack");
+            Back(Club + "uiClub_Admin/btnHonor");
+            UntilShows("uiHonorList/grid/0000/ul_HonorNum");
+            Tap("Anchor_Center/UIHonor/uiHonorList/grid/0000/BtnHonorDetails");
+            b.Send(new KickCLub_Req { club_id = theirs, role_id = MyId });
+            CloseBox("您被移除了俱乐部！");
+            UntilScreen(s => !s.Contains("ClubGrid/" + theirs) && s.Contains(Lobby + "uiClub_Have/ClubGrid/" + clubId), "the lobby without b's club");
+            Assert.DoesNotContain("UIHonor", Screen());
             a.Dispose();
             b.Dispose();
         }
@@ -590,6 +618,7 @@ namespace Game.Tests
             Tap("Anchor_Center/UIDismissClub/BtnDismiss");
 
             UntilShows(Lobby + "uiClub_None");
+            Assert.DoesNotContain("UIDismissClub", Screen());
             BroadcastMemChange dismissed = Next<BroadcastMemChange>(member, c => c.type == MemChangeType.founder_dismiss);
             Assert.Equal(mine, dismissed.info.club_id);
             founder.Dispose();
@@ -717,8 +746,9 @@ namespace Game.Tests
 
             Tap("Anchor_Center/UIHonor/uiHonorList/grid/0000/BtnHonorDetails");
             UntilShows("UIHonorDetails/ul_CurHonor \"6\"");
+            Assert.DoesNotMatch("ui_CorrectNum|goEllipsisTtem", Screen());     // no correction yet
             Tap("Anchor_Center/UIHonorDetails/OpenCorrect");
-            Type("Anchor_Center/UIHonorDetails/ui_CorrectNum", "2");
+            Type("Anchor_Center/UIHonorDetails/goCorrect/ui_CorrectNum", "2");
             Tap("Anchor_Center/UIHonorDetails/BtnModifyOk");
             UntilShows("UIHonorDetails/ul_CurHonor \"4\"");
             Assert.Equal(-2, LastSent<ModifyClubRoleAchievement_Req>().modifys);

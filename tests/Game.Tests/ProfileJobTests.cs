@@ -59,13 +59,13 @@ namespace Game.Tests
             Tap("Anchor_Center/UIClub/uiClub_Chat/btnInfo");
             Until(() => Screen().Contains("uiClub_Admin/ClubName"));
             Tap("Anchor_Center/UIClub/uiClub_Admin/btnGoMember");
-            Until(() => Screen().Contains("uiClub_Member/grid/0001/ul_Name"));
+            Until(() => Screen().Contains("uiClub_Member/Drag/grid/0001/ul_Name"));
         }
 
         // The member card of the member list's row (0 the founder).
         void OpenCard(int row)
         {
-            Tap("Anchor_Center/UIClub/uiClub_Member/grid/000" + row + "/btnMemberInfo");
+            Tap("Anchor_Center/UIClub/uiClub_Member/Drag/grid/000" + row + "/btnMemberInfo");
             Until(() => UIFormManager.IsActive<UIMember_info>());
         }
 
