@@ -1141,7 +1141,7 @@ public class ClubManager
             }
             if (UIFormManager.IsActive<UIClub>() && ClubUtility.SelectClubID == res.info.club_id)
             {
-                UIClub uiClub = UIClub.FindObjectOfType<UIClub>();
+                UIClub uiClub = UIFormManager.GetForm<UIClub>();
                 if (uiClub)
                 {
                     uiClub.OnKickClubMsg(StringUtility.Localize(30030082, "俱乐部创始人解散了该俱乐部！"));
@@ -1180,7 +1180,7 @@ public class ClubManager
             #region 更新大厅的俱乐部列表
             if (UIFormManager.IsActive<UILobby>())
             {
-                UILobby ui = UILobby.FindObjectOfType<UILobby>();
+                UILobby ui = UIFormManager.GetForm<UILobby>();
                 if (ui && ui.GetCurrentLobbyChoose() == UILobby.ChooseType.CLUB)
                 {
                     Instance.isSwitchUI_GetClubList = true;

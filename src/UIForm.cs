@@ -54,10 +54,13 @@ public class UIForm : MonoBehaviour
 		_OnHide();
 		foreach (UIForm covered in m_coveredForms)
 		{
-			covered.m_bCovered = false;
-			if (covered != null && covered.m_bShowed)
+			if (covered != null)
 			{
-				covered.gameObject.SetActive(true);
+				covered.m_bCovered = false;
+				if (covered.m_bShowed)
+				{
+					covered.gameObject.SetActive(true);
+				}
 			}
 		}
 		m_coveredForms.Clear();
