@@ -33,6 +33,16 @@ public class PlayerDeskInfo : MonoBehaviour
 	private float m_fEndTime;
 	private int m_iDeuceSevenNum;
 
+	// 预制体的层次（占位体没有时补上）：倒计时的数字在倒计时里，下注数在桌上的下注里，随之隐藏
+	void Awake()
+	{
+		if (lbTimer.transform.parent != goTimer.transform)
+		{
+			lbTimer.transform.parent = goTimer.transform;
+			lbBet.transform.parent = goBet.transform;
+		}
+	}
+
 	// 按座位和玩家刷新
 	public void SetInfo(PosInfo pos, RoleInfoInRoom role)
 	{

@@ -250,6 +250,7 @@ namespace Game.Tests
         {
             server.NextHandDelayMs = 200;
             StartAgainstTheBot();
+            Assert.DoesNotMatch("PlayerItem3/mPlayerInfo/(goTimer/)?lbTimer", Screen());   // the bot, not acting, shows no countdown
             // upright, small blind: the quick button raises to two big blinds
             Assert.Contains(V + "lbBtnAdd1 \"2倍\n大盲\"", Screen());
             Tap(V + "btn1");
