@@ -902,25 +902,25 @@ namespace GameServer
             return true;
         }
 
-        // Main pot and side pots: amount → the seats that can win it (not the part of a bet that nobody matched)
+        // Main pot and side pots: amount → the seats that can win it, of the bets as far as they were matched
         static List<KeyValuePair<int, List<PosInfo>>> Pots(Table t)
         {
             List<KeyValuePair<int, List<PosInfo>>> pots = new List<KeyValuePair<int, List<PosInfo>>>();
             List<PosInfo> live = t.info.pos.FindAll(InHand);
+            Dictionary<PosInfo, int> bet = t.info.pos.ToDictionary(p => p, p => p.bet - Uncalled(t, p));
             int prev = 0;
-            foreach (int cap in live.Select(p => p.bet).Distinct().OrderBy(b => b))
+            foreach (int cap in live.Select(p => bet[p]).Distinct().OrderBy(b => b))
             {
-                int amount = t.info.pos.Sum(p => Math.Min(p.bet, cap) - Math.Min(p.bet, prev));
-                List<PosInfo> can = live.FindAll(p => p.bet >= cap);
+                int amount = t.info.pos.Sum(p => Math.Min(bet[p], cap) - Math.Min(bet[p], prev));
+                List<PosInfo> can = live.FindAll(p => bet[p] >= cap);
                 if (pots.Count > 0 && pots[pots.Count - 1].Value.Count == can.Count)
                     pots[pots.Count - 1] = new KeyValuePair<int, List<PosInfo>>(pots[pots.Count - 1].Key + amount, can);
                 else if (amount > 0)
                     pots.Add(new KeyValuePair<int, List<PosInfo>>(amount, can));
                 prev = cap;
             }
-            int rest = t.info.pos.Sum(p => Math.Max(0, p.bet - prev) - Uncalled(t, p));
-            if (rest != 0 && pots.Count > 0) pots[pots.Count - 1] = new KeyValuePair<int, List<PosInfo>>(pots[pots.Count - 1].Key + rest, pots[pots.Count - 1].Value);
-            pots.RemoveAll(pot => pot.Key == 0);
+            int rest = t.info.pos.Sum(p => Math.Max(0, bet[p] - prev));
+            if (rest > 0 && pots.Count > 0) pots[pots.Count - 1] = new KeyValuePair<int, List<PosInfo>>(pots[pots.Count - 1].Key + rest, pots[pots.Count - 1].Value);
             return pots;
         }
 
