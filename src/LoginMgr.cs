@@ -57,6 +57,7 @@ public class LoginMgr
 			// 邀请码进入房间，EnterRoom_Res 之后在大厅上打开牌桌；进不去则留在大厅
 			Singleton<RoomMgr>.Instance.SendEnterRoom(iTempInvitationCode);
 		}
+		ClubManager.Instance.curLobbyClubType = ClubManager.Instance.GetClubList().Count == 0 ? ClubManager.Lobby_ClubType.Club_None : ClubManager.Lobby_ClubType.Club_Have;
 		if (!UIFormManager.IsActive<UIGame>())
 			UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.right_out, UIAnchorType.CENTER, true, null, true);
 	}

@@ -293,6 +293,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		if (!ClubManager.Instance.isAlreadyGetClubData)
 		{
 			ClubManager.Instance.isSwitchUI_GetClubList = true;
+			ClubManager.Instance.isLoginIn_GetClubList = true;
 			ClubProtocol.SendGetClubList();
 		}
 		if (!UIFormManager.IsActive<UILobby>())

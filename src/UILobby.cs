@@ -56,6 +56,8 @@ public class UILobby : UIForm, ClubManager.Listener
 		UIFormManager.CloseForm<UIHonor>();
 		UIFormManager.CloseForm<UIHonorDetails>();
 		UIFormManager.CloseForm<UIDismissClub>();
+		UIFormManager.CloseForm<UIMember_info>();
+		UIFormManager.CloseForm<UIHonorRule>();
 		m_CurChoose = type;
 		uiFind.gameObject.SetActive(type == ChooseType.FIND);
 		if (type == ChooseType.FIND)

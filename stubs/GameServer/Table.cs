@@ -950,9 +950,9 @@ namespace GameServer
             List<PosInfo> live = r.pos.FindAll(InHand);
             bool showdown = live.Count > 1;
             Dictionary<PosInfo, int> won = live.ToDictionary(p => p, p => 0);
-            int total = r.pos.Sum(p => p.bet);
-            t.maxPot = Math.Max(t.maxPot, total);
-            foreach (KeyValuePair<int, List<PosInfo>> pot in Pots(t))
+            List<KeyValuePair<int, List<PosInfo>>> pots = Pots(t);
+            t.maxPot = Math.Max(t.maxPot, pots.Sum(pot => pot.Key));
+            foreach (KeyValuePair<int, List<PosInfo>> pot in pots)
             {
                 List<PosInfo> winners = pot.Value;
                 if (showdown)

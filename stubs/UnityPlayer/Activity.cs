@@ -1,10 +1,10 @@
 // Stand-in for the Android activity that holds the platform SDK: ZSDK calls ZSDKPlatformRequest
 // with a JSON request, and the answer comes back as Java's UnitySendMessage to ZSDK's
 // ZSDKPlatformCallBack in the next frame. Sign-in of any phone number (uid from the number, a new
-// token), guest and Facebook sign-in (a new id each; a guest bound to a phone signs in by the phone),
-// verification codes (printed to the console; a phone that has an account is not bound or registered
-// again), share (accepted). Pay always answers unpaid; only a test's own call may set it to paid.
-// The accounts (passwords, and the guest account a phone was bound to) are kept in the data
+// token), guest sign-in (a new id each; a guest bound to a phone signs in by the phone), Facebook
+// sign-in (one id a device, kept), verification codes (printed to the console, spent by the call they
+// confirm; a phone that has an account is not bound or registered again), share (accepted). Pay always answers unpaid; only a test's own call may set it to paid.
+// The accounts (passwords, the guest account a phone was bound to, the Facebook id) are kept in the data
 // folder's sdk-accounts.json, as the SDK's server keeps them between starts.
 using System;
 using System.Collections.Generic;
@@ -22,6 +22,7 @@ namespace UnityPlayer
         readonly System.Random random = new System.Random();
         readonly TextWriter console;
         string signedIn;    // uid of the account signed in now
+        string facebook;    // this device's Facebook id, made at its first Facebook sign-in
 
         /// <summary>Whether an order is paid; false unless a test sets it.</summary>
         public bool PayAnswersPaid;
@@ -36,11 +37,19 @@ namespace UnityPlayer
             Dictionary<string, object> saved = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(AccountsFile));
             foreach (KeyValuePair<string, object> p in (Dictionary<string, object>)saved["passwords"]) passwords[p.Key] = p.Value.ToString();
             foreach (KeyValuePair<string, object> p in (Dictionary<string, object>)saved["bound"]) bound[p.Key] = p.Value.ToString();
+            facebook = saved.ContainsKey("facebook") ? saved["facebook"].ToString() : null;
         }
 
         static string AccountsFile
         {
             get { return Path.Combine(Application.persistentDataPath, "sdk-accounts.json"); }
+        }
+
+        void Save()
+        {
+            Dictionary<string, object> saved = new Dictionary<string, object> { { "passwords", passwords }, { "bound", bound } };
+            if (facebook != null) saved["facebook"] = facebook;
+            File.WriteAllText(AccountsFile, Json.Serialize(saved));
         }
 
         /// <summary>Makes this the activity that the game's AndroidJavaClass finds.</summary>
@@ -127,7 +136,12 @@ namespace UnityPlayer
                     }
                     return Login("vlogin", phone.Length > 0 ? phone : NewId("guest"));
                 case "sFacebookLogin":
-                    return Login("facebook_login", NewId("fb"));
+                    if (facebook == null)
+                    {
+                        facebook = NewId("fb");
+                        Save();
+                    }
+                    return Login("facebook_login", facebook);
                 case "getNewToken":
                     {
                         Dictionary<string, object> res = Reply("sGetNewTokenCall", SDKConstValue.z_succ);
@@ -165,7 +179,8 @@ namespace UnityPlayer
                         return Reply(uri + "Call", SDKConstValue.z_bind_by_other);
                     passwords[phone] = Str(req, "password");
                     if (uri == "sVisAccount") bound[phone] = signedIn;
-                    File.WriteAllText(AccountsFile, Json.Serialize(new Dictionary<string, object> { { "passwords", passwords }, { "bound", bound } }));
+                    codes.Remove(phone);
+                    Save();
                     // ZSDK's register callback reads z_login_info_faild as registered.
                     return Reply(uri + "Call", uri == "sRregisterByMobileNums" ? SDKConstValue.z_login_info_faild : SDKConstValue.z_succ);
                 case "sExitClubVaildNums":

@@ -554,7 +554,7 @@ namespace Game.Tests
             Tap(Club + "uiClub_Member/btnAdmin");
             Assert.DoesNotContain("Exception", console.ToString());
 
-            // A member of b's club: b's card shows no promote or kick; kicked while the honor details cover the club.
+            // A member of b's club: b's card shows no promote or kick; kicked while the card is open.
             Back(Club + "uiClub_Member/btnBack");
             Back(Club + "uiClub_Admin/btnBack");
             Back(Club + "uiClub_Chat/btnBack");
@@ -563,15 +563,12 @@ namespace Game.Tests
             Tap(Club + "uiClub_Member/Drag/grid/000" + RowOf(b.RoleId) + "/btnMemberInfo");
             UntilShows("UIMember_info/ul_MemberName \"" + Name(b.RoleId) + "\"");
             Assert.DoesNotMatch("UIMember_info/(goAdmin/|goKickMem/)?go(Up_Down|Kick)\\b", Screen());
-            Back("Anchor_Center/UIMember_info/btnBack");
-            Back(Club + "uiClub_Member/btnBack");
-            Back(Club + "uiClub_Admin/btnHonor");
-            UntilShows("uiHonorList/grid/0000/ul_HonorNum");
-            Tap("Anchor_Center/UIHonor/uiHonorList/grid/0000/BtnHonorDetails");
             b.Send(new KickCLub_Req { club_id = theirs, role_id = MyId });
+            UntilShows(Box + "lbContent \"您被移除了俱乐部！\"");
+            Tap(Box + "btnOK");     // the club's box, then the card's
             CloseBox("您被移除了俱乐部！");
             UntilScreen(s => !s.Contains("ClubGrid/" + theirs) && s.Contains(Lobby + "uiClub_Have/ClubGrid/" + clubId), "the lobby without b's club");
-            Assert.DoesNotContain("UIHonor", Screen());
+            Assert.DoesNotContain("UIMember_info", Screen());
             a.Dispose();
             b.Dispose();
         }
@@ -589,10 +586,13 @@ namespace Game.Tests
         {
             Device founder = Phone("13900000002");
             int theirs = Found(founder, "Theirs", approval: false);
+            Device otherFounder = Phone("13900000004");
+            int other = Found(otherFounder, "Other", approval: false);
             int mine;
             using (Device me = Phone(Me))
             {
                 Join(me, theirs);
+                Join(me, other);
                 mine = Found(me, "Mine", approval: false);
             }
             Device member = Phone("13900000003");
@@ -617,11 +617,23 @@ namespace Game.Tests
             Type("Anchor_Center/UIDismissClub/in_VerificationCode", code);
             Tap("Anchor_Center/UIDismissClub/BtnDismiss");
 
-            UntilShows(Lobby + "uiClub_None");
+            UntilScreen(s => !s.Contains("ClubGrid/" + mine) && s.Contains("ClubGrid/" + other), "the lobby without my club");
             Assert.DoesNotContain("UIDismissClub", Screen());
             BroadcastMemChange dismissed = Next<BroadcastMemChange>(member, c => c.type == MemChangeType.founder_dismiss);
             Assert.Equal(mine, dismissed.info.club_id);
+
+            // The other club is dismissed while I read its honor rules, over the honor board and the club.
+            OpenInfo(other);
+            Tap(Club + "uiClub_Admin/btnHonor");
+            Until(() => UIFormManager.IsActive<UIHonor>());
+            Tap("Anchor_Center/UIHonor/OnClickRule");
+            UntilShows("UIHonorRule/ui_Introduce");
+            otherFounder.Send(new ExitClub_Req { club_id = other, type = (int)ExitClubResult.EXIT_CLUB_DISS });
+            CloseBox("俱乐部创始人解散了该俱乐部！");
+            UntilShows(Lobby + "uiClub_None");
+            Assert.DoesNotContain("UIHonor", Screen());
             founder.Dispose();
+            otherFounder.Dispose();
             member.Dispose();
         }
 

@@ -119,8 +119,15 @@ namespace Game.Tests
             UntilLoginScreen();
             Tap("Anchor_Center/UILogin/OnClickFacebook");
             Until(() => UIFormManager.IsActive<UILobby>());
-            Assert.StartsWith("fb", server.Received.Last(p => p.Name == "Login_Req").GetMessage<Login_Req>().uid);
+            string fb = server.Received.Last(p => p.Name == "Login_Req").GetMessage<Login_Req>().uid;
+            Assert.StartsWith("fb", fb);
             Assert.Equal(LoginType.LOGIN_ZSDK_FACEBOOK, PlayerPrefs.GetInt("SYisAduoLogin"));
+            // The next start signs in to the same Facebook account.
+            Restart();
+            Until(() => UIFormManager.IsActive<UIBroadcast>());
+            Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+            Until(() => UIFormManager.IsActive<UILobby>());
+            Assert.Equal(fb, server.Received.Last(p => p.Name == "Login_Req").GetMessage<Login_Req>().uid);
         }
 
         [Fact]
@@ -177,23 +184,28 @@ namespace Game.Tests
         [Fact]
         public void L6_AutoLoginRelogsAfterALostConnectionAndIsLoggedOutByASecondLogin()
         {
+            using (Device d = new Device(server.Port, "m8613900000006"))
+                d.Send(new CreateClub_Req { club_name = "Aces", club_city = 101 });
             PlayerPrefs.SetInt("SYisAduoLogin", LoginType.LOGIN_ZSDK);
             PlayerPrefs.SetString("SYUserID", "13900000006");
             PlayerPrefs.SetString("SYUserPassword", "pw");
             Until(() => UIFormManager.IsActive<UIBroadcast>());
             Tap("Anchor_Center_Up/UIBroadCast/btnClose");
             Until(() => UIFormManager.IsActive<UILobby>());
-            Assert.Equal(1, Sent<Login_Req>());
+            Assert.Equal(2, Sent<Login_Req>());     // the club's founding device's and mine
 
             // The old token no longer logs in: 401005, a new token from the SDK, then the login.
             server.DropConnections(true);
             CloseBox("与服务器的连接已断开");
-            Until(() => Sent<Login_Req>() == 3 && UIFormManager.IsActive<UILobby>() && !LoginMgr.isReLogin);
+            Until(() => Sent<Login_Req>() == 4 && UIFormManager.IsActive<UILobby>() && !LoginMgr.isReLogin);
             Assert.Contains("getNewToken", UnityPlayer.Player.Activity.Requests.Select(r => r["uri"]));
 
             using (new Device(server.Port, "m8613900000006"))
                 Until(() => UIFormManager.IsActive<UILogin>() && Screen().Contains("401007"));
             Assert.False(Singleton<NetworkManager>.Instance.IsConnected);
+            // Another account, with no club, logs in here: the lobby shows no club.
+            LoginAs("13900000016");
+            Until(() => Screen().Contains("Anchor_Center/UILobby/uiClub_None"));
         }
 
         [Fact]
@@ -212,6 +224,14 @@ namespace Game.Tests
             Type("Anchor_Center/UIRegister/inVailNum", code);
             Tap("Anchor_Center/UIRegister/btnOK");
             CloseBox("注册成功");
+            // The code is spent: a second register with it is refused.
+            Tap("Anchor_Center/UILogin/OnClickRegister");
+            Type("Anchor_Center/UIRegister/inPhoneNum", "13900000007");
+            Type("Anchor_Center/UIRegister/inVailNum", code);
+            Type("Anchor_Center/UIRegister/inPassword", "second");
+            Tap("Anchor_Center/UIRegister/btnOK");
+            CloseBox("短信验证码错误");
+            Tap("Anchor_Center/UIRegister/btnClose");
 
             Type("Anchor_Center/UILogin/edUserName", "13900000007");
             Type("Anchor_Center/UILogin/edPassword", "wrong");

@@ -134,6 +134,10 @@ namespace Game.Tests
             {
                 me.Send(new CreateClub_Req { club_name = "皇家", club_city = 101 });
                 me.Wait<CreateClub_Res>();
+                // its sound switch saved off on this device
+                string dir = UnityPlatformUtils.GetPersistPath() + "Club/" + me.RoleId;
+                System.IO.Directory.CreateDirectory(dir);
+                System.IO.File.WriteAllText(dir + "/ClubMsgSwitch.txt", "100001^0\n");
             }
             EnterByInvitation();
 
@@ -151,6 +155,7 @@ namespace Game.Tests
             // leaving the table, the lobby lists my club
             Menu("btnLeave");
             Until(() => Screen().Contains("Anchor_Center/UILobby/uiClub_Have/ClubGrid/100001 \"皇家  1/50\""));
+            Assert.Equal(0, ClubManager.Instance.Club_MsgSwitch[100001]);
 
             // the app opened again by another host's invitation: its locked room refuses me, I am left in the lobby
             using (Device host = Join("m8613900000002", code: 123414))
@@ -379,6 +384,13 @@ namespace Game.Tests
                 Tap(G + "spReview");
                 Frames(2);
                 Assert.Contains(G + "mReview/lbTotalBet \"[53bfe2]底池:9,200[-]\"", Screen());
+
+                // dismissed: the game's largest pot is the hand's pots, without my 400
+                Menu("btnDismiss");
+                Tap(MessageBoxOk);
+                Until(() => UIFormManager.IsActive<UILobby>() && Screen().Contains("时间到，牌局结束."));
+                Tap(MessageBoxOk);
+                Until(() => Screen().Contains("Anchor_Center/UIStatistics/lbMaxPOT \"9,200\""));
             }
         }
 
