@@ -8,6 +8,7 @@ using CfgDef;
 public static class CardUtility
 {
 	static readonly string[] TYPE_NAMES = { "高牌", "一对", "两对", "三条", "顺子", "同花", "葫芦", "四条", "同花顺", "皇家同花顺" };
+	const int TEXT_TYPE = 20000060;	// 牌型名的语言表 id：TEXT_TYPE + 牌型
 
 	// 牌面的 sprite 名
 	public static string GetPokerSpriteName(int card)
@@ -65,7 +66,8 @@ public static class CardUtility
 		}
 
 		CardTypeTips tips = new CardTypeTips();
-		tips.m_strTypeName = TYPE_NAMES[(int)(bestScore >> 20)];
+		int type = (int)(bestScore >> 20);
+		tips.m_strTypeName = StringUtility.Localize(TEXT_TYPE + type, TYPE_NAMES[type]);
 		foreach (int card in best)
 		{
 			tips.m_lstChooseCard.Add(new Poker((card % 10).ToString(), card / 10));

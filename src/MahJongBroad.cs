@@ -42,7 +42,7 @@ public class MahJongBroad : MonoBehaviour
 				case RESULT_TYPE.TIE: tie++; break;
 			}
 		}
-		lbRecent.text = string.Format("{0}\n庄 {1}  闲 {2}  和 {3}", ToRoad(lstData, lstData.Count), banker, player, tie);
+		lbRecent.text = string.Format(StringUtility.Localize(20000364, "{0}\n庄 {1}  闲 {2}  和 {3}"), ToRoad(lstData, lstData.Count), banker, player, tie);
 	}
 
 	// 最新的在左：庄、闲、和
@@ -53,9 +53,9 @@ public class MahJongBroad : MonoBehaviour
 		{
 			switch (lstData[i].GetLotteryType())
 			{
-				case RESULT_TYPE.BANKER_WIN: sb.Append("庄"); break;
-				case RESULT_TYPE.PLAYER_WIN: sb.Append("闲"); break;
-				default: sb.Append("和"); break;
+				case RESULT_TYPE.BANKER_WIN: sb.Append(StringUtility.Localize(20000365, "庄")); break;
+				case RESULT_TYPE.PLAYER_WIN: sb.Append(StringUtility.Localize(20000366, "闲")); break;
+				default: sb.Append(StringUtility.Localize(20000367, "和")); break;
 			}
 		}
 		return sb.ToString();

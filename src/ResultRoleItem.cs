@@ -31,7 +31,7 @@ public class ResultRoleItem : MonoBehaviour
 
 	public void SetInsuranceInfo(int iScore)
 	{
-		Draw(string.Empty, "保险", string.Empty, string.Empty, iScore);
+		Draw(string.Empty, StringUtility.Localize(20000265, "保险"), string.Empty, string.Empty, iScore);
 	}
 
 	public void SetJackPotInfo(int iJackPot)

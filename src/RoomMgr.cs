@@ -539,7 +539,7 @@ public class RoomMgr : Singleton<RoomMgr>
 		role.ban = ban;
 		if (role == mMainRoleInfoInRoom && (ban & 1) > 0)
 		{
-			HUDInfo.ShowErrorMsg("您已被房主请出房间");
+			HUDInfo.ShowErrorMsg(StringUtility.Localize(20000105, "您已被房主请出房间"));
 		}
 		Notify(l => l.OnRushBlackList((ban & 1) > 0 ? 1 : 0, role, isNote));
 		if (role == mMainRoleInfoInRoom)
@@ -870,7 +870,7 @@ public class RoomMgr : Singleton<RoomMgr>
 	{
 		if (IsCurRoom(roomIdx))
 		{
-			HUDInfo.ShowErrorMsg("保险购买中");
+			HUDInfo.ShowErrorMsg(StringUtility.Localize(20000259, "保险购买中"));
 		}
 	}
 

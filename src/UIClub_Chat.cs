@@ -129,7 +129,7 @@ public class UIClub_Chat : MonoBehaviour
 		}
 		RoleInfoInClub role = ClubManager.Instance.GetClubMember(msg.club_id, msg.role_id);
 		string name = role != null ? role.role_name : msg.role_id.ToString();
-		return name + ": " + (msg.type == 1 ? "[语音]" : msg.msg);
+		return name + ": " + (msg.type == 1 ? StringUtility.Localize(20000286, "[语音]") : msg.msg);
 	}
 
 	private void OnClickSend(GameObject go)

@@ -421,7 +421,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 
 	public void TipsNotStart()
 	{
-		lbBtnBegin.text = "等待房主开始游戏";
+		lbBtnBegin.text = StringUtility.Localize(20000047, "等待房主开始游戏");
 	}
 
 	// 每个座位的玩家、筹码、下注、手牌

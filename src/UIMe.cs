@@ -71,21 +71,21 @@ public class UIMe : UIForm
 		{
 			case ClubNoticeType.ntc_type_join_club:
 				// ClubManager.OnApplyClub：0 已是成员（301004），1 已加入；服务器的拒绝为其他值
-				text = msg.result == 1 ? string.Format("你已加入俱乐部{0}", msg.club_name)
-					: msg.result == 0 ? string.Format("你已经是俱乐部{0}的成员", msg.club_name) : string.Format("加入俱乐部{0}的申请被拒绝", msg.club_name);
+				text = msg.result == 1 ? string.Format(StringUtility.Localize(30030112, "你已加入俱乐部{0}"), msg.club_name)
+					: msg.result == 0 ? string.Format(StringUtility.Localize(30030113, "你已经是俱乐部{0}的成员"), msg.club_name) : string.Format(StringUtility.Localize(30030114, "加入俱乐部{0}的申请被拒绝"), msg.club_name);
 				if (!string.IsNullOrEmpty(msg.extinfo))
 				{
-					text += "：" + msg.extinfo;
+					text += StringUtility.Localize(30030115, "：") + msg.extinfo;
 				}
 				break;
 			case ClubNoticeType.ntc_type_member_upgrade:
-				text = msg.result == 0 ? string.Format("你成为了俱乐部{0}的管理员", msg.club_name) : string.Format("你不再是俱乐部{0}的管理员", msg.club_name);
+				text = msg.result == 0 ? string.Format(StringUtility.Localize(30030116, "你成为了俱乐部{0}的管理员"), msg.club_name) : string.Format(StringUtility.Localize(30030117, "你不再是俱乐部{0}的管理员"), msg.club_name);
 				break;
 			case ClubNoticeType.ntc_type_be_removed:
-				text = string.Format("你被移出了俱乐部{0}", msg.club_name);
+				text = string.Format(StringUtility.Localize(30030118, "你被移出了俱乐部{0}"), msg.club_name);
 				break;
 			case ClubNoticeType.ntc_type_founder_dismiss:
-				text = string.Format("俱乐部{0}已被创始人解散", msg.club_name);
+				text = string.Format(StringUtility.Localize(30030119, "俱乐部{0}已被创始人解散"), msg.club_name);
 				break;
 			default:
 				text = msg.notification;

@@ -10,6 +10,6 @@ public class UIMe_Exchange : UIForm
 	public void OnGetGiftBagByCodeRes(GameProtocol.GetGiftBagByCode_Res res)
 	{
 		inCode.value = string.Empty;
-		lbResult.text = "兑换成功，礼包已发放";
+		lbResult.text = StringUtility.Localize(30000007, "兑换成功，礼包已发放");
 	}
 }

@@ -11,13 +11,13 @@ public class UIMe_History : UIForm
 
 	public void OnPush(GameProtocol.GetHistoryRecord_Res res, int iType)
 	{
-		lbTitle.text = iType == 0 ? "最近战绩" : "战绩";
+		lbTitle.text = iType == 0 ? StringUtility.Localize(20000139, "最近战绩") : StringUtility.Localize(20000141, "战绩");
 		NoneInfo.SetActive(true);
 	}
 
 	public void OnOldMonthPush(GameProtocol.GetRoleHistoryRecordGeneral_Res res)
 	{
-		lbTitle.text = "按月战绩";
+		lbTitle.text = StringUtility.Localize(20000143, "按月战绩");
 		NoneInfo.SetActive(true);
 	}
 }

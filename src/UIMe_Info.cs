@@ -18,7 +18,7 @@ public class UIMe_Info : UIForm
 	public void ConfirmSave()
 	{
 		ShowRole();
-		HUDInfo.ShowErrorMsg("保存成功");
+		HUDInfo.ShowErrorMsg(StringUtility.Localize(30030175, "保存成功"));
 	}
 
 	private void ShowRole()

@@ -48,7 +48,7 @@ public class UIMessageSlider : UIForm
 		form.m_iSteps = (iHigh - form.m_iLow) / form.m_iStep;
 		if (form.lbTitle != null)
 		{
-			form.lbTitle.text = string.IsNullOrEmpty(task.m_strRoleName) ? "修改总带入" : string.Format("修改 {0} 的总带入", task.m_strRoleName);
+			form.lbTitle.text = string.IsNullOrEmpty(task.m_strRoleName) ? StringUtility.Localize(20000155, "修改总带入") : string.Format(StringUtility.Localize(20000156, "修改 {0} 的总带入"), task.m_strRoleName);
 		}
 		if (form.sdValue != null)
 		{
@@ -87,7 +87,7 @@ public class UIMessageSlider : UIForm
 	{
 		if (lbValue != null)
 		{
-			lbValue.text = "总带入上限：" + StringUtility.ToCurrency(CurValue());
+			lbValue.text = StringUtility.Localize(20000158, "总带入上限：") + StringUtility.ToCurrency(CurValue());
 		}
 	}
 

@@ -37,13 +37,13 @@ public class UIPresent : UIForm
 
 	public static void OnPresentRes(GameProtocol.Present_Res res)
 	{
-		HUDInfo.ShowErrorMsg("赠送成功");
+		HUDInfo.ShowErrorMsg(StringUtility.Localize(20000269, "赠送成功"));
 		UIFormManager.CloseForm<UIPresent>();
 	}
 
 	public static void OnPresentNotice(GameProtocol.Present_Notice notice)
 	{
-		HUDInfo.ShowErrorMsg("你收到了一份赠送");
+		HUDInfo.ShowErrorMsg(StringUtility.Localize(20000270, "你收到了一份赠送"));
 	}
 
 	void Awake()
@@ -57,12 +57,12 @@ public class UIPresent : UIForm
 		int iNum;
 		if (!int.TryParse(inNum.value, out iNum) || iNum <= 0)
 		{
-			HUDInfo.ShowErrorMsg("请输入赠送数量");
+			HUDInfo.ShowErrorMsg(StringUtility.Localize(20000271, "请输入赠送数量"));
 			return;
 		}
 		if (iNum > m_iOwnMoney)
 		{
-			HUDInfo.ShowErrorMsg("金币不足");
+			HUDInfo.ShowErrorMsg(StringUtility.Localize(50090012, "金币不足"));
 			return;
 		}
 		GameProtocol.Present_Req req = new GameProtocol.Present_Req();

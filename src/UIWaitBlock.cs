@@ -102,7 +102,7 @@ public class UIWaitBlock : MonoBehaviour
 		gameObject.SetActive(false);
 		if (m_bTimeOutTips)
 		{
-			HUDInfo.ShowErrorMsg("网络超时，请稍后再试");
+			HUDInfo.ShowErrorMsg(StringUtility.Localize(20000010, "网络超时，请稍后再试"));
 		}
 	}
 }

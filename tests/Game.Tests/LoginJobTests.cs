@@ -172,6 +172,12 @@ namespace Game.Tests
             CloseBox("UIMessageBox/lbContent \"Please enter your phone number\"");
             Assert.Contains("UIRegister/lbTitle \"Sign up\"", Screen());
             Assert.Contains("UIRegister/lbGetVail \"Get code\"", Screen());
+            Assert.Equal("Royal Flush", CardUtility.GetPokerType(new System.Collections.Generic.List<int> { 141, 131, 121, 111, 101 }, false).m_strTypeName);
+            UIFormManager.OpenForm<UIGame>(bShow: false).TipsNotStart();
+            Assert.Contains("lbBtnBegin \"Waiting for the host to start the game\"", Screen());
+            MeManager.Instance.AddMineMsg(new ClubNoticeMsg { type = ClubNoticeType.ntc_type_be_removed, club_name = "X" });
+            UIFormManager.OpenForm<UIMe>();
+            Until(() => Screen().Contains("  You were removed from the club X\""));
         }
 
         [Fact]
