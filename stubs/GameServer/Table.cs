@@ -37,6 +37,7 @@ namespace GameServer
         const int DELAY_SECONDS = 20;   // one extra time
         // CardUtility's type names, weakest first
         static readonly string[] HAND_TYPES = { "高牌", "一对", "两对", "三条", "顺子", "同花", "葫芦", "四条", "同花顺", "皇家同花顺" };
+        const int HAND_TYPE_TEXT = 20000060;    // the language table's ids of those names
 
         class Table
         {
@@ -936,7 +937,8 @@ namespace GameServer
             List<int> cards = new List<int> { p.hand1, p.hand2 };
             cards.AddRange(board);
             CardTypeTips tips = CardUtility.GetPokerType(cards, false);
-            long score = Array.IndexOf(HAND_TYPES, tips.m_strTypeName);
+            // CardUtility names the type in the client's language, which under the UnityPlayer is this process's
+            long score = Enumerable.Range(0, HAND_TYPES.Length).First(i => StringUtility.Localize(HAND_TYPE_TEXT + i, HAND_TYPES[i]) == tips.m_strTypeName);
             foreach (Poker card in tips.m_lstChooseCard) score = score * 16 + card.getNum();
             return score;
         }

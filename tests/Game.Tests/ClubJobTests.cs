@@ -567,8 +567,7 @@ namespace Game.Tests
             UntilShows(Box + "lbContent \"您被移除了俱乐部！\"");
             Tap(Box + "btnOK");     // the club's box, then the card's
             CloseBox("您被移除了俱乐部！");
-            UntilScreen(s => !s.Contains("ClubGrid/" + theirs) && s.Contains(Lobby + "uiClub_Have/ClubGrid/" + clubId), "the lobby without b's club");
-            Assert.DoesNotContain("UIMember_info", Screen());
+            UntilScreen(s => !s.Contains("ClubGrid/" + theirs) && s.Contains(Lobby + "uiClub_Have/ClubGrid/" + clubId) && !s.Contains("UIMember_info"), "the lobby without b's club or the card");
             a.Dispose();
             b.Dispose();
         }
