@@ -2,10 +2,11 @@
 // with a JSON request, and the answer comes back as Java's UnitySendMessage to ZSDK's
 // ZSDKPlatformCallBack in the next frame. Sign-in of any phone number (uid from the number, a new
 // token), guest sign-in (a new id each; a guest bound to a phone signs in by the phone), Facebook
-// sign-in (one id a device, kept), verification codes (printed to the console, spent by the call they
-// confirm; a phone that has an account is not bound or registered again), share (accepted). Pay always answers unpaid; only a test's own call may set it to paid.
-// The accounts (passwords, the guest account a phone was bound to, the Facebook id) are kept in the data
-// folder's sdk-accounts.json, as the SDK's server keeps them between starts.
+// sign-in (one id a device, kept), verification codes (printed to the console, spent by the call
+// they confirm; a phone that has an account is not bound or registered again), share (accepted).
+// Pay always answers unpaid; only a test's own call may set it to paid. The accounts (passwords,
+// the guest account a phone was bound to, the Facebook id) are kept in the data folder's
+// sdk-accounts.json, as the SDK's server keeps them between starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,9 +83,12 @@ namespace UnityPlayer
             return req.TryGetValue(key, out v) && v != null ? v.ToString() : string.Empty;
         }
 
-        Dictionary<string, object> Reply(string callback, string rs)
+        // The answer to a callback: its result, and the one more field some callbacks read
+        Dictionary<string, object> Reply(string callback, string rs, string key = null, string value = null)
         {
-            return new Dictionary<string, object> { { "uri", callback }, { SDKConstValue.z_rs, rs } };
+            Dictionary<string, object> res = new Dictionary<string, object> { { "uri", callback }, { SDKConstValue.z_rs, rs } };
+            if (key != null) res[key] = value;
+            return res;
         }
 
         Dictionary<string, object> Login(string type, string uid)
@@ -119,21 +123,13 @@ namespace UnityPlayer
                     {
                         string pass;
                         if (passwords.TryGetValue(phone, out pass) && pass != Str(req, "mima"))
-                        {
-                            Dictionary<string, object> res = Reply("sLoginCall", SDKConstValue.z_login_with_error_pwd);
-                            res["type"] = "login";
-                            return res;
-                        }
+                            return Reply("sLoginCall", SDKConstValue.z_login_with_error_pwd, "type", "login");
                         string guest;
                         return Login("login", bound.TryGetValue(phone, out guest) ? guest : "m" + Str(req, "code").TrimStart('+') + phone);
                     }
                 case "visitorLogin":
                     if (bound.ContainsValue(phone))
-                    {
-                        Dictionary<string, object> res = Reply("sLoginCall", SDKConstValue.z_visitor_bind_by_other);
-                        res["type"] = "vlogin";
-                        return res;
-                    }
+                        return Reply("sLoginCall", SDKConstValue.z_visitor_bind_by_other, "type", "vlogin");
                     return Login("vlogin", phone.Length > 0 ? phone : NewId("guest"));
                 case "sFacebookLogin":
                     if (facebook == null)
@@ -143,33 +139,21 @@ namespace UnityPlayer
                     }
                     return Login("facebook_login", facebook);
                 case "getNewToken":
-                    {
-                        Dictionary<string, object> res = Reply("sGetNewTokenCall", SDKConstValue.z_succ);
-                        res["token"] = Guid.NewGuid().ToString("N");
-                        return res;
-                    }
+                    return Reply("sGetNewTokenCall", SDKConstValue.z_succ, "token", Guid.NewGuid().ToString("N"));
                 case "sGetVaildNum":
                 case "sGetExitClubVaildNum":
                     {
                         // A phone that has an account can't be bound or registered again.
                         string itype = Str(req, "itype");
                         if ((itype == "bindmobile" || itype == "register") && passwords.ContainsKey(phone))
-                        {
-                            Dictionary<string, object> used = Reply(uri + "Call", SDKConstValue.z_mobile_use_error);
-                            used["itype"] = itype;
-                            return used;
-                        }
+                            return Reply(uri + "Call", SDKConstValue.z_mobile_use_error, "itype", itype);
                         string code = random.Next(100000, 1000000).ToString();
                         codes[phone] = code;
                         console.WriteLine("verification code for " + phone + ": " + code);
                         return Reply(uri + "Call", SDKConstValue.z_succ);
                     }
                 case "sVaildNum":
-                    {
-                        Dictionary<string, object> res = Reply("sVaildNumCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum);
-                        res["itype"] = Str(req, "type");
-                        return res;
-                    }
+                    return Reply("sVaildNumCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum, "itype", Str(req, "type"));
                 case "sRregisterByMobileNums":
                 case "sUpdateMima":
                 case "sVisAccount":
@@ -184,17 +168,9 @@ namespace UnityPlayer
                     // ZSDK's register callback reads z_login_info_faild as registered.
                     return Reply(uri + "Call", uri == "sRregisterByMobileNums" ? SDKConstValue.z_login_info_faild : SDKConstValue.z_succ);
                 case "sExitClubVaildNums":
-                    {
-                        Dictionary<string, object> res = Reply("sExitClubVaildNumsCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum);
-                        res["exit_code"] = "1";
-                        return res;
-                    }
+                    return Reply("sExitClubVaildNumsCall", CodeMatches(req) ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum, "exit_code", "1");
                 case "sExitClubVaildNumsByOther":
-                    {
-                        Dictionary<string, object> res = Reply("sGetExitClubVaildNumByOtherCall", SDKConstValue.z_succ);
-                        res["exit_code"] = "1";
-                        return res;
-                    }
+                    return Reply("sGetExitClubVaildNumByOtherCall", SDKConstValue.z_succ, "exit_code", "1");
                 case "sLogout":
                     return Reply("sLogoutCall", SDKConstValue.z_succ);
                 case "sPay":
