@@ -157,6 +157,8 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		Nest(goAddBet, sdBuyBlind, lbBuyBlindNum, lbBuySChange, lbCurrOrMax, lbSelfGold, lbNoteCreaterTips, spBuySliderPic, btnSureBuy, lbBtnSureText, btnCloseAddBet.transform);
 		Nest(goAddTime, btnAddTime, spGodOrDia, lbAddTimeCost);
 		Nest(spBtnBegin.gameObject, lbBtnBegin);
+		Nest(mOtherRoleInfo.goBtns, mOtherRoleInfo.btnKickOut, mOtherRoleInfo.btnChangeMaxBuy, mOtherRoleInfo.btnLimitSitDown, mOtherRoleInfo.btnLimitChat,
+			mOtherRoleInfo.lbKickOut, mOtherRoleInfo.lbChangeMaxBuy, mOtherRoleInfo.lbLimitSitDown, mOtherRoleInfo.lbLimitChat);
 		Nest(btnSpeak.gameObject, spSpeakMark, goSpeakText.transform, spSpeakCancel, lbSpeakCancel, spSpeakTimer, lbSpeakTimer);
 		foreach (GameObject go in new GameObject[] { goPlayerItem, goAddBet, mOtherRoleInfo.gameObject, mReview.gameObject, mRecordView.gameObject,
 			mMeuaItem.gameObject, mRoomInfoItem.gameObject, mRuPokerItem.gameObject, mLookActionName.gameObject, goExpression, goAction,
@@ -294,6 +296,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		{
 			ClubManager.Instance.isSwitchUI_GetClubList = true;
 			ClubManager.Instance.isLoginIn_GetClubList = true;
+			ClubManager.Instance.DataDirectory();
 			ClubProtocol.SendGetClubList();
 		}
 		if (!UIFormManager.IsActive<UILobby>())

@@ -24,6 +24,13 @@ namespace Game.Tests
         {
             server.BotDelayMs = 50;
             server.NextHandDelayMs = 60000;
+            Debug.Output = console;     // the game's log, where an exception would show
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Debug.Output = Console.Error;
         }
 
         static RoomMgr Mgr
@@ -134,11 +141,8 @@ namespace Game.Tests
             {
                 me.Send(new CreateClub_Req { club_name = "皇家", club_city = 101 });
                 me.Wait<CreateClub_Res>();
-                // its sound switch saved off on this device
-                string dir = UnityPlatformUtils.GetPersistPath() + "Club/" + me.RoleId;
-                System.IO.Directory.CreateDirectory(dir);
-                System.IO.File.WriteAllText(dir + "/ClubMsgSwitch.txt", "100001^0\n");
             }
+            // this device's first login of the account
             EnterByInvitation();
 
             string screen = Screen();
@@ -154,7 +158,19 @@ namespace Game.Tests
             Assert.Equal(CODE, Got<EnterRoom_Req>().Single().invitation_code);
             // leaving the table, the lobby lists my club
             Menu("btnLeave");
-            Until(() => Screen().Contains("Anchor_Center/UILobby/uiClub_Have/ClubGrid/100001 \"皇家  1/50\""));
+            string club = "Anchor_Center/UILobby/uiClub_Have/ClubGrid/100001 \"皇家  1/50\"";
+            Until(() => Screen().Contains(club));
+            Assert.DoesNotContain("Exception", console.ToString());
+
+            // its sound switch saved off, the app opened again by my invitation: leaving reads the switch
+            System.IO.File.WriteAllText(AvatarUtility.GetClubRootPath() + "/ClubMsgSwitch.txt", "100001^0\n");
+            Restart();
+            LoginMgr.iTempInvitationCode = CODE;
+            Until(() => UIFormManager.IsActive<UIBroadcast>());
+            Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+            Until(() => UIFormManager.IsActive<UIGame>() && Mgr.CurrentRoomid != -1);
+            Menu("btnLeave");
+            Until(() => Screen().Contains(club));
             Assert.Equal(0, ClubManager.Instance.Club_MsgSwitch[100001]);
 
             // the app opened again by another host's invitation: its locked room refuses me, I am left in the lobby
@@ -171,6 +187,8 @@ namespace Game.Tests
             }
         }
 
+        static readonly string[] HostsButtons = { "btnKickOut", "btnChangeMaxBuy", "btnLimitSitDown", "btnLimitChat" };
+
         [Fact]
         public void T2_SittingDownBuysFirstAndABarredPlayerCannotSit()
         {
@@ -179,6 +197,10 @@ namespace Game.Tests
                 EnterByInvitation();
                 Assert.DoesNotContain(G + "PlayerItem0/goSitDown", Screen());
                 Assert.Contains(G + "PlayerItem0/mPlayerInfo/lbName \"player10001\"", Screen());
+                // not the host: the host's card shows none of the host's buttons (T11)
+                Tap(G + "PlayerItem0/mPlayerInfo/spPlayerHead");
+                Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerName1 \"player10001\""));
+                Assert.Empty(HostsButtons.Where(Screen().Contains));
 
                 // no chips yet: the buy-in panel opens, and buying seats me where I tapped
                 Tap(G + "PlayerItem2/goSitDown");
@@ -557,12 +579,12 @@ namespace Game.Tests
                 Until(() => Screen().Contains(G + "mOtherRoleInfo/goBtns"));
                 Assert.Contains(G + "mOtherRoleInfo/lbPlayerID \"ID:" + id + "\"", Screen());
 
-                Tap(G + "mOtherRoleInfo/btnLimitChat");
+                Tap(G + "mOtherRoleInfo/goBtns/btnLimitChat");
                 Assert.Equal(4, a.Wait<InsertBlackList>().ban);
                 Until(() => Mgr.GetRoleInfoByRoleID(id).ban == 4);
 
                 // a new buy-in limit for the player on the slider that opens
-                Tap(G + "mOtherRoleInfo/btnChangeMaxBuy");
+                Tap(G + "mOtherRoleInfo/goBtns/btnChangeMaxBuy");
                 Type("Anchor_Center_Up/UIMessageSlider/sdValue", "0.2");
                 Assert.Contains("Anchor_Center_Up/UIMessageSlider/lbValue \"总带入上限：4,000\"", Screen());
                 Tap("Anchor_Center_Up/UIMessageSlider/btnOK");
@@ -570,15 +592,15 @@ namespace Game.Tests
                 Until(() => Mgr.GetRoleInfoByRoleID(id).maxbuy == 4000);
 
                 // barred from seats, the player stands up; kicked, it leaves the room
-                Tap(G + "mOtherRoleInfo/btnLimitSitDown");
+                Tap(G + "mOtherRoleInfo/goBtns/btnLimitSitDown");
                 OperOption stood = a.Wait<OperOption>();
                 Assert.Equal(new[] { id, (int)OptionType.STAND_UP }, new[] { stood.roleid, (int)stood.type });
                 Until(() => Screen().Contains(G + "PlayerItem1/goSitDown"));
                 // standing, it is found on the scoreboard
                 Tap(G + "btnRecord");
                 Tap(G + "mRecordView/grItems/Record01");
-                Until(() => Screen().Contains(G + "mOtherRoleInfo/btnKickOut"));
-                Tap(G + "mOtherRoleInfo/btnKickOut");
+                Until(() => Screen().Contains(G + "mOtherRoleInfo/goBtns/btnKickOut"));
+                Tap(G + "mOtherRoleInfo/goBtns/btnKickOut");
                 Assert.Equal(OptionType.LEAVE_ROOM, a.Wait<OperOption>().type);
                 Until(() => Mgr.GetRoleInfoByRoleID(id) == null);
                 Assert.Equal(new[] { 4, 6, 7 }, Got<InsertBlackList_Req>().Select(r => r.ban));
@@ -588,49 +610,45 @@ namespace Game.Tests
         [Fact]
         public void T11_APlayersProfileWithStatsRemarkMuteAndAnEmote()
         {
-            System.IO.StringWriter log = new System.IO.StringWriter();
-            Debug.Output = log;
-            try
-            {
-                StartAgainstTheBot();
-                int bot = Mgr.GetPosInfoByPosID(3).roleid_cur;
-                Tap(G + "PlayerItem3/mPlayerInfo/spPlayerHead");
-                Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerName1 \"机器人\""));
-                string screen = Screen();
-                Assert.Contains(G + "mOtherRoleInfo/lbPlayerID \"ID:" + bot + "\"", screen);
-                Assert.Contains(G + "mOtherRoleInfo/lbPlayerName2 \"备注：无\"", screen);
-                Assert.Contains(G + "mOtherRoleInfo/lbTG \"0\"", screen);
-                Assert.Contains(G + "mOtherRoleInfo/lbVPIP \"-\"", screen);
+            StartAgainstTheBot();
+            int bot = Mgr.GetPosInfoByPosID(3).roleid_cur;
+            Tap(G + "PlayerItem3/mPlayerInfo/spPlayerHead");
+            Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerName1 \"机器人\""));
+            string screen = Screen();
+            Assert.Contains(G + "mOtherRoleInfo/lbPlayerID \"ID:" + bot + "\"", screen);
+            Assert.Contains(G + "mOtherRoleInfo/lbPlayerName2 \"备注：无\"", screen);
+            Assert.Contains(G + "mOtherRoleInfo/lbTG \"0\"", screen);
+            Assert.Contains(G + "mOtherRoleInfo/lbVPIP \"-\"", screen);
+            Assert.True(HostsButtons.All(b => screen.Contains(G + "mOtherRoleInfo/goBtns/" + b)));
 
-                Tap(G + "mOtherRoleInfo/spBListen");
-                Assert.Contains(G + "mOtherRoleInfo/spBListen sprite=dotlisten", Screen());
-                Assert.True(Singleton<FriendMgr>.Instance.GetCanListenPlayerSound(Mgr.CurrentRoomid, bot));
+            Tap(G + "mOtherRoleInfo/spBListen");
+            Assert.Contains(G + "mOtherRoleInfo/spBListen sprite=dotlisten", Screen());
+            Assert.True(Singleton<FriendMgr>.Instance.GetCanListenPlayerSound(Mgr.CurrentRoomid, bot));
 
-                // a remark: the profile and the seat show it
-                Tap(G + "mOtherRoleInfo/lbPlayerName2");
-                Type("Anchor_Center_Up/UIMessageInput/inRemark", "紧手");
-                Tap("Anchor_Center_Up/UIMessageInput/btnOK");
-                Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerName2 \"备注：紧手\""));
-                Assert.Equal("紧手", Got<SetRemarks_Req>().Single().remarks);
-                Assert.Contains(G + "PlayerItem3/mPlayerInfo/lbName \"紧手\"", Screen());
+            // a remark: the profile and the seat show it
+            Tap(G + "mOtherRoleInfo/lbPlayerName2");
+            Type("Anchor_Center_Up/UIMessageInput/inRemark", "紧手");
+            Tap("Anchor_Center_Up/UIMessageInput/btnOK");
+            Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerName2 \"备注：紧手\""));
+            Assert.Equal("紧手", Got<SetRemarks_Req>().Single().remarks);
+            Assert.Contains(G + "PlayerItem3/mPlayerInfo/lbName \"紧手\"", Screen());
 
-                // an egg (20 gold) thrown at the bot: it flies from my seat, the others are told
-                Assert.Contains(G + "mOtherRoleInfo/Action_1/lbCost \"20\"", Screen());
-                int gold = AvatarUtility.GetPlayerGold();
-                Tap(G + "mOtherRoleInfo/Action_1");
-                Assert.False(Game.mOtherRoleInfo.gameObject.activeSelf);
-                ChatInRoom_Req emote = Got<ChatInRoom_Req>().Single();
-                Assert.Equal(new[] { 1, 3 }, new[] { emote.id, emote.topos });
-                Until(() => AvatarUtility.GetPlayerGold() == gold - 20);
-                // it plays, then leaves the table
-                Until(() => Screen().Contains(G + "Action_Egg"));
-                Until(() => !Screen().Contains("Action_Egg"));
-                Assert.DoesNotContain("Exception", log.ToString());
-            }
-            finally
-            {
-                Debug.Output = Console.Error;
-            }
+            // an egg (20 gold) thrown at the bot: it flies from my seat, the others are told
+            Assert.Contains(G + "mOtherRoleInfo/Action_1/lbCost \"20\"", Screen());
+            int gold = AvatarUtility.GetPlayerGold();
+            Tap(G + "mOtherRoleInfo/Action_1");
+            Assert.False(Game.mOtherRoleInfo.gameObject.activeSelf);
+            ChatInRoom_Req emote = Got<ChatInRoom_Req>().Single();
+            Assert.Equal(new[] { 1, 3 }, new[] { emote.id, emote.topos });
+            Until(() => AvatarUtility.GetPlayerGold() == gold - 20);
+            // it plays, then leaves the table
+            Until(() => Screen().Contains(G + "Action_Egg"));
+            Until(() => !Screen().Contains("Action_Egg"));
+            Assert.DoesNotContain("Exception", console.ToString());
+            // my own card: none of the host's buttons
+            Tap(ME + "mPlayerInfo/spPlayerHead");
+            Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerID \"ID:" + AvatarUtility.GetPlayerID() + "\""));
+            Assert.Empty(HostsButtons.Where(Screen().Contains));
         }
 
         [Fact]
