@@ -1024,6 +1024,7 @@ public class ClubManager
             {
                 info.create_switch = res.create_switch;
             }
+            ClubManager.Instance.OnUpdateClubItem(res.club_id);
             // Listeners hear about the change only for the club shown at present, but the cached
             // data is updated for any club.
             if(res.club_id == ClubUtility.SelectClubID)

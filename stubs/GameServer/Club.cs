@@ -1,4 +1,5 @@
-// Stand-in for the game server's clubs: members, applications, chat, notices, history and achievements.
+// Stand-in for the game server's clubs: members, applications, chat, notices, history, achievements
+// and gifts of gold between members.
 // Club levels, VIP limits and the paid notice come from the shipped config (Store.json, Fee.json).
 // The games of a club come from the table part: ClubRoomOpened when a club room opens, ClubGameOver
 // when its game ends.
@@ -87,7 +88,9 @@ namespace GameServer
             On<AdvancementClubMem_Req>(OnAdvancementClubMem);
             On<ExitClub_Req>(OnExitClub);
             On<ModifyClubInfo_Req>(OnModifyClubInfo);
+            On<ModifyClubName_Req>(OnModifyClubName);
             On<ClubNoticSelfHelp_Req>(OnClubNotice);
+            On<Present_Req>(OnPresent);
             On<ChatInClub_Req>(OnChatInClub);
             On<GetHistoryChatInClub_Req>((s, req) =>
             {
@@ -476,14 +479,50 @@ namespace GameServer
             {
                 if (req.create_switch != -1) c.Info.create_switch = req.create_switch;
                 if (req.intro != null) c.Info.intro = req.intro;
+                if (req.club_city != 0) c.Info.club_city = req.club_city;
             }
             s.Send(new ModifyClubInfo_Res { code = code, clubinfo = code == 0 ? c.Info : null });
-            if (code != 0) return;
+            if (code == 0) ToMembers(c, Modified(c), s.RoleId);
+        }
+
+        ModifyClubInfo Modified(Club c)
+        {
             ClubBaseInfo i = c.Info;
-            ToMembers(c, new ModifyClubInfo
+            return new ModifyClubInfo
             {
                 club_id = i.club_id, club_name = i.club_name, club_icon = i.club_icon, club_city = i.club_city, intro = i.intro, create_switch = i.create_switch,
-            }, s.RoleId);
+            };
+        }
+
+        // The founder's rename; the founder too hears the new name from the push, as the reply has none.
+        void OnModifyClubName(Session s, ModifyClubName_Req req)
+        {
+            Club c = ClubById(req.club_id);
+            int code = c == null ? CODE_NO_CLUB : !c.IsFounder(s.RoleId) || string.IsNullOrWhiteSpace(req.club_name) ? CODE_BAD_REQUEST
+                : clubs.Values.Any(o => o != c && o.Info.club_name == req.club_name) ? CODE_NAME_TAKEN : 0;
+            s.Send(new ModifyClubName_Res { code = code });
+            if (code != 0) return;
+            c.Info.club_name = req.club_name;
+            ToMembers(c, Modified(c));
+        }
+
+        /// <summary>A member's gift of gold to another member of the club.</summary>
+        void OnPresent(Session s, Present_Req req)
+        {
+            Club c = ClubById(req.club_id);
+            RoleInfo from = RoleById(s.RoleId), to = RoleById(req.role_id);
+            int code = c == null ? CODE_NO_CLUB : c.Member(s.RoleId) == null || c.Member(req.role_id) == null || req.num <= 0 || req.num > from.roletreasure.gold ? CODE_BAD_REQUEST : 0;
+            if (code == 0)
+            {
+                from.roletreasure.gold -= req.num;
+                to.roletreasure.gold += req.num;
+                s.Send(new PropsChange { type = PropsType.EN_GOLD, newnum = from.roletreasure.gold });
+            }
+            s.Send(new Present_Res { code = code });
+            Session receiver = code == 0 ? SessionOf(req.role_id) : null;
+            if (receiver == null) return;
+            receiver.Send(new PropsChange { type = PropsType.EN_GOLD, newnum = to.roletreasure.gold });
+            receiver.Send(new Present_Notice { code = 0 });
         }
 
         /// <summary>An admin's paid notice: its fee from the player's diamonds, the text to every member's club chat.</summary>

@@ -391,6 +391,29 @@ namespace Game.Tests
             Tap(Club + "uiClub_Admin/tgCheckMsg");
             Tap(Club + "uiClub_Admin/OnCheckMsg");
             Assert.Contains(clubId + "^0", System.IO.File.ReadAllText(AvatarUtility.GetClubRootPath() + "/ClubMsgSwitch.txt"));
+
+            // the data page: a typed name is checked and sent (another club's name is refused), a chosen city is sent
+            Found(member, "Kings");
+            Tap(Club + "uiClub_Admin/btnGoInfoEdit");
+            UntilShows("uiClub_info/uin_Name input=\"Aces\"");
+            Type(Club + "uiClub_info/uin_Name", "fuck club");
+            UntilShows("有非法字符,请检查后重新输入");
+            Type(Club + "uiClub_info/uin_Name", "Kings");
+            CloseBox("俱乐部名称已存在");
+            Assert.Equal("Aces", ClubManager.Instance.GetCurClubInfo(clubId).club_name);
+            Type(Club + "uiClub_info/uin_Name", "Queens");
+            CloseBox("修改成功");
+            UntilShows("uiClub_Admin/ClubName \"Queens\"");
+            Assert.Equal("Queens", member.Wait<ModifyClubInfo>().club_name);
+            Tap(Club + "uiClub_Admin/btnGoInfoEdit");
+            Tap(Club + "uiClub_info/btnCity");
+            Tap("Anchor_Center/UICity/AreaObjectList0/0002AreaInfo0(Clone)");
+            Tap("Anchor_Center/UICity/AreaObjectList/0001AreaInfo(Clone)/CityInfo(Clone)");
+            Assert.Equal(201, member.Wait<ModifyClubInfo>().club_city);
+            Tap(Club + "uiClub_info/btnBack");
+            UntilShows("uiClub_Admin/ClubArea \"香港岛\"");
+            Tap(Club + "uiClub_Admin/btnBack");
+            UntilShows("ClubGrid/" + clubId + " \"Queens  2/50\"");
             member.Dispose();
         }
 

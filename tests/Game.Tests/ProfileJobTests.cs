@@ -153,6 +153,25 @@ namespace Game.Tests
             SetRemarks_Req set = server.Received.Last(p => p.Name == "SetRemarks_Req").GetMessage<SetRemarks_Req>();
             Assert.Equal(new object[] { 10002, "Shark", 5 }, new object[] { set.role_id, set.remarks, set.tag_id });
 
+            // a gift of gold: an amount is asked for, then 300 go from me to the member
+            using (Device member = new Device(server.Port, "m8613900000002"))
+            {
+                const string Gift = Card + "/UIPresent";
+                int gold = AvatarUtility.GetPlayerGold();
+                Tap(Card + "/btnPresent");
+                Tap(Gift + "/btnOK");
+                Until(() => Screen().Contains("请输入赠送数量"));
+                Type(Gift + "/inNum", "300");
+                Tap(Gift + "/btnOK");
+                Until(() => Screen().Contains("赠送成功"));
+                Assert.Equal(gold + 300, member.Wait<PropsChange>().newnum);     // every account starts with the same gold
+                Assert.Equal(0, member.Wait<Present_Notice>().code);
+                Until(() => AvatarUtility.GetPlayerGold() == gold - 300);
+                Tap(Card + "/btnPresent");
+                Assert.Equal(StringUtility.ToCurrency(gold - 300), Label(Gift + "/lbMoney"));
+                Tap(Gift + "/btnCancel");
+            }
+
             Tap(Card + "/btnHonor");
             Until(() => Screen().Contains("UIHonorDetails/ul_MemberID \"ID: 10002\""));
             Assert.Contains("UIHonorDetails/ul_MemberNick \"备注：Shark\"", Screen());
