@@ -485,6 +485,7 @@ namespace GameServer
             if (code == 0) ToMembers(c, Modified(c), s.RoleId);
         }
 
+        // The push of the club's data that its members get after a change
         ModifyClubInfo Modified(Club c)
         {
             ClubBaseInfo i = c.Info;
