@@ -286,14 +286,19 @@ namespace GameServer
             s.Send(res);
         }
 
+        // A new name for a club, or for the club renamed: an empty one is refused, and so is another club's
+        int NameCode(string name, Club renamed = null)
+        {
+            return string.IsNullOrWhiteSpace(name) ? CODE_BAD_REQUEST : clubs.Values.Any(c => c != renamed && c.Info.club_name == name) ? CODE_NAME_TAKEN : 0;
+        }
+
         void OnCreateClub(Session s, CreateClub_Req req)
         {
             RoleInfo role = RoleById(s.RoleId);
             CFG_Shop vip = StoreItem(role.roletreasure.vip, 2);
             int founded = clubs.Values.Count(c => c.IsFounder(s.RoleId));
-            int code = string.IsNullOrWhiteSpace(req.club_name) ? CODE_BAD_REQUEST
-                : clubs.Values.Any(c => c.Info.club_name == req.club_name) ? CODE_NAME_TAKEN
-                : vip == null || founded >= vip.m_C2_A ? CODE_NO_SLOT : 0;
+            int code = NameCode(req.club_name);
+            if (code == 0 && (vip == null || founded >= vip.m_C2_A)) code = CODE_NO_SLOT;
             if (code != 0)
             {
                 s.Send(new CreateClub_Res { code = code });
@@ -499,8 +504,7 @@ namespace GameServer
         void OnModifyClubName(Session s, ModifyClubName_Req req)
         {
             Club c = ClubById(req.club_id);
-            int code = c == null ? CODE_NO_CLUB : !c.IsFounder(s.RoleId) || string.IsNullOrWhiteSpace(req.club_name) ? CODE_BAD_REQUEST
-                : clubs.Values.Any(o => o != c && o.Info.club_name == req.club_name) ? CODE_NAME_TAKEN : 0;
+            int code = c == null ? CODE_NO_CLUB : !c.IsFounder(s.RoleId) ? CODE_BAD_REQUEST : NameCode(req.club_name, c);
             s.Send(new ModifyClubName_Res { code = code });
             if (code != 0) return;
             c.Info.club_name = req.club_name;

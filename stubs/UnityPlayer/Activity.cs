@@ -168,10 +168,11 @@ namespace UnityPlayer
                     // ZSDK's register callback reads z_login_info_faild as registered.
                     return Reply(uri + "Call", uri == "sRregisterByMobileNums" ? SDKConstValue.z_login_info_faild : SDKConstValue.z_succ);
                 case "sExitClubVaildNums":
-                    if (!CodeMatches(req))
-                        return Reply("sExitClubVaildNumsCall", SDKConstValue.z_error_vaildnum, "exit_code", "1");
-                    codes.Remove(phone);
-                    return Reply("sExitClubVaildNumsCall", SDKConstValue.z_succ, "exit_code", "1");
+                    {
+                        bool matches = CodeMatches(req);
+                        if (matches) codes.Remove(phone);
+                        return Reply("sExitClubVaildNumsCall", matches ? SDKConstValue.z_succ : SDKConstValue.z_error_vaildnum, "exit_code", "1");
+                    }
                 case "sExitClubVaildNumsByOther":
                     return Reply("sGetExitClubVaildNumByOtherCall", SDKConstValue.z_succ, "exit_code", "1");
                 case "sLogout":

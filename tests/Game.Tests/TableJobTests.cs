@@ -69,6 +69,15 @@ namespace Game.Tests
             Until(() => UIFormManager.IsActive<UIGame>() && Mgr.CurrentRoomid != -1);
         }
 
+        // The app quit and opened again by the link of an invitation: the saved login, past the notice
+        void ReopenByInvitation(int code)
+        {
+            Restart();
+            LoginMgr.iTempInvitationCode = code;
+            Until(() => UIFormManager.IsActive<UIBroadcast>());
+            Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+        }
+
         // Taps the empty seat shown in that slot, buys the smallest buy-in on the panel that opens and waits to sit.
         void SitAndBuy(int slot)
         {
@@ -164,10 +173,7 @@ namespace Game.Tests
 
             // its sound switch saved off, the app opened again by my invitation: leaving reads the switch
             System.IO.File.WriteAllText(AvatarUtility.GetClubRootPath() + "/ClubMsgSwitch.txt", "100001^0\n");
-            Restart();
-            LoginMgr.iTempInvitationCode = CODE;
-            Until(() => UIFormManager.IsActive<UIBroadcast>());
-            Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+            ReopenByInvitation(CODE);
             Until(() => UIFormManager.IsActive<UIGame>() && Mgr.CurrentRoomid != -1);
             Menu("btnLeave");
             Until(() => Screen().Contains(club));
@@ -178,10 +184,7 @@ namespace Game.Tests
             {
                 host.Send(new HouseOwnerOper_Req { oper = OperTypeByHouseOwner.LOCK_ROOM });
                 host.Wait<HouseOwnerOper_Res>();
-                Restart();
-                LoginMgr.iTempInvitationCode = 123414;
-                Until(() => UIFormManager.IsActive<UIBroadcast>());
-                Tap("Anchor_Center_Up/UIBroadCast/btnClose");
+                ReopenByInvitation(123414);
                 Until(() => UIFormManager.IsActive<UILobby>() && Screen().Contains("该牌局需要房主审核才能加入"));
                 Assert.False(UIFormManager.IsActive<UIGame>());
             }
