@@ -95,6 +95,12 @@ namespace Game.Tests
             UntilMyTurn();
         }
 
+        // The next hand's hole cards hold no seven with a two, so no 7-2 bonus moves chips when the bot takes the pot
+        void DealNoSevenTwo()
+        {
+            server.StackedCards.AddRange(new[] { 141, 132, 121, 113 });
+        }
+
         void UntilMyTurn()
         {
             Until(() => Mgr.isMainRoleOper() && (Game.mPlayeRiseInfoV.goFold.activeInHierarchy || Game.mPlayeRiseInfo.goFold.activeInHierarchy));
@@ -279,6 +285,7 @@ namespace Game.Tests
         public void T4_FoldCheckCallRaiseAndAllInUprightAndSideways()
         {
             server.NextHandDelayMs = 200;
+            DealNoSevenTwo();
             StartAgainstTheBot();
             Assert.DoesNotMatch("PlayerItem3/mPlayerInfo/(goTimer/)?lbTimer", Screen());   // the bot, not acting, shows no countdown
             // upright, small blind: the quick button raises to two big blinds
@@ -709,7 +716,9 @@ namespace Game.Tests
         public void T13_TheReviewStepsThroughPastHandsBookmarksAndKeepsTheFile()
         {
             server.NextHandDelayMs = 100;
+            DealNoSevenTwo();
             StartAgainstTheBot();
+            DealNoSevenTwo();
             MyAction(V + "goFold");
             Until(() => Mgr.GetReviewCount() == 1);
             UntilStatus(GameStatus.GST_Shuffle);
@@ -756,7 +765,9 @@ namespace Game.Tests
         public void T14_DismissingShowsTheStatisticsWithTheHandReplayAndShare()
         {
             server.NextHandDelayMs = 100;
+            DealNoSevenTwo();
             StartAgainstTheBot();
+            DealNoSevenTwo();
             MyAction(V + "goFold");
             // the next hand I fold from the big blind too
             Until(() => Mgr.GetReviewCount() == 1);
