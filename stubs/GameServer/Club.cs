@@ -521,13 +521,12 @@ namespace GameServer
             {
                 from.roletreasure.gold -= req.num;
                 to.roletreasure.gold += req.num;
-                s.Send(new PropsChange { type = PropsType.EN_GOLD, newnum = from.roletreasure.gold });
+                PushTreasure(from);
+                PushTreasure(to);
             }
             s.Send(new Present_Res { code = code });
             Session receiver = code == 0 ? SessionOf(req.role_id) : null;
-            if (receiver == null) return;
-            receiver.Send(new PropsChange { type = PropsType.EN_GOLD, newnum = to.roletreasure.gold });
-            receiver.Send(new Present_Notice { code = 0 });
+            if (receiver != null) receiver.Send(new Present_Notice { code = 0 });
         }
 
         /// <summary>An admin's paid notice: its fee from the player's diamonds, the text to every member's club chat.</summary>

@@ -209,7 +209,7 @@ namespace Game.Tests
                 // not the host: the host's card shows none of the host's buttons (T11)
                 Tap(G + "PlayerItem0/mPlayerInfo/spPlayerHead");
                 Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerName1 \"player10001\""));
-                Assert.Empty(HostsButtons.Where(Screen().Contains));
+                Assert.DoesNotContain(HostsButtons, Screen().Contains);
 
                 // no chips yet: the buy-in panel opens, and buying seats me where I tapped
                 Tap(G + "PlayerItem2/goSitDown");
@@ -658,7 +658,7 @@ namespace Game.Tests
             // my own card: none of the host's buttons
             Tap(ME + "mPlayerInfo/spPlayerHead");
             Until(() => Screen().Contains(G + "mOtherRoleInfo/lbPlayerID \"ID:" + AvatarUtility.GetPlayerID() + "\""));
-            Assert.Empty(HostsButtons.Where(Screen().Contains));
+            Assert.DoesNotContain(HostsButtons, Screen().Contains);
         }
 
         [Fact]
