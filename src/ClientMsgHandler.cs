@@ -394,6 +394,8 @@ public class ClientMsgHandler
                     ShowErrorCode(StringUtility.Localize(20000034, "加入房间失败"), packData.code);
                 }
                 LoginMgr.iTempInvitationCode = -1;
+                // The player stays in the lobby, which lists the account's clubs.
+                ClubManager.Instance.GetClubListOnce();
                 
             }
             else

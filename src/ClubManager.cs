@@ -504,6 +504,17 @@ public class ClubManager
 
     #region data update
     #region 获取俱乐部列表
+    // 邀请码登录没取过俱乐部列表：取一次，回来时切换大厅
+    public void GetClubListOnce()
+    {
+        if (!isAlreadyGetClubData)
+        {
+            isSwitchUI_GetClubList = true;
+            isLoginIn_GetClubList = true;
+            DataDirectory();
+            ClubProtocol.SendGetClubList();
+        }
+    }
     public void OnGetClubList(List<ClubBaseInfo> clubInfo)
     {
 

@@ -291,14 +291,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 	public void OnCloseUi()
 	{
 		OnClose();
-		// 邀请码登录没取过俱乐部列表：取一次，回来时切换大厅
-		if (!ClubManager.Instance.isAlreadyGetClubData)
-		{
-			ClubManager.Instance.isSwitchUI_GetClubList = true;
-			ClubManager.Instance.isLoginIn_GetClubList = true;
-			ClubManager.Instance.DataDirectory();
-			ClubProtocol.SendGetClubList();
-		}
+		ClubManager.Instance.GetClubListOnce();
 		if (!UIFormManager.IsActive<UILobby>())
 		{
 			UIFormManager.OpenForm<UILobby>(UILayerType.LATER_DOWN);

@@ -193,6 +193,8 @@ namespace Game.Tests
                 ReopenByInvitation(123414);
                 Until(() => UIFormManager.IsActive<UILobby>() && Screen().Contains("该牌局需要房主审核才能加入"));
                 Assert.False(UIFormManager.IsActive<UIGame>());
+                // the lobby lists my club
+                Until(() => Screen().Contains(club));
             }
         }
 
