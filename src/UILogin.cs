@@ -311,12 +311,14 @@ public class UILogin : UIForm
         {
             LogMgr.Log(LogFilterType.LOG_UTILITY, "apk Limit is not exist in gmtools");
             Application.Quit();
+            yield break;
         }
         List<object> lstVer = Json.Deserialize(www.text) as List<object>;
         if (lstVer.Count == 0)
         {
             LogMgr.Log(LogFilterType.LOG_UTILITY, "apk Limit is not empty in gmtools");
             Application.Quit();
+            yield break;
         }
         string isLimit = string.Empty;
         string sid = string.Empty;
@@ -391,12 +393,14 @@ public class UILogin : UIForm
         {
             LogMgr.Log(LogFilterType.LOG_UTILITY, "apk vision is not exist in gmtools");
             Application.Quit();
+            yield break;
         }
         List<object> lstVer = Json.Deserialize(www.text) as List<object>;
         if (lstVer.Count == 0)
         {
             LogMgr.Log(LogFilterType.LOG_UTILITY, "apk vision is not empty in gmtools");
             Application.Quit();
+            yield break;
         }
         string mainVer = string.Empty;
         string apkUrl = string.Empty;
@@ -667,7 +671,8 @@ public class UILogin : UIForm
             UIMessageBox.ShowMessageOk(StringUtility.Localize(20000020, "提示"), strErr, null, null);
             return;
         }
-        UserPassWord = userpass;
+        //保存的是密码的MD5，未改动时原样使用
+        UserPassWord = userpass == PlayerPrefs.GetString("SYUserPassword") ? userpass : Utilities.MD5Str(userpass).ToLower();
         UIWaitBlock.ShowUI(StringUtility.Localize(20000011, "连接服务器..."), 60.0f, false, false, true);
         bLogin = true;
         Assets.Code.AutoUpdateRes.AssetUpdate.CheckResUpdate(OnCheckUpdateCallBack);
@@ -703,6 +708,7 @@ public class UILogin : UIForm
     }
 
     static public string UserID;
+    //密码的MD5，即登录时发给SDK的mima，也是保存的值
     static public string UserPassWord;
 
     void DoingLogin(string username, string userpass)

@@ -19,8 +19,8 @@ public class ZSDK : MonoBehaviour
     private string ZSDKPlatformRequest(string strJson)
     {
         if (jc == null) jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        return jo.Call<string>("ZSDKPlatformRequest", strJson);
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            return jo.Call<string>("ZSDKPlatformRequest", strJson);
     }
 
     string GetJsonString(Dictionary<string, object> param)
@@ -99,7 +99,7 @@ public class ZSDK : MonoBehaviour
 
         var param = new Dictionary<string, object>();
         param["attrs"] = string.Join(",", attrs);
-        var ret = Request(GetBaseParamString("sBindUserAttrs", param));
+        var ret = Request(GetBaseParamString("sBindUserAttrs", param), true);
         if (ret == null || !ret.ContainsKey(SDKConstValue.z_rs))
             return null;
         return ret[SDKConstValue.z_rs].ToString();
@@ -124,7 +124,7 @@ public class ZSDK : MonoBehaviour
         var param = new Dictionary<string, object>();
         param["mobileNum"] = UILogin.UserID;
         param["code"] = "+" + code;
-        param["mima"] = Utilities.MD5Str(UILogin.UserPassWord).ToLower();
+        param["mima"] = UILogin.UserPassWord;//已是密码的MD5
         Request(GetBaseParamString("sLogin", param));
     }
 
@@ -291,7 +291,7 @@ public class ZSDK : MonoBehaviour
         param["password"] = Utilities.MD5Str(password).ToLower();
 
         UILogin.UserID = UIRegister.strPhoneNum;
-        UILogin.UserPassWord = password;
+        UILogin.UserPassWord = param["password"].ToString();
         Request(GetBaseParamString("sVisAccount", param));
     }
 

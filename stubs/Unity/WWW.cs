@@ -64,7 +64,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal readonly object target;
 
@@ -83,6 +83,11 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             target.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance, null, target, args);
+        }
+
+        /// <summary>Java's global reference is let go; the .NET object stood in for holds none.</summary>
+        public void Dispose()
+        {
         }
     }
 

@@ -92,6 +92,7 @@ namespace Game.Tests
             Type("Anchor_Center/UIRegister/inPassword", "pw3");
             Tap("Anchor_Center/UIRegister/btnOK");
             CloseBox("账号绑定成功");
+            Assert.Equal(Utilities.MD5Str("pw3").ToLower(), PlayerPrefs.GetString("SYUserPassword"));
             Restart();
             Until(() => UIFormManager.IsActive<UIBroadcast>());
             Tap("Anchor_Center_Up/UIBroadCast/btnClose");
@@ -244,6 +245,13 @@ namespace Game.Tests
             Tap("Anchor_Center/UILogin/OnClickLogin");
             CloseBox("密码错误");
             LoginAs("13900000007", "pw7");
+            // Only the password's digest is kept; logged out by another login, a tap on login with
+            // the fields the screen fills in signs in again.
+            Assert.Equal(Utilities.MD5Str("pw7").ToLower(), PlayerPrefs.GetString("SYUserPassword"));
+            using (new Device(server.Port, "m8613900000007"))
+                Until(() => UIFormManager.IsActive<UILogin>() && Screen().Contains("401007"));
+            Tap("Anchor_Center/UILogin/OnClickLogin");
+            Until(() => UIFormManager.IsActive<UILobby>());
 
             ZSDK.Instance.ZSDKLogout();
             UntilLoginScreen();
