@@ -1041,7 +1041,7 @@ public class BasePlayerControl : MonoBehaviour
 		
 		// All-in sound plays every time. The slider sound is throttled to once per 3,000,000
 		// ticks, which is 0.3 s, and an all-in also resets that timer.
-		if(mAddRaiseNum >= AvatarUtility.GetPlayerRemainingChips(Singleton<RoomMgr>.Instance.CurrentRoomid))
+		if(mAddRaiseNum >= AvatarUtility.GetPlayerRemainingChips(Singleton<RoomMgr>.Instance.CurrentRoomid) + AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid))
 		{
 			s_nLastPlaySound = DateTime.Now.Ticks;
 			PubAudioPlayer.SoundPlay("r_allin", PubAudioPlayer.ePubAudioType.pub);
@@ -1371,8 +1371,6 @@ public class BasePlayerControl : MonoBehaviour
 	
 	public void ChangeQuickBtnInfo(bool s_bScreenH)
 	{
-		if(!isSomeOneAddRaise) return;
-		
 		if(!bShowQuickBtns) return;
 		
 		InitFastBtnsInfo(s_bScreenH);

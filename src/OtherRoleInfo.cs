@@ -794,11 +794,10 @@ public class OtherRoleInfo : MonoBehaviour
             bool bCanSend = true;
             string strCostMsg = string.Empty;
 
-            // ITEM_GOLD_ID is checked against jewels and ITEM_COIN_ID against gold; the labels
-            // follow that pairing.
+            // ITEM_GOLD_ID is checked against gold and ITEM_COIN_ID against jewels, as the labels say.
             if (conf.m_Cost == CfgDef.CFG_Item.ITEM_GOLD_ID)
             {
-                if (conf.m_Num > AvatarUtility.GetPlayerJewel())
+                if (conf.m_Num > AvatarUtility.GetPlayerGold())
                 {
                     bCanSend = false;
                     strCostMsg = StringUtility.Localize(20000118, "金币");
@@ -806,7 +805,7 @@ public class OtherRoleInfo : MonoBehaviour
             }
             else if (conf.m_Cost == CfgDef.CFG_Item.ITEM_COIN_ID)
             {
-                if (conf.m_Num > AvatarUtility.GetPlayerGold())
+                if (conf.m_Num > AvatarUtility.GetPlayerJewel())
                 {
                     bCanSend = false;
                     strCostMsg = StringUtility.Localize(20000119, "钻石");

@@ -30,8 +30,8 @@ public class Poker : System.IComparable<Poker>{
 	}
 	
 	/// <summary>
-	/// Orders by descending num: a higher num sorts first. Equal num with a different tag still
-	/// returns -1, so such pairs never compare as equal.
+	/// Orders by descending num: a higher num sorts first. Equal num orders by tag, so two cards
+	/// never both sort first.
 	/// </summary>
 	public int CompareTo(Poker obj)
 	{
@@ -39,7 +39,7 @@ public class Poker : System.IComparable<Poker>{
         {
             return 0;
         }
-		else if (this.num < obj.num)
+		else if (this.num < obj.num || this.num == obj.num && string.CompareOrdinal(this.tag, obj.tag) > 0)
         {
             return 1;
         }

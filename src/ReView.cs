@@ -540,6 +540,7 @@ public class ReView : MonoBehaviour
 				temp = newitem.AddComponent<ReViewItem> ();
 			}
 			CfgDef.CFG_ReRoleInfo CurrentRoleInfo = minfo.m_lstAllRoleInfo[i];
+			arItems[i] = temp;
 			if (CurrentRoleInfo.m_lstCard.Count < 2)
 			{
 				newitem.SetActive(false);
@@ -547,7 +548,6 @@ public class ReView : MonoBehaviour
 			else
 			{
 				temp.SetReviewInfo(CurrentRoleInfo, minfo.m_IsOmhaGame == 1, minfo.m_CommunityPockers,card_atlas);
-				arItems[i] = temp;
 			}
 		}
 

@@ -13,7 +13,7 @@ public class TotalPlayerItem : MonoBehaviour
         if (role == null)
             return;
         GameProtocol.PosInfo pos = null;
-        goBG.SetActive(false);
+        goBG.SetActive(isShowBg);
         if (role.position == -1)
         {
             pos = RoomMgr.Instance.GetPosInfoWherePre(role.id);

@@ -235,7 +235,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         if (currentposid!=-1)
         {
             mCurrentOperPosIDX=RoomMgr.Instance.GetClientPosIdxByServerPosIdx(arrPlayerItem[0].mPlayerInfo.mIdx,currentposid);
-            arrPlayerItem[mCurrentOperPosIDX].mPlayerInfo.UpdateCDTimes(mEndTimes);
+            DeskOf(currentposid).UpdateCDTimes(mEndTimes);
             mEndTimes = 0;
             currentposid = -1;
         }

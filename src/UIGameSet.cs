@@ -904,7 +904,7 @@ public class UIGameSet : UIForm
     private void InitCustomSetInfo()
     {
         iCustomSetValue = -1;
-        // Only buttons 1-3 load a stored custom value. Buttons 4/5 start from the default 50.
+        // Each button loads its stored custom value; an unset one starts from the default 50.
         if (iCurOpenCustomSet == 1)
         {
             iCustomSetValue = TableStyleMgr.Instance.iFastBtn1Value;
@@ -917,18 +917,27 @@ public class UIGameSet : UIForm
         {
             iCustomSetValue = TableStyleMgr.Instance.iFastBtn3Value;
         }
+        else if (iCurOpenCustomSet == 4)
+        {
+            iCustomSetValue = TableStyleMgr.Instance.iFastBtn4Value;
+        }
+        else if (iCurOpenCustomSet == 5)
+        {
+            iCustomSetValue = TableStyleMgr.Instance.iFastBtn5Value;
+        }
 
         if (iCustomSetValue == -1)
         {
             iCustomSetValue = 50;
         }
 
-        bChangeSDValue = false;
         ipSetPots.value = iCustomSetValue.ToString();
 
         // Maps the percentage into a 0-1 slider position. With bounds 10-200, a value of 50 gives
         // 40/190 ≈ 0.21.
         float fDV = ((iCustomSetValue - iMinValue) * 1.0f) / (iMaxValue - iMinValue) * 1.0f;
+        // A slider already there fires no change, so the next drag must not be skipped.
+        bChangeSDValue = sdSetPots.value == fDV;
         sdSetPots.value = fDV;
     }
 

@@ -344,8 +344,9 @@ public class UIReviewDetail : UIForm
             if (script == null)
                 script = go.AddComponent<ReViewItem>();
             CfgDef.CFG_ReRoleInfo stInfo = minfo.m_lstAllRoleInfo[i];
-            // Players with fewer than two known cards get a hidden row and leave a null slot in
-            // arItems. arItems.Length still counts them.
+            // Players with fewer than two known cards get a hidden row, kept in arItems so it is
+            // destroyed with the others. arItems.Length counts them.
+            arItems[i] = script;
             if (stInfo.m_lstCard.Count < 2)
             {
                 go.SetActive(false);
@@ -353,7 +354,6 @@ public class UIReviewDetail : UIForm
             else
             {
                 script.SetReviewInfo(stInfo, minfo.m_IsOmhaGame == 1, minfo.m_CommunityPockers);//14-9-20
-                arItems[i] = script;
             }
         }
 

@@ -24,6 +24,6 @@ public class ConfDelay : Singleton<ConfDelay>
         {
             cost = times < lstDelay[0].m_Times ? lstDelay[0] : lstDelay[lstDelay.Count - 1];
         }
-        return cost ?? new CFG_Delay { m_Times = times, m_Type = (int)CFG_Item.ITEM_COIN_ID };
+        return cost ?? new CFG_Delay { m_Times = times, m_Type = (int)CFG_Item.ITEM_GOLD_ID };
     }
 }

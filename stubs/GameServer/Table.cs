@@ -1041,7 +1041,7 @@ namespace GameServer
 
         bool PayItem(RoleInfo role, int item, int num)
         {
-            if (item == (int)CFG_Item.ITEM_GOLD_ID)
+            if (item == (int)CFG_Item.ITEM_COIN_ID)
             {
                 if (role.roletreasure.diamond < num) return false;
                 role.roletreasure.diamond -= num;

@@ -140,7 +140,7 @@ namespace Game.Tests
             Assert.Equal(ConfDelay.Instance.GetTimeCost(5).m_Cost, ConfDelay.Instance.GetTimeCost(9).m_Cost);
             Assert.Equal(0, Singleton<ConfBuyBlindCost>.Instance.GetBuyCost(50));
             Assert.Equal(20, Singleton<ConfBuyBlindCost>.Instance.GetBuyCost(800));
-            Assert.Equal(CFG_Item.ITEM_GOLD_ID, ConfAction.Instance.GetExpressionByID(6).m_Cost);
+            Assert.Equal(CFG_Item.ITEM_COIN_ID, ConfAction.Instance.GetExpressionByID(6).m_Cost);
             Assert.Equal(6, ConfAction.Instance.GetExpressionList().Count);
             Assert.Equal(230f, ConfTagColor.Instance.GetRemarkTag((RemarkTagType)1).m_R);
             Assert.Equal(300, ConfFee.Instance.GetCfgByID(1).iCount);

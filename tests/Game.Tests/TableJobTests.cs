@@ -645,9 +645,15 @@ namespace Game.Tests
             Assert.Equal("紧手", Got<SetRemarks_Req>().Single().remarks);
             Assert.Contains(G + "PlayerItem3/mPlayerInfo/lbName \"紧手\"", Screen());
 
-            // an egg (20 gold) thrown at the bot: it flies from my seat, the others are told
+            // an egg (20 gold) thrown at the bot: with less gold, it's refused as too little gold
             Assert.Contains(G + "mOtherRoleInfo/Action_1/lbCost \"20\"", Screen());
             int gold = AvatarUtility.GetPlayerGold();
+            Singleton<PlayerMain>.Instance.MainRole.roletreasure.gold = 10;
+            Tap(G + "mOtherRoleInfo/Action_1");
+            Until(() => Screen().Contains("金币不足"));
+            Assert.Empty(Got<ChatInRoom_Req>());
+            // with enough, it flies from my seat, the others are told
+            Singleton<PlayerMain>.Instance.MainRole.roletreasure.gold = gold;
             Tap(G + "mOtherRoleInfo/Action_1");
             Assert.False(Game.mOtherRoleInfo.gameObject.activeSelf);
             ChatInRoom_Req emote = Got<ChatInRoom_Req>().Single();
@@ -693,6 +699,14 @@ namespace Game.Tests
             Type(S + "ipSetPots", "80");
             Tap(S + "OnClickSureCustomSet");
             Assert.Contains(S + "lbFastBtn1 \"80%\n底池\"", Screen());
+            // button 5's editor opens again at its saved percentage
+            Tap(S + "OnClickFastBtn5");
+            Tap(S + "OnClickQucikSetBtn9");
+            Type(S + "ipSetPots", "150");
+            Tap(S + "OnClickSureCustomSet");
+            Tap(S + "OnClickQucikSetBtn9");
+            Assert.Contains(S + "ipSetPots input=\"150\"", Screen());
+            Tap(S + "OnClickCancelCustomSet");
 
             // the green table
             Tap(S + "OnClickTableSet");
