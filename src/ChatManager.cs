@@ -218,7 +218,7 @@ public class ChatManager
 		msg.msg = chat.msg;
 		msg.time = chat.time != 0 ? chat.time : Singleton<ServerTime>.Instance.CurServerTime;
 		// 与 ClubManager.ShowChatMsg 相同：秒后面接上毫秒
-		msg.sort_time = long.Parse(string.Format("{0}{1}", msg.time, System.DateTime.Now.Millisecond));
+		msg.sort_time = long.Parse(string.Format("{0}{1:D3}", msg.time, System.DateTime.Now.Millisecond));
 		return msg;
 	}
 

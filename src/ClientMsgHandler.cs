@@ -844,12 +844,20 @@ public class ClientMsgHandler
     }
 
     /// <summary>
-    /// This handler only stores the message. OnGetClubListRes delivers it, so history that arrives
-    /// after the list has loaded stays unused until the next list reply.
+    /// Before the club list has loaded the message is only stored, and OnGetClubListRes delivers it;
+    /// after that it goes to ClubManager at once.
     /// </summary>
     public void OnPushClubChatHistory(Pack pack)
     {
-        mPushClubChatHistory = pack.GetMessage<GameProtocol.PushClubChatHistory>();
+        GameProtocol.PushClubChatHistory packData = pack.GetMessage<GameProtocol.PushClubChatHistory>();
+        if (!ClubManager.Instance.isAlreadyGetClubData)
+        {
+            mPushClubChatHistory = packData;
+        }
+        else
+        {
+            ClubManager.Instance.OnPushClubChatHistory(packData);
+        }
     }
 
     public void OnGetHistoryChatInClubRes(Pack pack)

@@ -1353,8 +1353,8 @@ public class ClubManager
     {
         if (isNewJoin)
         {
-            // whoJoin is shared by all clubs. The first club whose member list comes back clears
-            // the whole queue, including joins queued for other clubs.
+            // whoJoin is shared by all clubs: a club whose member list comes back shows and takes
+            // out only the joins it now lists; the others wait for their own club's list.
             foreach (int id in whoJoin)
             {
                 if (GetClubMember(clubid, id) != null)
@@ -1372,8 +1372,8 @@ public class ClubManager
                     ShowChatMsg(clubid, string.Format(StringUtility.Localize(30030096, "{0}加了俱乐部"), temp));
                 }
             }
-            whoJoin.Clear();
-            isNewJoin = false;
+            whoJoin.RemoveAll(id => GetClubMember(clubid, id) != null);
+            isNewJoin = whoJoin.Count > 0;
         }
         
     }
@@ -1633,9 +1633,9 @@ public class ClubManager
         msg.type = 3;
         msg.time = time;
         // Builds the sort key by appending the current millisecond to the server seconds; e.g.
-        // time 1700000000 and millisecond 45 give 170000000045. The millisecond is not
-        // zero-padded, so 5 ms and 500 ms give keys of different length.
-        long sort_time = long.Parse(string.Format("{0}{1}" , msg.time , System.DateTime.Now.Millisecond));
+        // time 1700000000 and millisecond 45 give 1700000000045. The millisecond is padded to
+        // three digits, so a later line always gets a larger key.
+        long sort_time = long.Parse(string.Format("{0}{1:D3}" , msg.time , System.DateTime.Now.Millisecond));
         msg.sort_time = sort_time;
         msg.club_id = club_id;
         msg.msg = t_msg;

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The native picture picker. The device stood in for has one picture in its gallery, a blank one:
-/// a pick saves it at the asked size and answers with its path.
+/// a pick saves it at the asked size and answers with its path; a pick the user cancels (Cancel set)
+/// answers an empty path.
 /// </summary>
 public class NativeTools
 {
@@ -15,7 +16,10 @@ public class NativeTools
 		return s_Tools;
 	}
 
-	// 从相册选一张图，缩放到 iWidth x iHeight，回调图片路径
+	// 用户在相册里取消选图
+	public bool Cancel;
+
+	// 从相册选一张图，缩放到 iWidth x iHeight，回调图片路径（取消时为空）
 	public void GetPicture(int iWidth, int iHeight, Action<string> callback)
 	{
 		Texture2D tex = new Texture2D(iWidth, iHeight, TextureFormat.RGB24, false);
@@ -23,7 +27,7 @@ public class NativeTools
 		File.WriteAllBytes(path, tex.EncodeToJPG());
 		if (callback != null)
 		{
-			callback(path);
+			callback(Cancel ? string.Empty : path);
 		}
 	}
 }

@@ -62,11 +62,7 @@ public class UIClubHistory : UIForm
 
 	// 近七天 相关内容
 	GameProtocol.GetClubHistoryRecord_Res m_Data = null;
-	/// <summary>
-	/// m_LastDay holds the day of month of the previous row, so only the first row of each day
-	/// shows weekday and date. -1 forces the first row to show them.
-	/// </summary>
-	private int m_Num = 0, m_LastDay = -1;
+	private int m_Num = 0;
 	/// <summary>
 	/// Window into AllHistoryRecord: items for indices up_RecIndex up to down_RecIndex (exclusive)
 	/// are the ones built.
@@ -178,9 +174,7 @@ public class UIClubHistory : UIForm
 		{
 			Vector4 finalClipRegion = uipanel.finalClipRegion;
 			finalClipRegion.x = 0;
-			// Vector4 is a struct, so Scale works on a copy of finalClipRegion and the panel's
-			// clip region is left as it was.
-			uipanel.finalClipRegion.Scale(finalClipRegion);
+			uipanel.baseClipRegion = finalClipRegion;
 		}
 	}
 
@@ -194,8 +188,9 @@ public class UIClubHistory : UIForm
 			go7DayNoneData.SetActive(true);
 			return;
 		}
-		// A reply with the same record count as the shown one is treated as unchanged and skipped.
-		if (m_Data != null && data.record.Count == m_Data.record.Count) return;
+		// A fresh reply with the very games shown is treated as unchanged and skipped; a replay of
+		// m_Data (LookMeCreateGames) is drawn again.
+		if (m_Data != null && data != m_Data && data.record.Count == m_Data.record.Count && data.record.TrueForAll(r => m_Data.record.Exists(o => o.id == r.id))) return;
 		m_Data = data;
 		// 清空列表
 		foreach (GameObject obj in mList)
@@ -222,7 +217,6 @@ public class UIClubHistory : UIForm
 		// Resetting the window before LoadRec_Down means the first page starts at index 0.
 		AllHistoryRecord = data.record;
 		m_Num = 0;
-		m_LastDay = -1;
 		up_RecIndex = 0;
 		down_RecIndex = 0;
 		ResPotion();
@@ -376,11 +370,11 @@ public class UIClubHistory : UIForm
 		System.DateTime dt = Singleton<ServerTime>.Instance.GetDateTimeByTime32(t.time);
 		string date = string.Format("{0:D2}-{1:D2}", dt.Month, dt.Day);
 		string hour = string.Format("{0:D2}:{1:D2}", dt.Hour, dt.Minute);
-		// Only a change of day of month starts a new date header. Equal day numbers in different
-		// months count as the same day.
-		if (dt.Day != m_LastDay)
+		// Only the first game of a date in the newest-first list shows weekday and date, whichever
+		// way its page was loaded.
+		int index = AllHistoryRecord.IndexOf(t);
+		if (index <= 0 || Singleton<ServerTime>.Instance.GetDateTimeByTime32(AllHistoryRecord[index - 1].time).Date != dt.Date)
 		{
-			m_LastDay = dt.Day;
 			int days = Convert.ToInt32(dt.DayOfWeek);
 			if (days >= 0 && days < 7) ihm.lbWeekday.text = strWeekday[days];
 			ihm.lbDate.text = date;

@@ -52,8 +52,7 @@ public class UIClubList : UIForm
 			{
 				Vector4 finalClipRegion = uipanel.finalClipRegion;
 				finalClipRegion.x = 0;
-				// Vector4 is a struct, so Scale here changes only a copy of finalClipRegion.
-				uipanel.finalClipRegion.Scale(finalClipRegion);
+				uipanel.baseClipRegion = finalClipRegion;
 			}
 		}
 

@@ -110,9 +110,7 @@ public class UIClub_Apply : NGUIDynamicScrollBase
         {
             Vector4 mdp = mdpChatList.gameObject.GetComponent<UIPanel>().finalClipRegion;
             mdp.x = 0;
-            // This scales a copy returned by the finalClipRegion getter, so the panel's clip
-            // region is not changed.
-            mdpChatList.gameObject.GetComponent<UIPanel>().finalClipRegion.Scale(mdp);
+            mdpChatList.gameObject.GetComponent<UIPanel>().baseClipRegion = mdp;
         }
 
         List<ApplyerInfo> ApplyList = ClubManager.Instance.GetApplyerInfoList(ClubUtility.SelectClubID);

@@ -111,7 +111,11 @@ public class UIClub_MemberInfo : MonoBehaviour
         System.DateTime m_NowDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(Singleton<ServerTime>.Instance.CurServerTime);
         string m_txtDate = string.Empty;
         //获取时间差
-        if (m_MiscDate.Year == m_NowDate.Year)
+        if (m_MiscDate.Date.AddDays(1) == m_NowDate.Date)
+        {
+            m_txtDate = string.Format(StringUtility.Localize(30030091, "昨天"));
+        }
+        else if (m_MiscDate.Year == m_NowDate.Year)
         {
             if (m_MiscDate.Month == m_NowDate.Month)
             {
@@ -119,10 +123,6 @@ public class UIClub_MemberInfo : MonoBehaviour
                 {
                     //今天
                     m_txtDate = string.Format(StringUtility.Localize(30030088, "{0:HH:mm}"), m_MiscDate);
-                }
-                else if ((m_MiscDate.Day + 1) == m_NowDate.Day)
-                {
-                    m_txtDate = string.Format(StringUtility.Localize(30030091, "昨天"));
                 }
                 else
                 {
@@ -170,11 +170,11 @@ public class UIClub_MemberInfo : MonoBehaviour
         {
             // The arrow points one way (90) for members who can be promoted and the other way
             // (270) for managers who can be demoted. Founders keep their current rotation.
-            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localRotation.x, goUpDownUs.transform.localRotation.y, 90);
+            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localEulerAngles.x, goUpDownUs.transform.localEulerAngles.y, 90);
         }
         else if (RoleInfo.character == MemberCharacter.Manager)
         {
-            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localRotation.x, goUpDownUs.transform.localRotation.y, 270);
+            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localEulerAngles.x, goUpDownUs.transform.localEulerAngles.y, 270);
         }
 
         // Reset both columns to grey first, because rows can be reused. Only the column the list
@@ -203,14 +203,14 @@ public class UIClub_MemberInfo : MonoBehaviour
         {
             goAdminTag.SetActive(false);
             this.ul_Rank.gameObject.SetActive(true);
-            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localRotation.x, goUpDownUs.transform.localRotation.y, 90);
+            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localEulerAngles.x, goUpDownUs.transform.localEulerAngles.y, 90);
         }
         else if (character == MemberCharacter.Manager)
         {
             goAdminTag.SetActive(true);
             this.ul_Rank.gameObject.SetActive(false);
             goAdminTag.GetComponent<UISprite>().spriteName = "administrator";
-            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localRotation.x, goUpDownUs.transform.localRotation.y, 270);
+            goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localEulerAngles.x, goUpDownUs.transform.localEulerAngles.y, 270);
         }
     }
     public void btnMemberInfo()
@@ -240,11 +240,11 @@ public class UIClub_MemberInfo : MonoBehaviour
             goKickUs.SetActive(true);
             if (RoleInfo.character == MemberCharacter.Normal)
             {
-                goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localRotation.x, goUpDownUs.transform.localRotation.y, 90);
+                goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localEulerAngles.x, goUpDownUs.transform.localEulerAngles.y, 90);
             }
             else if (RoleInfo.character == MemberCharacter.Manager)
             {
-                goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localRotation.x, goUpDownUs.transform.localRotation.y, 270);
+                goUpDownUs.transform.localRotation = Quaternion.Euler(goUpDownUs.transform.localEulerAngles.x, goUpDownUs.transform.localEulerAngles.y, 270);
             }
         }
     }

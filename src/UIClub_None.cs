@@ -27,6 +27,7 @@ public class UIClub_None : MonoBehaviour
         // Clear the selected city and level so the create or join screen starts without an earlier
         // choice.
         CityMgr.SelectCity = null;
+        Singleton<ConfCity>.Instance.CurLevel = 0;
         ClubManager.Instance.CurClubType = UITypeEnum.Create_Have;
         UIClub mClub = UIFormManager.OpenForm<UIClub>(UILayerType.LATER_UP);
     }

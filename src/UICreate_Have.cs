@@ -77,6 +77,7 @@ public class UICreate_Have : MonoBehaviour
 		{
 			Portrait.Bytes = data;
 			UICreate_Have.b_SelectPhoto_data = Portrait.Bytes;
+			UICreate_Have.isSelectPhoto = true;
 			Portrait.SetPortrait(1, false);
 		}
 	}
@@ -99,6 +100,7 @@ public class UICreate_Have : MonoBehaviour
 		{
 			Portrait.Bytes = data;
 			UICreate_Have.b_SelectPhoto_data = Portrait.Bytes;
+			UICreate_Have.isSelectPhoto = true;
 			Portrait.SetPortrait(1, false);
 		}
 	}
@@ -206,9 +208,8 @@ public class UICreate_Have : MonoBehaviour
 
 	public void btnGoIcon()
 	{
-		// The flag is set before the picker returns, so cancelling the picker still leaves it
-		// true.
-		UICreate_Have.isSelectPhoto = true;
+		// The flag is set only when the picker returns a picture (Create_Club_Icon), so cancelling
+		// the picker leaves it as it was.
 		NativeTools.GetTools().GetPicture(128, 128, Create_Club_Icon);
 	}
 

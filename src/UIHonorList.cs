@@ -34,7 +34,7 @@ public class UIHonorList : NGUIDynamicScrollBase
     }
     private HonorSortEnum CurSortType;
 
-    private int tMyRank;
+    private int tMyRank = -1;
     /// <summary>
     /// 初始化
     /// </summary>
@@ -104,10 +104,10 @@ public class UIHonorList : NGUIDynamicScrollBase
         RefreshData(MemList.Count);
 
         //读取我的数据
+        // If the user is not in the list, tMyRank stays -1 and no pinned row is drawn.
+        tMyRank = -1;
         for (int i = 0; i < MemList.Count; i++)
         {
-            // If the user is not in the list, tMyRank keeps its previous value, starting at 0, and
-            // no pinned row is drawn.
             if (MemList[i].m_id == AvatarUtility.GetPlayerID())
             {
                 tMyRank = i;
@@ -152,6 +152,7 @@ public class UIHonorList : NGUIDynamicScrollBase
         RefreshData(MemList.Count);
 
         //读取我的数据
+        tMyRank = -1;
         for (int i = 0; i < MemList.Count; i++)
         {
             if (MemList[i].m_id == AvatarUtility.GetPlayerID())
@@ -202,7 +203,12 @@ public class UIHonorList : NGUIDynamicScrollBase
     {
         BaseUpdate();
         //排行榜
-        if (panel.transform.localPosition.y > tMyRank * cellHeight)
+        if (tMyRank < 0)
+        {
+            //不在榜上
+            ShowMyData(2);
+        }
+        else if (panel.transform.localPosition.y > tMyRank * cellHeight)
         {
             //向上
             ShowMyData(0);
@@ -241,9 +247,6 @@ public class UIHonorList : NGUIDynamicScrollBase
         MemList = tMemInfo;
         if (MemList == null)
             return;
-        // MC_Ranking already sorts by CurSortType, so the switch below re-sorts into the same
-        // order.
-        MC_Ranking();
         switch (CurSortType)
         {
             case HonorSortEnum.ClubHandsDes:
@@ -259,6 +262,8 @@ public class UIHonorList : NGUIDynamicScrollBase
                 MemList.Sort(CompareToHonorNumAsc);
                 break;
         }
+        // The ranks are marked after the last sort, as List.Sort may reorder tied members.
+        MC_Ranking();
         UpdList(true);
     }
     /// <summary>

@@ -83,10 +83,11 @@ public class UIHonorRule : UIForm
     int m_Club_Id;
     /// <summary>
     /// ui_type 0 shows the Set button only to the club founder; 1 always hides it. OnUIShow sets it
-    /// again from founder status, so the type 1 choice does not hold after it.
+    /// from founder status first, so the type 1 choice holds.
     /// </summary>
     public void Init(int ui_type, int tClub_id)
     {
+		OnUIShow ();
         if (0 == ui_type)
         {
             ulSet.gameObject.SetActive(AvatarUtility.GetPlayerID() == ClubUtility.GetClubFounderID() ? true : false);
@@ -96,7 +97,6 @@ public class UIHonorRule : UIForm
             ulSet.gameObject.SetActive(false);  
         }
         m_Club_Id = tClub_id;
-		OnUIShow ();
 		// The wait block stays up until the formula response arrives or its 8 second timeout ends.
 		UIWaitBlock.ShowUI(StringUtility.Localize(20000037, "同步操作中..."), 8.0f, true, false, true);
 		NetUtility.Send<Protocol.GetClubAchievementCalcFormula_Req>(new Protocol.GetClubAchievementCalcFormula_Req{ club_id = m_Club_Id});
@@ -346,8 +346,8 @@ public class UIHonorRule : UIForm
                 }
             }
             strIntroduce = ui_Introduce.value;
-            // The placeholder hint and an empty value both count as no introduction; the text sent
-            // is then the "not filled" label, not an empty string.
+            // The placeholder hint and an empty value both count as no introduction: an empty text
+            // is sent, and the field shows the "not filled" label.
             if (strIntroduce.Equals(StringUtility.Localize(30040036, "最多60个字")) || string.IsNullOrEmpty(strIntroduce))
             {
                 strIntroduce = string.Empty;
@@ -365,7 +365,7 @@ public class UIHonorRule : UIForm
             {
                 req.infos.Add(kvp.Value);
             }
-            req.intro = ui_Introduce.value;
+            req.intro = strIntroduce;
             NetUtility.Send<Protocol.ModifyClubAchievementCalcFormula_Req>(req);
             //清除无用的对象
             if (TempCalcFormulaLst.Count > 0)
@@ -640,9 +640,9 @@ public class UIHonorRule : UIForm
     /// </summary>
     void SeekMinBB()
     {
+        BrowseBlindsList.Clear();
         if (TempCalcFormulaLst.Count > 0)
         {
-            BrowseBlindsList.Clear();
             foreach (KeyValuePair<int, Protocol.ClubAchievementCalcFormula> kvp in TempCalcFormulaLst)
             {
                 BrowseBlindsList.Add(kvp.Key);

@@ -58,8 +58,8 @@ public class UIHonorRuleItem : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Cleared on every press and set by btnNumSetOff on release, this is the only way a repeating
-    /// coroutine stops before reaching its limit.
+    /// Cleared on every press and set by btnNumSetOff on release; this and the next press are what
+    /// stop a repeating coroutine before it reaches its limit.
     /// </summary>
     bool isRelease = false;
     public void btnNumSetOff()
@@ -83,8 +83,8 @@ public class UIHonorRuleItem : MonoBehaviour
             sc_HonorRule.TempCalcFormula.hands = m_Rule.Hand_Num;
         }
 
-        // Every press starts a new coroutine without stopping older ones, so a second press during
-        // the 0.3 s delay leaves two loops stepping the same value.
+        // Every press stops the older loops before it starts its own, so only one steps the value.
+        StopAllCoroutines();
         StartCoroutine(HandSetPlus(10000));
     }
 
@@ -141,6 +141,7 @@ public class UIHonorRuleItem : MonoBehaviour
             sc_HonorRule.TempCalcFormula.hands = m_Rule.Hand_Num;
         }
 
+        StopAllCoroutines();
         StartCoroutine(HandSetR(100));
     }
 
@@ -184,6 +185,7 @@ public class UIHonorRuleItem : MonoBehaviour
         ul_HonorNum.text = m_Rule.Honor_Num.ToString();
         NumSet();
 
+        StopAllCoroutines();
         StartCoroutine(SetPlus(100));
     }
 
@@ -222,6 +224,7 @@ public class UIHonorRuleItem : MonoBehaviour
         ul_HonorNum.text = m_Rule.Honor_Num.ToString();
         NumSet();
 
+        StopAllCoroutines();
         StartCoroutine(SetR(0));
     }
 

@@ -82,7 +82,7 @@ public class UISearch : NGUIDynamicScrollBase
             {
                 Vector4 mClipV4 = mClubSearchPanel.finalClipRegion;
                 mClipV4.x = 0;
-                mClubSearchPanel.finalClipRegion.Scale(mClipV4);
+                mClubSearchPanel.baseClipRegion = mClipV4;
             }
         }
     }

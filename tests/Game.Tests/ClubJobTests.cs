@@ -215,6 +215,10 @@ namespace Game.Tests
             Tap(Club + "uiCreate_Have/btnCreate");
             CloseBox("请选择一个地区");
             Assert.Equal(0, Sent<CreateClub_Req>());
+            // The photo picker opened and cancelled: the club is still created, with no icon.
+            NativeTools.GetTools().Cancel = true;
+            Tap(Club + "uiCreate_Have/btnGoIcon");
+            NativeTools.GetTools().Cancel = false;
 
             Tap(Club + "uiCreate_Have/btnArea");
             Tap("Anchor_Center/UICity/AreaObjectList0/0001AreaInfo0(Clone)");
@@ -225,6 +229,7 @@ namespace Game.Tests
             CreateClub_Req sent = LastSent<CreateClub_Req>();
             Assert.Equal("皇家", sent.club_name);
             Assert.Equal(101, sent.club_city);
+            Assert.Equal(0, sent.club_icon);
 
             // VIP 201 founds one club: no slot left, the shop is offered.
             Tap(Lobby + "uiClub_Have/btnCreateClub");
@@ -687,6 +692,19 @@ namespace Game.Tests
             Until(() => Sent<GetVoiceInCLub_Req>() == 1);
             Assert.Equal(member.RoleId, LastSent<GetVoiceInCLub_Req>().role_id);
 
+            // Two members leave, the second in a later second under 100 ms: its line sorts after the first's.
+            Device other = Phone("13900000003");
+            Join(other, clubId);
+            Until(() => ClubManager.Instance.GetClubMember(clubId, other.RoleId) != null);
+            Until(() => System.DateTime.Now.Millisecond >= 200 && System.DateTime.Now.Millisecond < 600);
+            other.Send(new ExitClub_Req { club_id = clubId });
+            Until(() => ChatLine(clubId, Name(other.RoleId) + "退出了俱乐部！") != null);
+            ChatMsg first = ChatLine(clubId, Name(other.RoleId) + "退出了俱乐部！");
+            Until(() => Singleton<ServerTime>.Instance.CurServerTime > first.time && System.DateTime.Now.Millisecond < 30);
+            member.Send(new ExitClub_Req { club_id = clubId });
+            Until(() => ChatLine(clubId, Name(member.RoleId) + "退出了俱乐部！") != null);
+            Assert.True(ChatLine(clubId, Name(member.RoleId) + "退出了俱乐部！").sort_time > first.sort_time);
+
             Tap(Club + "uiClub_Chat/btnInfo");
             Tap(Club + "uiClub_Admin/btnCleanClubChat");
             CloseBox("是否确定清空Aces俱乐部聊天记录？");
@@ -694,6 +712,12 @@ namespace Game.Tests
             Until(() => ClubManager.Instance.CurClubType == UITypeEnum.Club_chat);
             Assert.DoesNotContain("uiClub_Chat/ChatGrid/", Screen());
             member.Dispose();
+            other.Dispose();
+        }
+
+        static ChatMsg ChatLine(int clubId, string text)
+        {
+            return ChatManager.Instance().GetClubChatData(clubId).GetChatAllList().FirstOrDefault(m => m.msg == text);
         }
 
         [Fact]
