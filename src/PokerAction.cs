@@ -93,11 +93,12 @@ public class PokerAction : MonoBehaviour
                     float fTime = iAmount * 1.0f / Framerate;
                     float fDistance = Vector3.Distance(gameObject.transform.localPosition, v3EndPos);
                     // The distance is split into per-update steps at the target frame rate.
-                    // Application.targetFrameRate can be -1 or 0, and then this step and the
-                    // repeat interval are not usable.
-                    MoveSpeed = (fDistance / fTime) / Application.targetFrameRate;
+                    // Application.targetFrameRate is -1 (its default) or 0 when the platform
+                    // chooses the rate, 30 on phones, so 30 steps a second are taken then.
+                    int iRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+                    MoveSpeed = (fDistance / fTime) / iRate;
                     CancelInvoke("MoveSelf");
-                    InvokeRepeating("MoveSelf", fTimeInterval, 1.0f / Application.targetFrameRate);
+                    InvokeRepeating("MoveSelf", fTimeInterval, 1.0f / iRate);
                 }
             }
         }

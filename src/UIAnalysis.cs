@@ -437,10 +437,8 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         if (speed <= 0)
         {
             lbVPIP.text = string.Format("{0}%", vpip);
-            yield return null;
+            yield break;
         }
-        // When speed was not positive this loop still runs but never moves endV, so it only ends
-        // when vpip is 0 or less.
         while (endV < vpip)
         {
             if (endV + speed >= vpip)
@@ -469,10 +467,8 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
             fill = 0.08f + ftemp * 0.84f;
             lbWR.text = string.Format("{0:f0}%", (float)(ftemp * 100));
             spWR.fillAmount = fill;
-            yield return null;
+            yield break;
         }
-        // If speed was not positive and ftemp is above zero, endV never grows and this loop never
-        // exits.
         while (endV < ftemp)
         {
             if (endV + speed >= ftemp)

@@ -6,6 +6,8 @@ public class UICaptureScreenshot : MonoBehaviour
     static UICaptureScreenshot Instance;
 
     public UITexture texCaptureScreenshot;
+    // The capture ReadPixels made, destroyed with the overlay.
+    Texture2D screenShot;
 
     void Start()
     {
@@ -39,6 +41,7 @@ public class UICaptureScreenshot : MonoBehaviour
         }
 
         gameObject.SetActive(false);
+        Destroy(screenShot);
         Destroy(gameObject);
     }
 
@@ -67,7 +70,7 @@ public class UICaptureScreenshot : MonoBehaviour
         // back buffer.
         yield return new WaitForEndOfFrame();
 
-        Texture2D screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+        screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
         screenShot.ReadPixels(rect, 0, 0);
         screenShot.Apply();
 

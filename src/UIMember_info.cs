@@ -826,7 +826,10 @@ public class UIMember_info : UIForm, FriendMgr.Listener
 
         // Names are capped at 256 px: a wider label shrinks its text to fit, and a narrower one
         // grows freely. ProcessText must run before width is read, so the sex icon lines up with
-        // the final size.
+        // the final size. The name is measured freely first, so a short name after a long one is
+        // not held at 256.
+        ul_MemberName.overflowMethod = UILabel.Overflow.ResizeFreely;
+        ul_MemberName.ProcessText();
         if (ul_MemberName.width >= 256)
         {
             ul_MemberName.overflowMethod = UILabel.Overflow.ShrinkContent;

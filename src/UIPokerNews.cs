@@ -232,9 +232,9 @@ public class UIPokerNews : UIForm, PlayerMain.Listener
         //无消息显示无消息
         GameObject uiRoot = GameObject.Find("GameFramework");
         UIAnim ar = uiRoot.GetComponent<UIAnim>();
-        // The empty-state view is decided from the array length, which counts skipped task slots
-        // too.
-        ar.UpdateNoneObj(arInfo.Length, grInfo, NoneInfo);
+        // The empty-state view is decided from the items made; the array length counts skipped task
+        // slots too.
+        ar.UpdateNoneObj(Array.FindAll(arInfo, t => t != null).Length, grInfo, NoneInfo);
 
         grInfo.Reposition();
         // The scroll bar is reset after a delay so it lands after the grid has repositioned.

@@ -152,8 +152,7 @@ public class UISizer : MonoBehaviour
             }
 		}
 
-        // The extents are only reset to zero on an empty list; Reposition never calls this with
-        // one.
+        // The extents are reset to zero on an empty list, as when every child is inactive.
         if (children.Count == 0)
         {
             fVerticalDown = fVerticalUp = fHorizRight = fHorizLeft = 0;
@@ -197,7 +196,7 @@ public class UISizer : MonoBehaviour
         {
 			mChildren.Clear();
             List<Transform> ch = children;
-            if (ch.Count > 0) RepositionVariableSize(ch);
+            RepositionVariableSize(ch);
 
 			// Notify the listener(s)
 			if (onReposition != null) onReposition();

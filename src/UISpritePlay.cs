@@ -81,6 +81,8 @@ public class UISpritePlay : MonoBehaviour
                 return;
             }
 
+            // OnEnable and Start both play on the first activation: one ChangeFrame runs at a time.
+            CancelInvoke("ChangeFrame");
             InvokeRepeating("ChangeFrame", fInterval, fInterval);
         }
     }
@@ -95,9 +97,10 @@ public class UISpritePlay : MonoBehaviour
        
         CancelInvoke("ChangeFrame");
 
-        // With a move target set, clean-up is left to MoveGameobject, which calls Stop again after
-        // clearing mgoMove.
-        if(mgoMove != null)
+        // With a move target set on an active object, clean-up is left to MoveGameobject, which
+        // calls Stop again after clearing mgoMove. An inactive one runs no coroutine, so it cleans
+        // up here and destroys mgoMove.
+        if(mgoMove != null && gameObject.activeInHierarchy)
         {
             StartCoroutine(MoveGameobject());
             return;
@@ -209,8 +212,10 @@ public class UISpritePlay : MonoBehaviour
         //移动之间的距离
         float tDistance1 = Vector3.Distance(mgoMove.transform.localPosition, mendpos);
         // Step per frame is distance over move time over target frame rate, e.g. 300 units in 0.5
-        // s at 30 fps gives 20 per step.
-        float MoveSpeed1 = tDistance1 / fMoveTime / Application.targetFrameRate;
+        // s at 30 fps gives 20 per step. A rate of -1 (the default) or 0 leaves it to the platform,
+        // 30 on phones.
+        int iRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+        float MoveSpeed1 = tDistance1 / fMoveTime / iRate;
 
         //终止的Scale值
         Vector3 oldScale = mgoMove.transform.localScale;
@@ -221,8 +226,8 @@ public class UISpritePlay : MonoBehaviour
         {
             float tmpx = mFScale.x - oldScale.x;
             float tmpy = mFScale.y - oldScale.y;
-            xChangeScale = tmpx / fMoveTime / Application.targetFrameRate;
-            yChangeScale = tmpy / fMoveTime / Application.targetFrameRate;
+            xChangeScale = tmpx / fMoveTime / iRate;
+            yChangeScale = tmpy / fMoveTime / iRate;
         }
 
 
@@ -240,9 +245,7 @@ public class UISpritePlay : MonoBehaviour
                 break;
             }
 
-            // Steps assume targetFrameRate is positive; a value of zero or less would give a zero
-            // or negative step and wait.
-            yield return new WaitForSeconds(1.0f / Application.targetFrameRate);
+            yield return new WaitForSeconds(1.0f / iRate);
         }
 
         //0.1秒后销毁UI

@@ -346,6 +346,7 @@ namespace UnityEngine
                 return;
             }
             Component c = obj as Component;
+            if (c == null) obj.destroyed = true;   // an asset, e.g. a texture: gone, as in Unity
             if (c == null || c is Transform) return;
             Behaviour b = c as Behaviour;
             if (b != null && b.live)

@@ -222,10 +222,23 @@ namespace Game.Tests
             server.StackedCards.AddRange(new[] { 21, 32, 23, 31, 144, 134, 124, 114, 104 });   // both play the board's royal flush: a hand won each
             PlayOneHand();
             Dismiss();
-            Tap("Anchor_Center/UIStatistics/" + (Label("Anchor_Center/UIStatistics/lbShark") == "player10001" ? "OnClickShark" : "OnClickFish"));
-            Until(() => Label(Analysis + "/lbCreater") == "player10001");
-            Assert.Equal(new[] { "ID:10001", "1", "1", "1" }, new[] { "lbID", "lbTG", "lbTH", "lbHpD" }.Select(l => Label(Analysis + "/" + l)));
-            Until(() => Label(Analysis + "/lbVPIP").EndsWith("%") && Label(Analysis + "/lbWR") == "100%");
+            // At the engine's default frame rate (-1) the rates are written at once and stay.
+            int rate = Application.targetFrameRate;
+            Application.targetFrameRate = -1;
+            try
+            {
+                Tap("Anchor_Center/UIStatistics/" + (Label("Anchor_Center/UIStatistics/lbShark") == "player10001" ? "OnClickShark" : "OnClickFish"));
+                Until(() => Label(Analysis + "/lbCreater") == "player10001");
+                Assert.Equal(new[] { "ID:10001", "1", "1", "1" }, new[] { "lbID", "lbTG", "lbTH", "lbHpD" }.Select(l => Label(Analysis + "/" + l)));
+                Until(() => Label(Analysis + "/lbVPIP").EndsWith("%") && Label(Analysis + "/lbWR") == "100%");
+                string vpip = Label(Analysis + "/lbVPIP");
+                Frames(3);
+                Assert.Equal(new[] { vpip, "100%" }, new[] { "lbVPIP", "lbWR" }.Select(l => Label(Analysis + "/" + l)));
+            }
+            finally
+            {
+                Application.targetFrameRate = rate;
+            }
             Tap(Analysis + "/OnClickCheckCareer");
             Assert.Contains("tbItem/0001uiCareerItem(Clone)/lbDoing \"1%\"", Screen());
         }
@@ -347,7 +360,11 @@ namespace Game.Tests
             // Back covers the switch with a capture of the screen, which leaves after its animation.
             Tap(info + "/btnBack");
             Assert.NotNull(UnityPlayer.Player.Find("Anchor_Center_Up/UICaptureScreenshot"));
+            UITexture shown = UnityPlayer.Player.Find("Anchor_Center_Up/UICaptureScreenshot").GetComponent<UICaptureScreenshot>().texCaptureScreenshot;
+            Until(() => shown.mainTexture != null);
+            Texture capture = shown.mainTexture;
             Until(() => UnityPlayer.Player.Find("Anchor_Center_Up/UICaptureScreenshot") == null);
+            Assert.True(capture == null);   // the capture's texture went with the overlay
             Assert.NotNull(UnityPlayer.Player.Find("Anchor_Center/UIClub/uiSearch/grid/0000"));
 
             // At a table, the hand just played is bookmarked in the review; the records page lists it.
@@ -448,17 +465,66 @@ namespace Game.Tests
             Until(() => playSprite.spriteName == "ani3");
             Until(() => play == null && carried == null);
 
-            // The emote animation: frames 2..3, moving to its end, then it goes with GoDestoty.
-            PokerAction act = Open<PokerAction>();
-            GameObject goDestroy = act.GoDestoty;
-            act.gameObject.GetComponent<UISprite>().atlas = atlas;
-            act.NamePrefix = "ani";
-            act.iStart = 2;
-            act.Framerate = 10;
-            act.v3EndPos = new Vector3(30, 0, 0);
-            act.Play(true);
-            Until(() => act.transform.localPosition.x > 0);
-            Until(() => act == null && goDestroy == null);
+            // Played by itself on its first showing (OnEnable, then Start): one frame a tick all the same.
+            UISpritePlay auto = Open<UISpritePlay>();
+            auto.gameObject.SetActive(false);
+            auto.gameObject.GetComponent<UISprite>().atlas = atlas;
+            auto.NamePrefix = "ani";
+            auto.Framerate = 1;
+            auto.AutoPlay = true;
+            auto.gameObject.SetActive(true);
+            Frames(1);
+            PlayerLoop.AdvanceTime(1.5f);
+            Frames(1);
+            Assert.Equal("ani2", auto.gameObject.GetComponent<UISprite>().spriteName);
+            UnityEngine.Object.Destroy(auto.gameObject);
+            Frames(1);
+
+            // A chip's flight after its frames, at the engine's default frame rate (-1): to its end, then gone.
+            int rate = Application.targetFrameRate;
+            try
+            {
+                Application.targetFrameRate = -1;
+                UISpritePlay fly = Open<UISpritePlay>();
+                fly.gameObject.GetComponent<UISprite>().atlas = atlas;
+                fly.NamePrefix = "ani";
+                fly.Framerate = 20;
+                GameObject chip = new GameObject("chip");
+                fly.PlayAndMove(chip, new Vector3(300, 0, 0), 0.2f, new Vector3(2, 2, 1));
+                Until(() => chip.transform.localPosition == new Vector3(300, 0, 0));
+                Until(() => chip == null);
+                Assert.False(fly.IsPlaying());
+                // Hidden while it plays, it stops there: the chip it carries goes too.
+                fly.gameObject.SetActive(true);
+                chip = new GameObject("chip");
+                fly.PlayAndMove(chip, new Vector3(300, 0, 0), 0.2f, Vector3.one);
+                Frames(1);
+                fly.gameObject.SetActive(false);
+                Frames(1);
+                Assert.True(chip == null);
+                Assert.False(fly.IsPlaying());
+
+                // The emote animation: frames 2..3, moving to its end, then it goes with GoDestoty; the same
+                // at the engine's default frame rate.
+                foreach (int fps in new[] { rate, -1 })
+                {
+                    Application.targetFrameRate = fps;
+                    PokerAction act = Open<PokerAction>();
+                    GameObject goDestroy = act.GoDestoty;
+                    act.gameObject.GetComponent<UISprite>().atlas = atlas;
+                    act.NamePrefix = "ani";
+                    act.iStart = 2;
+                    act.Framerate = 10;
+                    act.v3EndPos = new Vector3(30, 0, 0);
+                    act.Play(true);
+                    Until(() => act.transform.localPosition.x > 0);
+                    Until(() => act == null && goDestroy == null);
+                }
+            }
+            finally
+            {
+                Application.targetFrameRate = rate;
+            }
 
             // An effect spawned under its holder runs its life time and is hidden, kept for the next play.
             UIEffectObjSpawn spawn = Open<UIEffectObjSpawn>();
