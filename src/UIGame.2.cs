@@ -530,9 +530,10 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 
         float tDistance1 = Vector3.Distance(MoveObj.transform.localPosition, end1);
         // Distance per step, assuming one step per target frame. With 300 units, ftime 0.5 and
-        // targetFrameRate 60, that is 10 units a step over 30 steps. A targetFrameRate of 0 or
-        // below would break this division and the wait below.
-        float MoveSpeed1 = tDistance1 / ftime / Application.targetFrameRate;
+        // targetFrameRate 60, that is 10 units a step over 30 steps. A targetFrameRate of -1 (the
+        // default) or 0 leaves the rate to the platform, 30 on phones.
+        int iRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+        float MoveSpeed1 = tDistance1 / ftime / iRate;
         
         Vector3 oldScale = MoveObj.transform.localScale;
         float xChangeScale = 0;
@@ -543,8 +544,8 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             float ydelta = fScale.y - oldScale.y;
             // The scale change is spread over the same step count as the move, so the sprite
             // reaches fScale about when it arrives.
-            xChangeScale = xdelta / ftime / Application.targetFrameRate;
-            yChangeScale = ydelta / ftime / Application.targetFrameRate;
+            xChangeScale = xdelta / ftime / iRate;
+            yChangeScale = ydelta / ftime / iRate;
         }
 
         while (AniEndTime - Time.realtimeSinceStartup > 0)
@@ -560,7 +561,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             {
                     break;
             }
-            yield return new WaitForSeconds(1.0f / Application.targetFrameRate);
+            yield return new WaitForSeconds(1.0f / iRate);
         }
         // If UISpritePlay is present, it owns and destroys both objects after playback through
         // lstDestoty/isDestory. Without it, they are destroyed here straight away.

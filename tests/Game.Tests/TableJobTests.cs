@@ -656,6 +656,7 @@ namespace Game.Tests
             Singleton<PlayerMain>.Instance.MainRole.roletreasure.gold = gold;
             Tap(G + "mOtherRoleInfo/Action_1");
             Assert.False(Game.mOtherRoleInfo.gameObject.activeSelf);
+            Until(() => Got<ChatInRoom_Req>().Count > 0);
             ChatInRoom_Req emote = Got<ChatInRoom_Req>().Single();
             Assert.Equal(new[] { 1, 3 }, new[] { emote.id, emote.topos });
             Until(() => AvatarUtility.GetPlayerGold() == gold - 20);
