@@ -671,8 +671,8 @@ public class UILogin : UIForm
             UIMessageBox.ShowMessageOk(StringUtility.Localize(20000020, "提示"), strErr, null, null);
             return;
         }
-        //保存的是密码的MD5，未改动时原样使用
-        UserPassWord = userpass == PlayerPrefs.GetString("SYUserPassword") ? userpass : Utilities.MD5Str(userpass).ToLower();
+        //保存的是密码的MD5（32位），未改动时原样使用；旧版本存的明文仍按密码处理
+        UserPassWord = userpass == PlayerPrefs.GetString("SYUserPassword") && userpass.Length == 32 ? userpass : Utilities.MD5Str(userpass).ToLower();
         UIWaitBlock.ShowUI(StringUtility.Localize(20000011, "连接服务器..."), 60.0f, false, false, true);
         bLogin = true;
         Assets.Code.AutoUpdateRes.AssetUpdate.CheckResUpdate(OnCheckUpdateCallBack);
