@@ -9,6 +9,12 @@ public static class FunctionUtility
 		return !string.IsNullOrEmpty(TagDef.WebUrl);
 	}
 
+	// 每秒帧数：targetFrameRate 为 -1（默认）或 0 时由平台决定，手机上是 30
+	public static int GetFrameRate()
+	{
+		return Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+	}
+
 	/// <summary>
 	/// Places goNone (the "no more" filler) as the cell after the list's last shown row and shows it.
 	/// The rows counted are the live, active ones of lstItems, or iCount when there is no list.

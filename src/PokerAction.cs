@@ -92,10 +92,8 @@ public class PokerAction : MonoBehaviour
                     int iAmount = iEnd - iStart;
                     float fTime = iAmount * 1.0f / Framerate;
                     float fDistance = Vector3.Distance(gameObject.transform.localPosition, v3EndPos);
-                    // The distance is split into per-update steps at the target frame rate.
-                    // Application.targetFrameRate is -1 (its default) or 0 when the platform
-                    // chooses the rate, 30 on phones, so 30 steps a second are taken then.
-                    int iRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+                    // The distance is split into per-update steps at the frame rate.
+                    int iRate = FunctionUtility.GetFrameRate();
                     MoveSpeed = (fDistance / fTime) / iRate;
                     CancelInvoke("MoveSelf");
                     InvokeRepeating("MoveSelf", fTimeInterval, 1.0f / iRate);

@@ -530,9 +530,8 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 
         float tDistance1 = Vector3.Distance(MoveObj.transform.localPosition, end1);
         // Distance per step, assuming one step per target frame. With 300 units, ftime 0.5 and
-        // targetFrameRate 60, that is 10 units a step over 30 steps. A targetFrameRate of -1 (the
-        // default) or 0 leaves the rate to the platform, 30 on phones.
-        int iRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+        // a frame rate of 60, that is 10 units a step over 30 steps.
+        int iRate = FunctionUtility.GetFrameRate();
         float MoveSpeed1 = tDistance1 / ftime / iRate;
         
         Vector3 oldScale = MoveObj.transform.localScale;

@@ -212,9 +212,8 @@ public class UISpritePlay : MonoBehaviour
         //移动之间的距离
         float tDistance1 = Vector3.Distance(mgoMove.transform.localPosition, mendpos);
         // Step per frame is distance over move time over target frame rate, e.g. 300 units in 0.5
-        // s at 30 fps gives 20 per step. A rate of -1 (the default) or 0 leaves it to the platform,
-        // 30 on phones.
-        int iRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+        // s at 30 fps gives 20 per step.
+        int iRate = FunctionUtility.GetFrameRate();
         float MoveSpeed1 = tDistance1 / fMoveTime / iRate;
 
         //终止的Scale值
