@@ -76,7 +76,7 @@ public class UILogin : UIForm
             {
                 string path = "Prefab/UISystem";
                 GameObject goUIS = Resources.Load(path) as GameObject;
-                GameObject goUIStemp = GameObject.Instantiate(goUIS) as GameObject;
+                GameObject goUIStemp = GameObject.Instantiate(goUIS);
                 if (goUIStemp != null)
                 {
                     Vector3 vScale = goUIStemp.transform.localScale;
@@ -93,7 +93,7 @@ public class UILogin : UIForm
             {
                 string path = "Prefab/UITopNotice";
                 GameObject goUIT = Resources.Load(path) as GameObject;
-                GameObject goUIStemp = GameObject.Instantiate(goUIT) as GameObject;
+                GameObject goUIStemp = GameObject.Instantiate(goUIT);
                 if (goUIStemp != null)
                 {
                     Vector3 vScale = goUIStemp.transform.localScale;
@@ -181,7 +181,7 @@ public class UILogin : UIForm
                 GameObject goChild = goUISystem.gameObject;
                 if(goChild)
                 {
-                    bool bF2break= ClientSwitchUtility.GetSwitch((GameProtocol.ClientSwitchType)GameProtocol.ClientSwitchType.CLIENT_SWITCH_TYPE_F2BREAK);
+                    bool bF2break= ClientSwitchUtility.GetSwitch(GameProtocol.ClientSwitchType.CLIENT_SWITCH_TYPE_F2BREAK);
                     goChild.SetActive(bF2break);
                 }
             }
@@ -500,7 +500,7 @@ public class UILogin : UIForm
         FixBrokenWord();
         LoginMgr.iLoginType = LoginType.LOGIN_ITNERNAL;
         int iIsAduoLogin = PlayerPrefs.GetInt("SYisAduoLogin", 0);
-        if (iIsAduoLogin==1)
+        if (iIsAduoLogin == LoginType.LOGIN_ZSDK)
         {
             iCurChooseCountry = PlayerPrefs.GetInt("SY_LastChooseCCode", 1);
             if (iCurChooseCountry == -1)
@@ -526,7 +526,7 @@ public class UILogin : UIForm
                 }
             }
         }
-        if (iIsAduoLogin == (int)LoginType.LOGIN_ZSDK)
+        if (iIsAduoLogin == LoginType.LOGIN_ZSDK)
         {
             string usrname = PlayerPrefs.GetString("SYUserID");
             string usrpsd = PlayerPrefs.GetString("SYUserPassword");
@@ -536,14 +536,14 @@ public class UILogin : UIForm
                 return;
             }
         }
-        else if (iIsAduoLogin == (int)LoginType.LOGIN_ZSDK_VISTER)
+        else if (iIsAduoLogin == LoginType.LOGIN_ZSDK_VISTER)
         {
             UIWaitBlock.ShowUI(StringUtility.Localize(20000011, "连接服务器..."), 60.0f, false, false, true);
             string userId = PlayerPrefs.GetString("SYGAMEUserID", string.Empty);
             ZSDK.Instance.ZSDKStartVisLogin(userId);
             return;
         }
-        else if (iIsAduoLogin == (int)LoginType.LOGIN_ZSDK_FACEBOOK)
+        else if (iIsAduoLogin == LoginType.LOGIN_ZSDK_FACEBOOK)
         {           
             ZSDK.Instance.ZSDKStartFacebookLogin();
             return;
@@ -686,10 +686,10 @@ public class UILogin : UIForm
 
     public void OnClickRegister()
     {
-        UIRegister calcScreen = UIFormManager.OpenForm<UIRegister>(UILayerType.LATER_UP, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.none, UIAnchorType.CENTER, true, null);
-        if (calcScreen != null)
+        UIRegister uiRegister = UIFormManager.OpenForm<UIRegister>(UILayerType.LATER_UP, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.none, UIAnchorType.CENTER, true, null);
+        if (uiRegister != null)
         {
-            calcScreen.InitUi(false);
+            uiRegister.InitUi(false);
         }
     }
 
@@ -726,10 +726,10 @@ public class UILogin : UIForm
 
     public void OnClickForgetPass()
     {
-        UIRegister calcScreen = UIFormManager.OpenForm<UIRegister>(UILayerType.LATER_UP, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.none, UIAnchorType.CENTER, true, null);
-        if (calcScreen != null)
+        UIRegister uiRegister = UIFormManager.OpenForm<UIRegister>(UILayerType.LATER_UP, UIForm.ShowHideDirection.none, UIForm.ShowHideDirection.none, UIAnchorType.CENTER, true, null);
+        if (uiRegister != null)
         {
-            calcScreen.InitUi(true);
+            uiRegister.InitUi(true);
         }
     }
 

@@ -470,7 +470,7 @@ public class ZSDK : MonoBehaviour
             }
 
             UIWaitBlock.HideUI();
-            PlayerPrefs.SetInt("SYisAduoLogin", 0);
+            PlayerPrefs.SetInt("SYisAduoLogin", LoginType.LOGIN_ITNERNAL);
             UILogin formLayout = UIFormManager.GetForm<UILogin>();
             if (formLayout == null || !formLayout.IsShowed())
             {
@@ -553,10 +553,10 @@ public class ZSDK : MonoBehaviour
 
         if (rs == SDKConstValue.z_succ)
         {
-            UIRegister sMainLayout = UIFormManager.GetForm<UIRegister>();
-            if (sMainLayout != null)
+            UIRegister uiRegister = UIFormManager.GetForm<UIRegister>();
+            if (uiRegister != null)
             {
-                sMainLayout.OnGetVailCode();
+                uiRegister.OnGetVailCode();
             }
         }
         else if (rs == SDKConstValue.z_mobile_use_error)
@@ -619,10 +619,10 @@ public class ZSDK : MonoBehaviour
 
         if (rs == SDKConstValue.z_succ)
         {
-            UIDismissClub sMainLayout = UIFormManager.GetForm<UIDismissClub>();
-            if (sMainLayout != null)
+            UIDismissClub uiDismissClub = UIFormManager.GetForm<UIDismissClub>();
+            if (uiDismissClub != null)
             {
-                sMainLayout.RushBtn();
+                uiDismissClub.RushBtn();
             }
         }
         else if (rs == SDKConstValue.z_message_close)//地区未开放
@@ -667,10 +667,10 @@ public class ZSDK : MonoBehaviour
             {
                 code = int.Parse(data["exit_code"].ToString());
             }
-            UIDismissClub sMainLayout = UIFormManager.GetForm<UIDismissClub>();
-            if (sMainLayout != null)
+            UIDismissClub uiDismissClub = UIFormManager.GetForm<UIDismissClub>();
+            if (uiDismissClub != null)
             {
-                sMainLayout.ExitClubVaildNumCall(code);
+                uiDismissClub.ExitClubVaildNumCall(code);
             }
         }
         else if (rs == SDKConstValue.z_message_close)//地区未开放
@@ -777,10 +777,10 @@ public class ZSDK : MonoBehaviour
         if (rs == SDKConstValue.z_succ)
         {
             PlayerPrefs.SetString("SYUserPassword", string.Empty);
-            UIRegister sMainLayout = UIFormManager.GetForm<UIRegister>();
-            if (sMainLayout)
+            UIRegister uiRegister = UIFormManager.GetForm<UIRegister>();
+            if (uiRegister)
             {
-                sMainLayout.OnChangePassOK();
+                uiRegister.OnChangePassOK();
             }
         }
         else if (rs == SDKConstValue.z_mobile_use_error)
@@ -817,7 +817,7 @@ public class ZSDK : MonoBehaviour
         if (rs == SDKConstValue.z_succ)
         {
             PlayerPrefs.SetString("SYUserPassword", string.Empty);
-            PlayerPrefs.SetInt("SYisAduoLogin", 0);
+            PlayerPrefs.SetInt("SYisAduoLogin", LoginType.LOGIN_ITNERNAL);
             UILogin formLayout = UIFormManager.GetForm<UILogin>();
             if (formLayout == null || !formLayout.IsShowed())
             {
@@ -844,10 +844,10 @@ public class ZSDK : MonoBehaviour
 
         if (rs == SDKConstValue.z_succ)
         {
-            UIRegister sMainLayout = UIFormManager.GetForm<UIRegister>();
-            if (sMainLayout != null)
+            UIRegister uiRegister = UIFormManager.GetForm<UIRegister>();
+            if (uiRegister != null)
             {
-                sMainLayout.OnCheckVailOk();
+                uiRegister.OnCheckVailOk();
             }
         }
         else if (rs == SDKConstValue.z_mobile_use_error)
@@ -914,15 +914,15 @@ public class ZSDK : MonoBehaviour
             string strServerErrorDes = StringUtility.Localize(20000228, "账号绑定成功");
             UIMessageBox.ShowMessageOk(StringUtility.Localize(20000020, "提示"), strServerErrorDes, null);
             UIFormManager.CloseForm<UIRegister>();
-            LoginMgr.iLoginType = 1;
+            LoginMgr.iLoginType = LoginType.LOGIN_ZSDK;
             PlayerPrefs.SetString("SYUserID", UILogin.UserID);
             PlayerPrefs.SetString("SYUserPassword", UILogin.UserPassWord);
-            PlayerPrefs.SetInt("SYisAduoLogin", 1);
+            PlayerPrefs.SetInt("SYisAduoLogin", LoginType.LOGIN_ZSDK);
             PlayerPrefs.SetString("SYGAMEUserID", string.Empty);
-            UIMe bMain = UIFormManager.GetForm<UIMe>();
-            if (bMain)
+            UIMe uiMe = UIFormManager.GetForm<UIMe>();
+            if (uiMe)
             {
-                bMain.ReSetSystemUI();
+                uiMe.ReSetSystemUI();
             }
         }
         else if (rs == SDKConstValue.z_bind_by_other)
