@@ -326,7 +326,7 @@ public class ClientMsgHandler
             Singleton<GameSystem>.Instance.mClient.curGameMode = null;
 
             // Resets the login type before the login screen opens.
-            LoginMgr.iLoginType = 0;
+            LoginMgr.iLoginType = LoginType.LOGIN_ITNERNAL;
             UILogin loginForm = UIFormManager.OpenForm<UILogin>(UILayerType.LATER_UP);
             if (loginForm)
             {
@@ -709,8 +709,8 @@ public class ClientMsgHandler
         if (Singleton<RoomMgr>.Instance.CurrentRoomid != -1 && game != null && game.IsShowed())
         {
             CfgDef.CreaterTask task = new CfgDef.CreaterTask();
-            // Task type 3 reuses the room id field to carry the club id, cast down to int.
-            task.m_iRoomID = (int)packData.club_id;
+            // Task type 3 reuses the room id field to carry the club id.
+            task.m_iRoomID = packData.club_id;
             task.m_iTaskType = 3;
             task.m_iRoleID = packData.applyer_id;
             task.m_strRoleName = packData.applyer_name;
@@ -872,10 +872,10 @@ public class ClientMsgHandler
         GameProtocol.GetVoiceInCLub_Res packData = pack.GetMessage<GameProtocol.GetVoiceInCLub_Res>();
         if (packData.code == 0)
         {
-            UIClub_Chat game = UnityEngine.Object.FindObjectOfType<UIClub_Chat>();
-            if (game)
+            UIClub_Chat uiClub_Chat = UnityEngine.Object.FindObjectOfType<UIClub_Chat>();
+            if (uiClub_Chat)
             {
-                game.OnRecvAudioData(packData);
+                uiClub_Chat.OnRecvAudioData(packData);
             }
         }
     }
@@ -1415,8 +1415,7 @@ public class ClientMsgHandler
         GameProtocol.HODelayGame_Res packData = pack.GetMessage<GameProtocol.HODelayGame_Res>();
         if (packData.code == 0)
         {
-            // minute is cast to int, so it assumes a value that fits in int range.
-            Singleton<RoomMgr>.Instance.OnHODelayGame((int)packData.minute, packData.new_timeout);
+            Singleton<RoomMgr>.Instance.OnHODelayGame(packData.minute, packData.new_timeout);
 
         }
         else
@@ -1428,7 +1427,7 @@ public class ClientMsgHandler
     public void OnHODelayGame(Pack pack)
     {
         GameProtocol.HODelayGame packData = pack.GetMessage<GameProtocol.HODelayGame>();
-        Singleton<RoomMgr>.Instance.OnHODelayGame((int)packData.minute, packData.new_timeout);
+        Singleton<RoomMgr>.Instance.OnHODelayGame(packData.minute, packData.new_timeout);
     }
 
     // 公告广播
@@ -1808,7 +1807,7 @@ public class ClientMsgHandler
         GameProtocol.HOSetRoleMaxBuy_Res packData = pack.GetMessage<GameProtocol.HOSetRoleMaxBuy_Res>();
         if (packData.code == 0)
         {
-            Singleton<RoomMgr>.Instance.OnHOSetRoleMaxBuyRes(pack.RoomIdx, (int)packData.role_id, (int)packData.new_maxbuy);
+            Singleton<RoomMgr>.Instance.OnHOSetRoleMaxBuyRes(pack.RoomIdx, packData.role_id, packData.new_maxbuy);
         }
         else
         {
@@ -1819,7 +1818,7 @@ public class ClientMsgHandler
     public void OnHOSetRoleMaxBuy(Pack pack)
     {
         GameProtocol.HOSetRoleMaxBuy packData = pack.GetMessage<GameProtocol.HOSetRoleMaxBuy>();
-        Singleton<RoomMgr>.Instance.OnMainRoleMaxBuyChange(pack.RoomIdx, (int)packData.new_maxbuy);
+        Singleton<RoomMgr>.Instance.OnMainRoleMaxBuyChange(pack.RoomIdx, packData.new_maxbuy);
     }
 
     public void OnBroadcastCloseRoom_HONotClick(Pack pack)
@@ -2150,11 +2149,11 @@ public class ClientMsgHandler
     public void OnLoginQueueRes(Pack pack)
     {
         GameProtocol.LoginQueue_Res packData = pack.GetMessage<GameProtocol.LoginQueue_Res>();        
-        // 601000 means the player is still queued, and the queue figures are cast to int. 0 means
-        // the queue is over. Any other code is an error.
+        // 601000 means the player is still queued. 0 means the queue is over. Any other code is an
+        // error.
         if (packData.code == 601000)
         {
-            m_client.mLoginMgr.OnOnLoginQueueRes((int)packData.limit_a, (int)packData.limit_b, (int)packData.scan_cd, (int)packData.curr_set);
+            m_client.mLoginMgr.OnOnLoginQueueRes(packData.limit_a, packData.limit_b, packData.scan_cd, packData.curr_set);
         }
         else if(packData.code == 0)
         {
@@ -2170,7 +2169,7 @@ public class ClientMsgHandler
     public void OnLoginQueue(Pack pack)
     {
         GameProtocol.LoginQueue packData = pack.GetMessage<GameProtocol.LoginQueue>();
-        m_client.mLoginMgr.OnLoginQueueChange((int)packData.move_set);
+        m_client.mLoginMgr.OnLoginQueueChange(packData.move_set);
     }
 
     public void OnClubNoticSelfHelpRes(Pack pack)
