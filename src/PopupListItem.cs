@@ -10,17 +10,17 @@ public class PopupListItem : MonoBehaviour
     /// <summary>
     /// Shows a country-code entry and remembers its index for the selection callback.
     /// </summary>
-    public void SetInfo(CfgDef.CFG_Countrycode strName)
+    public void SetInfo(CfgDef.CFG_Countrycode countryCode)
     {
-        index = strName.m_idx;
+        index = countryCode.m_idx;
         if (lbName != null)
         {
-            lbName.text = strName.m_strName;
+            lbName.text = countryCode.m_strName;
         }
         if (lbCode != null)
         {
             // The code is shown with a leading plus sign.
-            lbCode.text = "+" + strName.m_strCode;
+            lbCode.text = "+" + countryCode.m_strCode;
         }
     }
 

@@ -103,22 +103,22 @@ public class UIPopupListUnity : UIForm
         //根据显示字段生成相应按钮，显示字段
         for (int i = 0; i < lstAllShowStr.Count; i++)
         {
-            GameObject goTask = GameObject.Instantiate(goPrefab) as GameObject;
+            GameObject goItem = GameObject.Instantiate(goPrefab);
             // Rows are placed under the prefab's parent so the grid lays them out next to the
             // template.
-            goTask.transform.parent = goPrefab.transform.parent;
-            goTask.transform.localPosition = Vector3.zero;
-            goTask.transform.localRotation = Quaternion.identity;
-            goTask.transform.localScale = Vector3.one;
-            goTask.SetActive(true);
+            goItem.transform.parent = goPrefab.transform.parent;
+            goItem.transform.localPosition = Vector3.zero;
+            goItem.transform.localRotation = Quaternion.identity;
+            goItem.transform.localScale = Vector3.one;
+            goItem.SetActive(true);
 
-            PopupListItem ttInfo = goTask.GetComponent<PopupListItem>();
-            if (ttInfo == null)
+            PopupListItem item = goItem.GetComponent<PopupListItem>();
+            if (item == null)
             {
-                ttInfo = goTask.AddComponent<PopupListItem>();
+                item = goItem.AddComponent<PopupListItem>();
             }
-            ttInfo.SetInfo(lstAllShowStr[i]);
-            lstGo.Add(goTask);
+            item.SetInfo(lstAllShowStr[i]);
+            lstGo.Add(goItem);
         }
 
         //设置UI底板与Content根据个数动态改变布置
@@ -154,8 +154,8 @@ public class UIPopupListUnity : UIForm
         }
 
         int removeland = 100; // 上方标题，下方删除
-        int locScr = (int)grPrefab.cellHeight;
-        int scrHeight = iNum * locScr;
+        int rowHeight = (int)grPrefab.cellHeight;
+        int scrHeight = iNum * rowHeight;
         // Height is rows times cell height plus 100 for title and bottom area plus twice the title
         // height, e.g. 8 rows of 60 with a 30-high title give 480+100+60 = 640.
         int panelh = scrHeight + removeland + lbTitle.height * 2;
