@@ -114,11 +114,11 @@ public class UICity : UIForm
             i++;
 
         }
-        GameObject go1 = GameObject.Find("GameFramework");
-        UIAnim anim_game1 = go1.GetComponent<UIAnim>();
+        GameObject framework = GameObject.Find("GameFramework");
+        UIAnim anim = framework.GetComponent<UIAnim>();
         // Titles are counted too, so the empty placeholder only shows when nothing at all was
         // drawn.
-        anim_game1.UpdateNoneObj(i, AreaGrid0, NoneInfo0, 0);
+        anim.UpdateNoneObj(i, AreaGrid0, NoneInfo0, 0);
         AreaGrid0.Reposition();
 
     }
@@ -200,23 +200,23 @@ public class UICity : UIForm
 
             // goArea is always set on the first pass, because cur starts at 0 and every branch
             // that leaves it nonzero creates a row.
-            GameObject message = GameObject.Instantiate(CityInfo) as GameObject;
-            message.transform.parent = goArea.transform;
-            message.transform.localPosition = Vector3.zero;
-            message.transform.localRotation = Quaternion.identity;
-            message.transform.localScale = Vector3.one;
-            message.SetActive(true);
+            GameObject cityItem = GameObject.Instantiate(CityInfo);
+            cityItem.transform.parent = goArea.transform;
+            cityItem.transform.localPosition = Vector3.zero;
+            cityItem.transform.localRotation = Quaternion.identity;
+            cityItem.transform.localScale = Vector3.one;
+            cityItem.SetActive(true);
 
-            Area msg = message.GetComponent<Area>();
-            if (msg)
+            Area area = cityItem.GetComponent<Area>();
+            if (area)
             {
-                msg.mName.text = pair.Value.m_Name;
-                msg.m_City = pair.Value;
+                area.mName.text = pair.Value.m_Name;
+                area.m_City = pair.Value;
             }
         }
-        GameObject go1 = GameObject.Find("GameFramework");
-        UIAnim anim_game1 = go1.GetComponent<UIAnim>();
-        anim_game1.UpdateNoneObj(i,AreaGrid,NoneInfo,0);
+        GameObject framework = GameObject.Find("GameFramework");
+        UIAnim anim = framework.GetComponent<UIAnim>();
+        anim.UpdateNoneObj(i,AreaGrid,NoneInfo,0);
         AreaGrid.Reposition();
     }
     public void Reset0()
@@ -241,80 +241,80 @@ public class UICity : UIForm
     }
     public void DrawHotTitle0( string HotName, int i)
     {
-        GameObject message = GameObject.Instantiate(AreaTitle0) as GameObject;
+        GameObject title = GameObject.Instantiate(AreaTitle0);
         // Zero-padded prefix from the caller's counter so the grid's name sort keeps titles and
         // rows interleaved correctly.
-        message.name = string.Format("{0:D4}", i) + message.name;
-        message.transform.parent = AreaObjectList0.transform;
-        message.transform.localPosition = Vector3.zero;
-        message.transform.localRotation = Quaternion.identity;
-        message.transform.localScale = Vector3.one;
-        message.SetActive(true);
+        title.name = string.Format("{0:D4}", i) + title.name;
+        title.transform.parent = AreaObjectList0.transform;
+        title.transform.localPosition = Vector3.zero;
+        title.transform.localRotation = Quaternion.identity;
+        title.transform.localScale = Vector3.one;
+        title.SetActive(true);
 
-        Transform t = message.gameObject.transform.FindChild("Label");
+        Transform t = title.gameObject.transform.FindChild("Label");
         if (t)
         {
             UILabel lb = t.GetComponent<UILabel>();
             lb.text = HotName;
         }
 
-        listObj0.Add(message);
+        listObj0.Add(title);
 
     }
     public void DrawHotTitle(string HotName, int i)
     {
-        GameObject message = GameObject.Instantiate(AreaTitle) as GameObject;
-        message.name = string.Format("{0:D4}", i) + message.name;
-        message.transform.parent = AreaObjectList.transform;
-        message.transform.localPosition = Vector3.zero;
-        message.transform.localRotation = Quaternion.identity;
-        message.transform.localScale = Vector3.one;
-        message.SetActive(true);
+        GameObject title = GameObject.Instantiate(AreaTitle);
+        title.name = string.Format("{0:D4}", i) + title.name;
+        title.transform.parent = AreaObjectList.transform;
+        title.transform.localPosition = Vector3.zero;
+        title.transform.localRotation = Quaternion.identity;
+        title.transform.localScale = Vector3.one;
+        title.SetActive(true);
 
-        Transform t = message.gameObject.transform.FindChild("Label");
+        Transform t = title.gameObject.transform.FindChild("Label");
         if (t)
         {
             UILabel lb = t.GetComponent<UILabel>();
             lb.text = HotName;
         }
 
-        listObj.Add(message);
+        listObj.Add(title);
 
     }
 
     public GameObject DrawAreaInfo0(int i, CfgDef.CFG_City cCity)
     {
-        GameObject message = GameObject.Instantiate(AreaInfo0) as GameObject;
-        message.name = string.Format("{0:D4}", i) + message.name;
-        message.transform.parent = AreaObjectList0.transform;
-        message.transform.localPosition = Vector3.zero;
-        message.transform.localRotation = Quaternion.identity;
-        message.transform.localScale = Vector3.one;
+        GameObject areaItem = GameObject.Instantiate(AreaInfo0);
+        areaItem.name = string.Format("{0:D4}", i) + areaItem.name;
+        areaItem.transform.parent = AreaObjectList0.transform;
+        areaItem.transform.localPosition = Vector3.zero;
+        areaItem.transform.localRotation = Quaternion.identity;
+        areaItem.transform.localScale = Vector3.one;
         // Bound before activation so the entry never appears without its name.
-        Area msg = message.GetComponent<Area>();
-        if (msg)
+        Area area = areaItem.GetComponent<Area>();
+        if (area)
         {
-            msg.mName.text = cCity.m_Name;
-            msg.m_City = cCity;
+            area.mName.text = cCity.m_Name;
+            area.m_City = cCity;
         }
-        message.SetActive(true);
+        areaItem.SetActive(true);
 
-        listObj0.Add(message);
-        return message;
+        listObj0.Add(areaItem);
+        return areaItem;
     }
     public GameObject DrawAreaInfo(int i)
     {
-        GameObject mess = GameObject.Instantiate(AreaInfo) as GameObject;
-        mess.name = string.Format("{0:D4}", i) + mess.name;
-        mess.transform.parent = AreaObjectList.transform;
-        mess.transform.localPosition = Vector3.zero;
-        mess.transform.localRotation = Quaternion.identity;
-        mess.transform.localScale = Vector3.one;
-        mess.SetActive(true);
+        GameObject row = GameObject.Instantiate(AreaInfo);
+        row.name = string.Format("{0:D4}", i) + row.name;
+        row.transform.parent = AreaObjectList.transform;
+        row.transform.localPosition = Vector3.zero;
+        row.transform.localRotation = Quaternion.identity;
+        row.transform.localScale = Vector3.one;
+        row.SetActive(true);
 
 
-        listObj.Add(mess);
-        return mess;
+        listObj.Add(row);
+        return row;
     }
 
 
