@@ -11,11 +11,11 @@ public class UIHonor : UIForm
     public GameObject Drag; //drag panel     
     public GameObject SearchDrag;
     /// <summary>
-    /// ttMemList holds all members; SearchMemList is the filtered subset, rebuilt on every change
+    /// AllMemList holds all members; SearchMemList is the filtered subset, rebuilt on every change
     /// to the search text.
     /// </summary>
     List<CfgDef.ClubHonorInfo> SearchMemList = new List<CfgDef.ClubHonorInfo>();
-    List<CfgDef.ClubHonorInfo> ttMemList = new List<CfgDef.ClubHonorInfo>();
+    List<CfgDef.ClubHonorInfo> AllMemList = new List<CfgDef.ClubHonorInfo>();
     string sOldInputContent;
     public UIInput uin_Search = null;
     bool isInSearchState = false;
@@ -61,7 +61,7 @@ public class UIHonor : UIForm
     }
 	public void OnShowAchievementData()
 	{
-		ttMemList.Clear ();
+		AllMemList.Clear ();
 		Dictionary<int, GameProtocol.RoleInfoInClub> claMemList = ClubManager.Instance.GetClubMemberList (ClubUtility.SelectClubID);
 		if (null != claMemList)
 		{
@@ -69,15 +69,15 @@ public class UIHonor : UIForm
 			{
 				//根据玩家id获取玩家的荣誉信息
 				GameProtocol.ClubAchievementInfo maInfo = ClubManager.Instance.GetClubMemberHonor(ClubUtility.SelectClubID, v.Key);
-				CfgDef.ClubHonorInfo sRol = new CfgDef.ClubHonorInfo ();
-				sRol.m_id = v.Key;
-				sRol.m_icon = v.Value.icon_id;
-				sRol.m_strName = v.Value.role_name;
+				CfgDef.ClubHonorInfo honorInfo = new CfgDef.ClubHonorInfo ();
+				honorInfo.m_id = v.Key;
+				honorInfo.m_icon = v.Value.icon_id;
+				honorInfo.m_strName = v.Value.role_name;
 
                 if (maInfo != null)
 				{
-					sRol.m_iCurHands = maInfo.hands;
-					sRol.m_iCurHonorNum = maInfo.achievements;
+					honorInfo.m_iCurHands = maInfo.hands;
+					honorInfo.m_iCurHonorNum = maInfo.achievements;
 
                     if (maInfo.start_time > 0)
                     {
@@ -88,13 +88,13 @@ public class UIHonor : UIForm
                     }
 				}
 
-				ttMemList.Add (sRol);
+				AllMemList.Add (honorInfo);
 			}
 		}
 
 		if (null != uiHonorList)
 		{
-			uiHonorList._Show (ttMemList);
+			uiHonorList._Show (AllMemList);
 		}
 		if (StartTime > 0)
 		{
@@ -125,7 +125,7 @@ public class UIHonor : UIForm
 	public void RefreshAchievementShow()
 	{
 		bool isRefresh = false;
-		foreach (var v in ttMemList)
+		foreach (var v in AllMemList)
 		{
 			//根据玩家id获取玩家的荣誉信息
 			GameProtocol.ClubAchievementInfo maInfo = ClubManager.Instance.GetClubMemberHonor(ClubUtility.SelectClubID, v.m_id);
@@ -138,7 +138,7 @@ public class UIHonor : UIForm
 
 		if (isRefresh && null != uiHonorList)
 		{
-			uiHonorList.CurSortRefreshList (ttMemList);
+			uiHonorList.CurSortRefreshList (AllMemList);
 		} 
 	}
 
@@ -240,13 +240,13 @@ public class UIHonor : UIForm
             return;
         }
         SearchMemList.Clear();
-        foreach (var v in ttMemList)
+        foreach (var v in AllMemList)
         {
             string remarkName = string.Empty;
-            string has = Singleton<FriendMgr>.Instance.GetRemarkNameByPlayerID(v.m_id);
-            if (!string.IsNullOrEmpty(has))
+            string remark = Singleton<FriendMgr>.Instance.GetRemarkNameByPlayerID(v.m_id);
+            if (!string.IsNullOrEmpty(remark))
             {
-                remarkName = has;
+                remarkName = remark;
             }                                            
             if ((v.m_strName.ToLower ().Contains (content)) || (remarkName.ToLower ().Contains (content)))
             {

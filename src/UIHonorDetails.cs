@@ -285,27 +285,27 @@ public class UIHonorDetails : UIForm
     /// <summary>
     /// 刷新明细
     /// </summary>
-    /// <param name="rule"></param>
-    public void AddItemObject(MemHonorPlus rule)
+    /// <param name="honorPlus"></param>
+    public void AddItemObject(MemHonorPlus honorPlus)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(goPlusItem);
+        GameObject go = GameObject.Instantiate(goPlusItem);
         go.transform.parent = goPlusPanel.transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
         go.transform.localScale = Vector3.one;
-        DrawItem(go, rule);
+        DrawItem(go, honorPlus);
         go.SetActive(true);
         MemHonorPlusItemLst.Add(go);
     }
-    public void DrawItem(GameObject go, MemHonorPlus rule)
+    public void DrawItem(GameObject go, MemHonorPlus honorPlus)
     {
-        Transform t1 = go.transform.FindChild("Icon");
-        if (t1)
+        Transform icon = go.transform.FindChild("Icon");
+        if (icon)
         {
-            UISprite sp = t1.GetComponent<UISprite>();
+            UISprite sp = icon.GetComponent<UISprite>();
             if (sp)
             {
-                sp.spriteName = rule.m_IconName;
+                sp.spriteName = honorPlus.m_IconName;
                 sp.MakePixelPerfect();
                 // The icon is drawn at 60% of its native size. For example, a 100x80 sprite
                 // becomes 60x48, with integer division truncating.
@@ -313,24 +313,24 @@ public class UIHonorDetails : UIForm
                 sp.height = sp.height * 6 / 10;
             }
         }
-        Transform t2 = go.transform.FindChild("content");
-        if (t2)
+        Transform content = go.transform.FindChild("content");
+        if (content)
         {
-            UILabel ul_content = t2.GetComponent<UILabel>();
+            UILabel ul_content = content.GetComponent<UILabel>();
             if (ul_content)
             {
                 // m_HonorName is a format string with a {0} slot, and the count goes into that
                 // slot.
-                ul_content.text = string.Format(rule.m_HonorName, rule.m_Times);
+                ul_content.text = string.Format(honorPlus.m_HonorName, honorPlus.m_Times);
             }
         }
-        Transform t3 = go.transform.FindChild("honor");
-        if (t3)
+        Transform honor = go.transform.FindChild("honor");
+        if (honor)
         {
-            UILabel ul_content = t3.GetComponent<UILabel>();
-            if (ul_content)
+            UILabel ul_honor = honor.GetComponent<UILabel>();
+            if (ul_honor)
             {
-                ul_content.text = rule.m_HonorNum.ToString();
+                ul_honor.text = honorPlus.m_HonorNum.ToString();
             }
         }
     }
@@ -365,7 +365,7 @@ public class UIHonorDetails : UIForm
     /// <param name="tEvent"></param>
     public void ReduceAddItemObject(GameProtocol.ClubAchievementModifyEventInfo tEvent)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(goReduceItem);
+        GameObject go = GameObject.Instantiate(goReduceItem);
         // The name is set so that newer events sort first by name. For example, a time of
         // 1,500,000,000 gives 8500000000, and a later time gives a smaller number. This keeps the
         // same digit count while modify_time stays below 10^10.
@@ -380,10 +380,10 @@ public class UIHonorDetails : UIForm
     }
     public void DrawReduceItem(GameObject go, GameProtocol.ClubAchievementModifyEventInfo tEvent)
     {
-        Transform t2 = go.transform.FindChild("content");
-        if (t2)
+        Transform content = go.transform.FindChild("content");
+        if (content)
         {
-            UILabel ul_content = t2.GetComponent<UILabel>();
+            UILabel ul_content = content.GetComponent<UILabel>();
             if (ul_content)
             {
                 System.DateTime time = Singleton<ServerTime>.Instance.GetDateTimeByTime32(tEvent.modify_time);
@@ -400,13 +400,13 @@ public class UIHonorDetails : UIForm
                 }
             }
         }
-        Transform t3 = go.transform.FindChild("honor");
-        if (t3)
+        Transform honor = go.transform.FindChild("honor");
+        if (honor)
         {
-            UILabel ul_content = t3.GetComponent<UILabel>();
-            if (ul_content)
+            UILabel ul_honor = honor.GetComponent<UILabel>();
+            if (ul_honor)
             {
-                ul_content.text = tEvent.modify_count.ToString();
+                ul_honor.text = tEvent.modify_count.ToString();
             }
         }
     }

@@ -52,12 +52,12 @@ public class UIHonorList : NGUIDynamicScrollBase
     {
         if (go != null)
         {
-            UIHonorList_Mem js_mb = go.GetComponent<UIHonorList_Mem>();
-            if (js_mb != null)
+            UIHonorList_Mem member = go.GetComponent<UIHonorList_Mem>();
+            if (member != null)
             {
                 // The list is indexed in its current sorted order, so MemList must already be
                 // sorted before DataListCount changes.
-                js_mb.init(MemList[index], false, true, CurSortType);
+                member.init(MemList[index], false, true, CurSortType);
             }
             // The zero-padded name keeps cell names in index order when they are compared as
             // strings. For example, 7 becomes "0007".

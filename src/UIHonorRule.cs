@@ -192,7 +192,7 @@ public class UIHonorRule : UIForm
 
     public void AddItemObject(CfgDef.HonorRule rule)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(goHonorInfo);
+        GameObject go = GameObject.Instantiate(goHonorInfo);
         go.transform.parent = goHonorPanel.transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
@@ -254,7 +254,7 @@ public class UIHonorRule : UIForm
     }
     public void AddCursorItemObject(int bb)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(goCursorInfo);
+        GameObject go = GameObject.Instantiate(goCursorInfo);
         go.transform.parent = goCursorPanel.transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
@@ -270,7 +270,7 @@ public class UIHonorRule : UIForm
     /// <summary>
     /// Empty and not called in this class.
     /// </summary>
-    public void UpdateCursorItemObject(Color rule)
+    public void UpdateCursorItemObject(Color color)
     {
 
     }
@@ -566,15 +566,15 @@ public class UIHonorRule : UIForm
         if (!isOpenSet)
         {
             //成就点是否设置过(如果是 文字隐藏 如果不是 需要提示)
-            bool isExit = false;
+            bool isExist = false;
             foreach (int i in BrowseBlindsList)
             {
                 if (i == tSB)
                 {
-                    isExit = true;
+                    isExist = true;
                 }
             }
-            if (isExit)
+            if (isExist)
             {
                 ulBBPrompt.gameObject.SetActive(false);
                 Ul_BB.color = new Color(255.0f / 255.0f, 220.0f / 255.0f, 104.0f / 255.0f);
@@ -674,12 +674,12 @@ public class UIHonorRule : UIForm
     /// <summary>
     /// Ascending comparison used to sort BrowseBlindsList.
     /// </summary>
-    public int CompareTo(int go, int go1)
+    public int CompareTo(int sb, int sb1)
     {
         int i;
-        if (go == go1)
+        if (sb == sb1)
         { i = 0; }
-        else if (go > go1)
+        else if (sb > sb1)
         { i = 1; }
         else
         { i = -1; }

@@ -89,19 +89,19 @@ public class UIHonorRuleItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Steps of 100 can pass MaxTime when Hand_Num is not a multiple of 100, for example 9950
+    /// Steps of 100 can pass limit when Hand_Num is not a multiple of 100, for example 9950
     /// becomes 10050, and the loop then ends because the value is no longer below the limit.
     /// </summary>
-    IEnumerator HandSetPlus(int MaxTime)
+    IEnumerator HandSetPlus(int limit)
     {
         // This delay separates a single tap from a hold, and the value then changes every 0.05 s,
         // about 20 steps a second.
         yield return new WaitForSeconds(0.3f);
-        while (m_Rule.Hand_Num < MaxTime)
+        while (m_Rule.Hand_Num < limit)
         {
             if (isRelease) yield break;
             yield return new WaitForSeconds(0.05f);
-            if (m_Rule.Hand_Num < MaxTime)
+            if (m_Rule.Hand_Num < limit)
             {
                 m_Rule.Hand_Num += 100;
             }
@@ -113,7 +113,7 @@ public class UIHonorRuleItem : MonoBehaviour
         }
 
         // Reaching the limit sets the released flag so that any other running loop stops as well.
-        if (m_Rule.Hand_Num >= MaxTime)
+        if (m_Rule.Hand_Num >= limit)
         {
             btnNumSetOff();
         }
@@ -145,14 +145,14 @@ public class UIHonorRuleItem : MonoBehaviour
         StartCoroutine(HandSetR(100));
     }
 
-    IEnumerator HandSetR(int MaxTime)
+    IEnumerator HandSetR(int limit)
     {
         yield return new WaitForSeconds(0.3f);
-        while (m_Rule.Hand_Num > MaxTime)
+        while (m_Rule.Hand_Num > limit)
         {
             if (isRelease) yield break;
             yield return new WaitForSeconds(0.05f);
-            if (m_Rule.Hand_Num > MaxTime)
+            if (m_Rule.Hand_Num > limit)
             {
                 m_Rule.Hand_Num -= 100;
             }
@@ -163,7 +163,7 @@ public class UIHonorRuleItem : MonoBehaviour
             }
         }
 
-        if (m_Rule.Hand_Num <= MaxTime)
+        if (m_Rule.Hand_Num <= limit)
         {
             btnNumSetOff();
         }
@@ -189,14 +189,14 @@ public class UIHonorRuleItem : MonoBehaviour
         StartCoroutine(SetPlus(100));
     }
 
-    IEnumerator SetPlus(int MaxTime)
+    IEnumerator SetPlus(int limit)
     {
         yield return new WaitForSeconds(0.3f);
-        while (m_Rule.Honor_Num < MaxTime)
+        while (m_Rule.Honor_Num < limit)
         {
             if (isRelease) yield break;
             yield return new WaitForSeconds(0.05f);
-            if (m_Rule.Honor_Num < MaxTime)
+            if (m_Rule.Honor_Num < limit)
             {
                 m_Rule.Honor_Num++;
             }
@@ -204,7 +204,7 @@ public class UIHonorRuleItem : MonoBehaviour
             NumSet();
         }
 
-        if (m_Rule.Honor_Num >= MaxTime)
+        if (m_Rule.Honor_Num >= limit)
         {
             btnNumSetOff();
         }
@@ -228,15 +228,15 @@ public class UIHonorRuleItem : MonoBehaviour
         StartCoroutine(SetR(0));
     }
 
-    IEnumerator SetR(int MaxTime)
+    IEnumerator SetR(int limit)
     {
         yield return new WaitForSeconds(0.3f);
-        while (m_Rule.Honor_Num > MaxTime)
+        while (m_Rule.Honor_Num > limit)
         {
             if (isRelease) yield break;
             yield return new WaitForSeconds(0.05f);
 
-            if (m_Rule.Honor_Num > MaxTime)
+            if (m_Rule.Honor_Num > limit)
             {
                 m_Rule.Honor_Num--;
             }
@@ -244,7 +244,7 @@ public class UIHonorRuleItem : MonoBehaviour
             NumSet();
         }
 
-        if (m_Rule.Honor_Num <= MaxTime)
+        if (m_Rule.Honor_Num <= limit)
         {
             btnNumSetOff();
         }
