@@ -989,18 +989,18 @@ public class ClubManager
         // be looked up; by then ids that are still not members show no line.
         NewJoinClubMsg(ClubID);
     }
-    public int CompareTo(RoleInfoInClub go, RoleInfoInClub go1)
+    public int CompareTo(RoleInfoInClub roleInfo, RoleInfoInClub roleInfo1)
     {
         int value = 0;
-        if (go.last_login_t == go1.last_login_t)
+        if (roleInfo.last_login_t == roleInfo1.last_login_t)
         {
             value = 0;
         }
-        else if (go.last_login_t < go1.last_login_t)
+        else if (roleInfo.last_login_t < roleInfo1.last_login_t)
         {
             value = 1;
         }
-        else if (go.last_login_t > go1.last_login_t)
+        else if (roleInfo.last_login_t > roleInfo1.last_login_t)
         {
             value = -1;
         }
@@ -1635,8 +1635,7 @@ public class ClubManager
         // Builds the sort key by appending the current millisecond to the server seconds; e.g.
         // time 1700000000 and millisecond 45 give 1700000000045. The millisecond is padded to
         // three digits, so a later line always gets a larger key.
-        long sort_time = long.Parse(string.Format("{0}{1:D3}" , msg.time , System.DateTime.Now.Millisecond));
-        msg.sort_time = sort_time;
+        msg.sort_time = long.Parse(string.Format("{0}{1:D3}" , msg.time , System.DateTime.Now.Millisecond));
         msg.club_id = club_id;
         msg.msg = t_msg;
         ChatManager.Instance().AddChat(msg.club_id, msg);

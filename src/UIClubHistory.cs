@@ -263,7 +263,7 @@ public class UIClubHistory : UIForm
 
 	private float AddOldItem(GameProtocol.ClubRecordGeneral t)
 	{
-		GameObject go = GameObject.Instantiate(goOld_M_Item) as GameObject;
+		GameObject go = GameObject.Instantiate(goOld_M_Item);
 		string _str = string.Format("{0}{1:D2}", t.year, t.month);
 		// Names sort newest first: 2016 month 3 gives "201603", and 1000000 - 201603 = 798397,
 		// which is smaller than the name for any earlier month.
@@ -356,7 +356,7 @@ public class UIClubHistory : UIForm
 
 	private void AddItem(GameProtocol.HistoryRecord_InClub t)
 	{
-		GameObject go = GameObject.Instantiate(uiItem) as GameObject;
+		GameObject go = GameObject.Instantiate(uiItem);
 		go.transform.parent = uiGrid.transform;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
@@ -365,8 +365,7 @@ public class UIClubHistory : UIForm
 		m_Num++;
 		// Larger times give smaller names, so CompareTo keeps newer games first. For time
 		// 1500000000 the name is 8500000000.
-		long n_num = 10000000000 - t.time;
-		go.name = n_num.ToString();
+		go.name = (10000000000 - t.time).ToString();
 		System.DateTime dt = Singleton<ServerTime>.Instance.GetDateTimeByTime32(t.time);
 		string date = string.Format("{0:D2}-{1:D2}", dt.Month, dt.Day);
 		string hour = string.Format("{0:D2}:{1:D2}", dt.Hour, dt.Minute);

@@ -30,7 +30,7 @@ public class UIClubHistoryOldMonth : MonoBehaviour
 		int _num = 0;
 		if (hg.games_holdem > 0)
 		{
-			GameObject go = GameObject.Instantiate(goProfitLoss) as GameObject;
+			GameObject go = GameObject.Instantiate(goProfitLoss);
 			go.transform.parent = grid.transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -45,7 +45,7 @@ public class UIClubHistoryOldMonth : MonoBehaviour
 		// PLO and NLO share one Omaha block.
 		if (hg.games_plo + hg.games_nlo > 0)
 		{
-			GameObject go = GameObject.Instantiate(goProfitLoss) as GameObject;
+			GameObject go = GameObject.Instantiate(goProfitLoss);
 			go.transform.parent = grid.transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;

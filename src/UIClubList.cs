@@ -96,7 +96,7 @@ public class UIClubList : UIForm
 
 	public void AddClubItemObject(GameProtocol.ClubBaseInfo _clubInfo, int i)
 	{
-		GameObject ClubItem = GameObject.Instantiate(ClubInfo) as GameObject;
+		GameObject ClubItem = GameObject.Instantiate(ClubInfo);
 		// Zero-padded index prefix, e.g. 7 gives "0007", so names sort in insertion order.
 		ClubItem.name = string.Format("{0:D4}",i) + ClubItem.name;
 		ClubItem.transform.parent = ClubList.transform;

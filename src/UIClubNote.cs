@@ -61,9 +61,9 @@ public class UIClubNote : UIForm
 		strClubName = strName;
 		iCulbID = iClubId;
 
-		int var = PlayerPrefs.GetInt ("SY_ClubNoteBDeleteTwo", 0);
+		int deleteTwo = PlayerPrefs.GetInt ("SY_ClubNoteBDeleteTwo", 0);
 		iLastSendTime = PlayerPrefs.GetInt ("SY_ClubNoteLastSendTime", 0);
-		bDeleteTwo = (var == 1);
+		bDeleteTwo = (deleteTwo == 1);
 		bShowDelete = false;
 		lTime = 0;
 

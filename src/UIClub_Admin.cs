@@ -197,9 +197,8 @@ public class UIClub_Admin : MonoBehaviour
             // the member label is left unchanged.
             ClubMember.text = string.Format(StringUtility.Localize(30030016, "俱乐部成员：{0}/{1}"), ClubManager.Instance.GetClubMemberNum(ClubUtility.SelectClubID), mShopData.m_C1_A);
         }
-        System.DateTime CreateDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32((int)ClubUtility.GetClubCreateTime());
-        string createstr = string.Format(StringUtility.Localize(30030017,"创建于{0:yyyy年MM月dd日}"), CreateDate);
-        ClubCreateTime.text = createstr;
+        System.DateTime CreateDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(ClubUtility.GetClubCreateTime());
+        ClubCreateTime.text = string.Format(StringUtility.Localize(30030017,"创建于{0:yyyy年MM月dd日}"), CreateDate);
 
         ClubAbout.text = ClubUtility.GetClubIntro();
 
@@ -534,9 +533,9 @@ public class UIClub_Admin : MonoBehaviour
             else 
             { 
 
-                // Login types 2 and 3 confirm with a message box. Every other login type opens the
-                // separate dismiss screen.
-                if (LoginMgr.iLoginType == 2 || LoginMgr.iLoginType == 3)
+                // Guest and Facebook logins confirm with a message box. Every other login type opens
+                // the separate dismiss screen.
+                if (LoginMgr.iLoginType == LoginType.LOGIN_ZSDK_VISTER || LoginMgr.iLoginType == LoginType.LOGIN_ZSDK_FACEBOOK)
                 {
                     UIMessageBox.ShowMessage(
                     StringUtility.Localize(20000020, "提示"),
@@ -653,10 +652,10 @@ public class UIClub_Admin : MonoBehaviour
     public void btnShare()
     {
         //初始给分享类容
-        string field55 = string.Format(StringUtility.Localize(50070016, "专业、安全的德州扑克，我在德友圈等着你！搜索俱乐部：{0}，ID:{1}，在俱乐部等着你！www.cardclub.example（下载链接）"),
+        string shareText = string.Format(StringUtility.Localize(50070016, "专业、安全的德州扑克，我在德友圈等着你！搜索俱乐部：{0}，ID:{1}，在俱乐部等着你！www.cardclub.example（下载链接）"),
             ClubName.text, ClubUtility.SelectClubID);
 
         // Shares plain text built from the displayed club name and the selected club ID.
-        UIShare.OpenShareWnd(SHARE_TYPE.ST_TEXT, StringUtility.Localize(50070017, "德友圈"), field55, null, null, "UIClub");
+        UIShare.OpenShareWnd(SHARE_TYPE.ST_TEXT, StringUtility.Localize(50070017, "德友圈"), shareText, null, null, "UIClub");
     }
 }

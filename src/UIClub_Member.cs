@@ -375,7 +375,7 @@ public class UIClub_Member : NGUIDynamicScrollBase
     public void AddSearchMemberObj(RoleInfoInClub roleInfo, int i)
     {
         //--- 添加对象
-        GameObject go = GameObject.Instantiate(SearchInfo) as GameObject;
+        GameObject go = GameObject.Instantiate(SearchInfo);
         go.name = string.Format("{0:D4}", i);
         go.transform.parent = SearchPanel.transform;
         go.transform.localPosition = Vector3.zero;
@@ -866,7 +866,7 @@ SeachMem.Clear();
     /// <summary>
     /// Gives each member a competition rank in exts, in hands-descending order. Equal hands share a
     /// rank and the next distinct value skips past them. For example, hands 10, 10, 8, 8, 5 give
-    /// ranks 1, 1, 3, 3, 5. tmp holds the current rank and samecount holds how many extra members
+    /// ranks 1, 1, 3, 3, 5. rank holds the current rank and samecount holds how many extra members
     /// tied on it.
     /// </summary>
     public void MC_Ranking()
@@ -876,26 +876,26 @@ SeachMem.Clear();
             tempClubMemLst.Sort(CompareToHandsDes);
 
             tempClubMemLst[0].exts = 1;
-            var tmp = 1;
+            var rank = 1;
             var samecount = 0;
             for (int i = 0; i < tempClubMemLst.Count; i++)
             {
                 if (i == 0)
                 {
-                    tempClubMemLst[i].exts = tmp;
+                    tempClubMemLst[i].exts = rank;
                 }
                 else if (tempClubMemLst[i].hands == tempClubMemLst[i - 1].hands)
                 {
-                    tempClubMemLst[i].exts = tmp;
+                    tempClubMemLst[i].exts = rank;
                     samecount += 1;
                 }
                 else
                 {
                     // Jumps past the tied members. After two members share rank 1, the next rank
                     // is 1 + 1 + 1 = 3.
-                    tmp = tmp + 1;
-                    tmp = tmp + samecount;
-                    tempClubMemLst[i].exts = tmp;
+                    rank = rank + 1;
+                    rank = rank + samecount;
+                    tempClubMemLst[i].exts = rank;
                     samecount = 0;
                 }
             }

@@ -107,36 +107,36 @@ public class UIClub_MemberInfo : MonoBehaviour
             Portrait.SetPortrait(_roleInfo.icon_id, true);
         }
         //时间转换
-        System.DateTime m_MiscDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(_roleInfo.last_login_t);
+        System.DateTime lastLoginDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(_roleInfo.last_login_t);
         System.DateTime m_NowDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(Singleton<ServerTime>.Instance.CurServerTime);
         string m_txtDate = string.Empty;
         //获取时间差
-        if (m_MiscDate.Date.AddDays(1) == m_NowDate.Date)
+        if (lastLoginDate.Date.AddDays(1) == m_NowDate.Date)
         {
             m_txtDate = string.Format(StringUtility.Localize(30030091, "昨天"));
         }
-        else if (m_MiscDate.Year == m_NowDate.Year)
+        else if (lastLoginDate.Year == m_NowDate.Year)
         {
-            if (m_MiscDate.Month == m_NowDate.Month)
+            if (lastLoginDate.Month == m_NowDate.Month)
             {
-                if (m_MiscDate.Day == m_NowDate.Day)
+                if (lastLoginDate.Day == m_NowDate.Day)
                 {
                     //今天
-                    m_txtDate = string.Format(StringUtility.Localize(30030088, "{0:HH:mm}"), m_MiscDate);
+                    m_txtDate = string.Format(StringUtility.Localize(30030088, "{0:HH:mm}"), lastLoginDate);
                 }
                 else
                 {
-                    m_txtDate = string.Format(StringUtility.Localize(30030089, "{0:MM月dd日}"), m_MiscDate);
+                    m_txtDate = string.Format(StringUtility.Localize(30030089, "{0:MM月dd日}"), lastLoginDate);
                 }
             }
             else
             {
-                m_txtDate = string.Format(StringUtility.Localize(30030089, "{0:MM月dd日}"), m_MiscDate);
+                m_txtDate = string.Format(StringUtility.Localize(30030089, "{0:MM月dd日}"), lastLoginDate);
             }
         }
         else
         {
-            m_txtDate = string.Format(StringUtility.Localize(30030090, "{0:yyyy年MM月dd日}"), m_MiscDate);
+            m_txtDate = string.Format(StringUtility.Localize(30030090, "{0:yyyy年MM月dd日}"), lastLoginDate);
             // This drops the first two characters, so with the default format a year of 2023 is
             // shown as 23.
             m_txtDate = m_txtDate.Substring(2);
