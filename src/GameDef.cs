@@ -1,4 +1,4 @@
-// UIGame.3.cs 引用的命名空间（using GameDef;），文件里没有用到其中的类型
+// UIGame.StyleAndEffects.cs 引用的命名空间（using GameDef;），文件里没有用到其中的类型
 namespace GameDef
 {
 }

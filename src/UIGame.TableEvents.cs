@@ -433,7 +433,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             return;
         }
         // 准备实例化代表动画贴图的Object
-        GameObject gofinAni = (GameObject)Instantiate(goAction);
+        GameObject gofinAni = Instantiate(goAction);
         gofinAni.SetActive(true);
         gofinAni.name = mAction.m_Action;
         // 设置射击贴图的面片Object
@@ -450,7 +450,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         GameObject mo = Resources.Load(assetPath) as GameObject;
         // The animation prefab supplies the atlas. If it has no UIAtlas, only this copy is
         // destroyed; gofinAni, already parented, is left in place.
-        GameObject goAniObject = GameObject.Instantiate(mo) as GameObject;
+        GameObject goAniObject = GameObject.Instantiate(mo);
         mo = null;
         UIAtlas mRateAtlas = goAniObject.GetComponentInChildren<UIAtlas>();
         if (mRateAtlas == null)

@@ -353,7 +353,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		arrPlayerItem = new PlayerItem[n];
 		for (int i = 0; i < n; i++)
 		{
-			GameObject go = (GameObject)Instantiate(goPlayerItem);
+			GameObject go = Instantiate(goPlayerItem);
 			go.transform.parent = goPlayerItem.transform.parent;
 			go.transform.localScale = Vector3.one;
 			go.name = "PlayerItem" + i;
@@ -637,7 +637,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 			bHave = true;
 			if (isShowAni)
 			{
-				GameObject chip = (GameObject)Instantiate(desk.goFlyBet);
+				GameObject chip = Instantiate(desk.goFlyBet);
 				chip.transform.parent = mPotItem.transform.parent;
 				chip.transform.localPosition = desk.transform.parent.localPosition + desk.transform.localPosition + desk.goBet.transform.localPosition;
 				chip.SetActive(true);
@@ -727,7 +727,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
 		}
 		else
 		{
-			BasePlayerControl ctrl = s_bScreenH ? mPlayeRiseInfo : (BasePlayerControl)mPlayeRiseInfoV;
+			BasePlayerControl ctrl = s_bScreenH ? mPlayeRiseInfo : mPlayeRiseInfoV;
 			ctrl.gameObject.SetActive(true);
 			ctrl.ShowCheckGroup();
 		}

@@ -18,7 +18,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         RoomMgr.Instance.InPutDeuceSevenInfo();
         // Taken before the loop below removes ids from lst_player_id, so it still counts every
         // payer when the total is built.
-        int iNumWiner = dsInfo.lst_player_id.Count;
+        int iNumPayer = dsInfo.lst_player_id.Count;
         if (mRecordView && mRecordView.isOpen)
         {
             mRecordView.UpdateRecordViewInfo();
@@ -29,7 +29,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         }
         PubAudioPlayer.SoundPlay("27", PubAudioPlayer.ePubAudioType.pub);
         Vector3 v3ProffPos = new Vector3();
-        PlayerDeskInfo firstloster = null;
+        PlayerDeskInfo winnerDesk = null;
         bool bSearch = false;
         bool bWinerMain = false;
         if (dsInfo.winer_id == AvatarUtility.GetPlayerID()
@@ -39,7 +39,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             // The fly target is the sum of three nested local positions, which turns the chip
             // anchor into a position in the seat item's parent space.
             v3ProffPos = this.mMainRoleItem.mPlayerInfo.transform.localPosition + this.mMainRoleItem.transform.localPosition + this.mMainRoleItem.mPlayerInfo.goFlyBet.transform.localPosition;
-            firstloster = this.mMainRoleItem.mPlayerInfo;
+            winnerDesk = this.mMainRoleItem.mPlayerInfo;
             bSearch = true;
             bWinerMain = true;
         } 
@@ -59,7 +59,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
                 if (arrPlayerItem[i].mPlayerInfo.mPlayer.id == dsInfo.winer_id)
                 {
                     v3ProffPos = this.arrPlayerItem[i].mPlayerInfo.transform.localPosition + this.arrPlayerItem[i].transform.localPosition + this.arrPlayerItem[i].mPlayerInfo.goFlyBet.transform.localPosition;
-                    firstloster = this.arrPlayerItem[i].mPlayerInfo;
+                    winnerDesk = this.arrPlayerItem[i].mPlayerInfo;
                     bSearch = true;
                     break;
                 }
@@ -71,7 +71,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         {
             return;
         }
-        if (firstloster == null)
+        if (winnerDesk == null)
         {
             return;
         }
@@ -84,24 +84,24 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             {
                 continue;
             }
-            int iIndexWin = -1;
-            // iIndexWin holds the matched player id itself, not a list position, because Remove
+            int iPayerID = -1;
+            // iPayerID holds the matched player id itself, not a list position, because Remove
             // below takes a value; -1 means no match, so an id of -1 would count as no winner.
             foreach(int j in dsInfo.lst_player_id)
             {
                 if (j == arrPlayerItem[i].mPlayerInfo.mPlayer.id)
                 {
-                    iIndexWin = j;
+                    iPayerID = j;
                     break;
                 }
             }
-            if (iIndexWin != -1)
+            if (iPayerID != -1)
             {
                 arrPlayerItem[i].mPlayerInfo.GetDeuceSevenBet(v3ProffPos, dsInfo.player_pay);
                 // Removing the matched id keeps the later main-role pass from paying this player
                 // again; only the first occurrence is removed, so a duplicate id would still reach
                 // that pass.
-                dsInfo.lst_player_id.Remove(iIndexWin);
+                dsInfo.lst_player_id.Remove(iPayerID);
             }
         }
 
@@ -127,22 +127,20 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             // The clone is built from the main role's chip object even when another seat wins, so
             // it always looks and scales the same; it starts at the bonus effect and flies to the
             // winner.
-            GameObject copyobj = (GameObject)GameObject.Instantiate(mMainRoleItem.mPlayerInfo.goFlyBet.gameObject);
+            GameObject copyobj = GameObject.Instantiate(mMainRoleItem.mPlayerInfo.goFlyBet.gameObject);
             copyobj.transform.parent = goDeuceSevenAni.transform.parent.transform;
             copyobj.transform.localPosition = goDeuceSevenAni.transform.localPosition;
             copyobj.transform.localRotation = Quaternion.identity;
             copyobj.transform.localScale = mMainRoleItem.mPlayerInfo.goFlyBet.gameObject.transform.localScale;
             copyobj.SetActive(true);
-            Vector3 v3Target = new Vector3();
-            v3Target = v3ProffPos;
             // The winner is shown the whole payout before the chip arrives: player_pay times the
-            // winner count captured before removals, plus jackpot_pay. For example 3 payers at 50
+            // payer count captured before removals, plus jackpot_pay. For example 3 payers at 50
             // and a jackpot of 20 show 170.
-            firstloster.SetTepmDeuceSevenBet(dsInfo.player_pay * iNumWiner + dsInfo.jackpot_pay);
+            winnerDesk.SetTepmDeuceSevenBet(dsInfo.player_pay * iNumPayer + dsInfo.jackpot_pay);
             
 
-            UIAnim.PlayChipMove(copyobj, copyobj.gameObject, v3Target,
-            new CfgDef.PlayChipCallBack(firstloster.RushDecueSevenWinNuM), 0.8f, false, false, true, 0, false, CfgDef.EnmSoundType.NONE);
+            UIAnim.PlayChipMove(copyobj, copyobj.gameObject, v3ProffPos,
+            new CfgDef.PlayChipCallBack(winnerDesk.RushDecueSevenWinNuM), 0.8f, false, false, true, 0, false, CfgDef.EnmSoundType.NONE);
         }
     }
 
@@ -437,7 +435,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
     /// </summary>
     private void DoShowAni(GameObject goDestory, GameObject MoveObj, CfgDef.ActionInfo conf,Vector3 endpos,bool bMove = false)
     {
-        GameObject newGo = (GameObject)GameObject.Instantiate(goDestory);
+        GameObject newGo = GameObject.Instantiate(goDestory);
         UIAtlas atlas = newGo.GetComponentInChildren<UIAtlas>();
 
         if (atlas == null)
@@ -447,7 +445,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             return;
         }
 
-        GameObject newMoveObj = (GameObject)GameObject.Instantiate(MoveObj);
+        GameObject newMoveObj = GameObject.Instantiate(MoveObj);
         newMoveObj.transform.parent = MoveObj.transform.parent.transform;
         newMoveObj.transform.localPosition = MoveObj.transform.localPosition;
         newMoveObj.transform.localRotation = MoveObj.transform.localRotation;
