@@ -186,7 +186,7 @@ public class BasePlayerControl : MonoBehaviour
 		}
 		
 		//增加判断：场面上所有未all-in的玩家下注筹码不够本轮下注池时，则删除加注按钮。
-		int IsAllIn = 0;
+		int iCanMatchNum = 0;
 		
 		RoomInfo rf = Singleton<RoomMgr>.Instance.GetRoomInfoByRoomID();
 		if (rf != null) 
@@ -198,7 +198,7 @@ public class BasePlayerControl : MonoBehaviour
 				int rolejetton = info.jetton; //玩家剩余筹码
 				foreach (PosInfo posinfo in rf.pos)
 				{
-					if(IsAllIn > 0) break;
+					if(iCanMatchNum > 0) break;
 					if(posinfo.roleid_cur == 0) 
 					{
 						continue;
@@ -207,12 +207,12 @@ public class BasePlayerControl : MonoBehaviour
 					if(posinfo.status == PosStatus.PS_NOSEE) continue;
 					if(posinfo.roleStatus == RoleStatus.RS_GAME_PLAY && info.id == posinfo.roleid_cur && (rolejetton + posinfo.num) >= Singleton<RoomMgr>.Instance.m_HeightBlind )
 					{
-						IsAllIn ++;
+						iCanMatchNum ++;
 						break;
 					}
 				}
 			}
-			if (IsAllIn == 0)
+			if (iCanMatchNum == 0)
 			{
 				goRaise.SetActive(false);
 				isShowFastBtn = false;
@@ -1216,14 +1216,14 @@ public class BasePlayerControl : MonoBehaviour
 		int small = Singleton<RoomMgr>.Instance.GetSmallBlind();
 		int hightBet = AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
 		int playerCanallK = AvatarUtility.GetPlayerRemainingChips(Singleton<RoomMgr>.Instance.CurrentRoomid);
-		// isAllIn here holds myibeiPot, the third quick-button amount, and under limited raise it
+		// iOnePot here holds myibeiPot, the third quick-button amount, and under limited raise it
 		// caps the slider top when it does not exceed remaining chips plus the current bet.
-		int isAllIn = myibeiPot;
+		int iOnePot = myibeiPot;
 		
 		int limitK = playerCanallK + hightBet;
-		if(isLimitRaise && isAllIn <= limitK)
+		if(isLimitRaise && iOnePot <= limitK)
 		{
-			limitK = isAllIn;
+			limitK = iOnePot;
 		}
 		
 		int mink = mMinAddRaiseNum;

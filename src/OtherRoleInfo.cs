@@ -767,7 +767,7 @@ public class OtherRoleInfo : MonoBehaviour
         goPreab.gameObject.SetActive(false);
         foreach (CfgDef.CFG_Action conf in list)
         {
-            GameObject go = MonoBehaviour.Instantiate(goPreab) as GameObject;
+            GameObject go = MonoBehaviour.Instantiate(goPreab);
             go.transform.parent = goPreab.transform.parent.transform;
             go.transform.localPosition = goPreab.transform.localPosition;
             go.transform.localRotation = Quaternion.identity;
@@ -832,7 +832,7 @@ public class OtherRoleInfo : MonoBehaviour
             UIGame form = UIFormManager.GetForm<UIGame>();
             if (form != null)
             {
-                form.OnSendAction(req.id, (int)req.topos);
+                form.OnSendAction(req.id, req.topos);
             }
         }
     }

@@ -42,8 +42,8 @@ public class PlayerAddRaiseV : BasePlayerControl
             {
                 // Chips left after calling. With 100 remaining, a 200 high blind and 50 in, this
                 // is -50, so the button reads All In.
-                int temp =  AvatarUtility.GetPlayerRemainingChips(Singleton<RoomMgr>.Instance.CurrentRoomid) - Singleton<RoomMgr>.Instance.m_HeightBlind + AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
-                if (temp > 0)
+                int iLeftAfterCall =  AvatarUtility.GetPlayerRemainingChips(Singleton<RoomMgr>.Instance.CurrentRoomid) - Singleton<RoomMgr>.Instance.m_HeightBlind + AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
+                if (iLeftAfterCall > 0)
                 {
                     lbCheckOrCall.text = StringUtility.Localize(21000027, "跟注\n") + StringUtility.ToCurrency(iCheckOrCallNum);
                 }

@@ -164,7 +164,7 @@ public class PlayerDeskInfo : MonoBehaviour
 	public void GetDeuceSevenBet(Vector3 v3Target, int num)
 	{
 		ShowWin(-num);
-		GameObject chip = (GameObject)Instantiate(goFlyBet);
+		GameObject chip = Instantiate(goFlyBet);
 		chip.transform.parent = transform.parent;
 		chip.transform.localPosition = transform.localPosition + goFlyBet.transform.localPosition;
 		chip.SetActive(true);

@@ -528,34 +528,33 @@ public class ReView : MonoBehaviour
 		}
 		arItems = new ReViewItem[minfo.m_lstAllRoleInfo.Count];
 		for (int i = 0; i < minfo.m_lstAllRoleInfo.Count; i++) {
-			GameObject newitem = (GameObject)GameObject.Instantiate (goPrefab);
+			GameObject newitem = GameObject.Instantiate (goPrefab);
 			newitem.transform.parent = grItems.transform;
 			newitem.transform.localPosition = Vector3.zero;
 			newitem.transform.localRotation = Quaternion.identity;
 			newitem.transform.localScale = Vector3.one;
 			newitem.SetActive (true);
 			newitem.name = string.Format ("ReItem{0:D2}", i);
-			ReViewItem temp = newitem.GetComponent<ReViewItem> ();
-			if (temp == null) {
-				temp = newitem.AddComponent<ReViewItem> ();
+			ReViewItem reviewItem = newitem.GetComponent<ReViewItem> ();
+			if (reviewItem == null) {
+				reviewItem = newitem.AddComponent<ReViewItem> ();
 			}
 			CfgDef.CFG_ReRoleInfo CurrentRoleInfo = minfo.m_lstAllRoleInfo[i];
-			arItems[i] = temp;
+			arItems[i] = reviewItem;
 			if (CurrentRoleInfo.m_lstCard.Count < 2)
 			{
 				newitem.SetActive(false);
 			}
 			else
 			{
-				temp.SetReviewInfo(CurrentRoleInfo, minfo.m_IsOmhaGame == 1, minfo.m_CommunityPockers,card_atlas);
+				reviewItem.SetReviewInfo(CurrentRoleInfo, minfo.m_IsOmhaGame == 1, minfo.m_CommunityPockers,card_atlas);
 			}
 		}
 
 		RushComPokers (minfo.m_CommunityPockers);
 
 		GameObject SceneRoot = GameObject.Find ("GameFramework");
-		UIAnim temppi = SceneRoot.GetComponent<UIAnim> ();
-		temppi.UpdateNoneObj (arItems.Length, grItems, NoneInfo, 0);
+		SceneRoot.GetComponent<UIAnim> ().UpdateNoneObj (arItems.Length, grItems, NoneInfo, 0);
 
 		sdSteps.numberOfSteps = mTotal;
 		grItems.Reposition ();

@@ -45,7 +45,7 @@ public class RecordView : MonoBehaviour
 		GameStatus gs = Singleton<RoomMgr>.Instance.GetCurrentGameStatus();
 		for (int i = 0; i < room.roleinfo.Count; i++)
 		{
-			GameObject go = (GameObject)Instantiate(goPrefab);
+			GameObject go = Instantiate(goPrefab);
 			go.transform.parent = grItems.transform;
 			go.transform.localScale = Vector3.one;
 			go.name = string.Format("Record{0:D2}", i);

@@ -29,10 +29,10 @@ public class TotalPlayerItem : MonoBehaviour
         }
 
         lbName.text = role.name;
-        var iname = FriendMgr.Instance.GetRemarkNameByPlayerID(role.id);
-        if (iname != null)
+        var remark = FriendMgr.Instance.GetRemarkNameByPlayerID(role.id);
+        if (remark != null)
         {
-            lbName.text = iname;
+            lbName.text = remark;
         }
 
         lbTotal.text = StringUtility.ToCurrency(role.total);

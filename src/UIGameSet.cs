@@ -972,8 +972,7 @@ public class UIGameSet : UIForm
         iCustomSetValue = iDValue;
 
         bChangeSDValue = false;
-        float fTriger = ((iDValue - iMinValue) * 1.0f) / (iMaxValue - iMinValue) * 1.0f;
-        sdSetPots.value = fTriger;
+        sdSetPots.value = ((iDValue - iMinValue) * 1.0f) / (iMaxValue - iMinValue) * 1.0f;
     }
 
     public void OnSliderValueChange()

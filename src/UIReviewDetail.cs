@@ -332,7 +332,7 @@ public class UIReviewDetail : UIForm
 
         for (int i = 0; i < minfo.m_lstAllRoleInfo.Count; i++)
         {
-            GameObject go = GameObject.Instantiate(goPrefab) as GameObject;
+            GameObject go = GameObject.Instantiate(goPrefab);
             go.transform.parent = grItems.transform;
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;

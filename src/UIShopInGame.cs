@@ -35,7 +35,7 @@ public class UIShopInGame : UIForm
 			{
 				continue;
 			}
-			GameObject go = Instantiate(goItem) as GameObject;
+			GameObject go = Instantiate(goItem);
 			go.name = string.Format("{0:D4}", m_lstItem.Count) + goItem.name;
 			go.transform.parent = grItems.transform;
 			go.transform.localPosition = Vector3.zero;

@@ -225,7 +225,7 @@ public class UIStatistics : UIForm {
         // always come before the player rows, so Index keeps the item names in display order.
         if (mInfo.insurance_score != 0)
         {
-            GameObject item = Instantiate(goPreab) as GameObject;
+            GameObject item = Instantiate(goPreab);
             item.transform.parent = grPreab.transform;
             item.transform.localPosition = Vector3.zero;
             item.transform.localRotation = Quaternion.identity;
@@ -250,7 +250,7 @@ public class UIStatistics : UIForm {
 
         if (mInfo.jack_pot != 0)
         {
-            GameObject item = Instantiate(goPreab) as GameObject;
+            GameObject item = Instantiate(goPreab);
             item.transform.parent = grPreab.transform;
             item.transform.localPosition = Vector3.zero;
             item.transform.localRotation = Quaternion.identity;
@@ -272,7 +272,7 @@ public class UIStatistics : UIForm {
 
         for (int i = 0; i < mInfo.roleinfo.Count; i++)
         {
-            GameObject item = Instantiate(goPreab) as GameObject;
+            GameObject item = Instantiate(goPreab);
             item.transform.parent = grPreab.transform;
             item.transform.localPosition = Vector3.zero;
             item.transform.localRotation = Quaternion.identity;
