@@ -46,25 +46,25 @@ public class StringSelectionLabel : MonoBehaviour
 	private void Start()
 	{
 		uiLabel = base.gameObject.GetComponent<UILabel>();
-		UIEventTrigger uIEventTrigger = uiLabel.gameObject.AddComponent<UIEventTrigger>();
-		if (uIEventTrigger != null)
+		UIEventTrigger labelTrigger = uiLabel.gameObject.AddComponent<UIEventTrigger>();
+		if (labelTrigger != null)
 		{
-			EventDelegate.Add(uIEventTrigger.onPress, onPress);
-			EventDelegate.Add(uIEventTrigger.onSelect, onSelect);
-			EventDelegate.Add(uIEventTrigger.onRelease, onSelect);
+			EventDelegate.Add(labelTrigger.onPress, onPress);
+			EventDelegate.Add(labelTrigger.onSelect, onSelect);
+			EventDelegate.Add(labelTrigger.onRelease, onSelect);
 		}
 		testTexStart.gameObject.SetActive(false);
 		testTexEnd.gameObject.SetActive(false);
 		goCopy.SetActive(false);
-		UIEventTrigger component = testTexStart.gameObject.GetComponent<UIEventTrigger>();
-		if (component != null)
+		UIEventTrigger startTrigger = testTexStart.gameObject.GetComponent<UIEventTrigger>();
+		if (startTrigger != null)
 		{
-			EventDelegate.Add(component.onDrag, OnTexDrag);
+			EventDelegate.Add(startTrigger.onDrag, OnTexDrag);
 		}
-		UIEventTrigger component2 = testTexEnd.gameObject.GetComponent<UIEventTrigger>();
-		if (component2 != null)
+		UIEventTrigger endTrigger = testTexEnd.gameObject.GetComponent<UIEventTrigger>();
+		if (endTrigger != null)
 		{
-			EventDelegate.Add(component2.onDrag, OnTexDrag);
+			EventDelegate.Add(endTrigger.onDrag, OnTexDrag);
 		}
 	}
 
@@ -75,8 +75,7 @@ public class StringSelectionLabel : MonoBehaviour
 			return;
 		}
 		bool isControl = (Event.current.modifiers & EventModifiers.Control) != 0;
-		KeyCode keyCode = Event.current.keyCode;
-		if (keyCode == KeyCode.C && isControl)
+		if (Event.current.keyCode == KeyCode.C && isControl)
 		{
 			Event.current.Use();
 			NGUITools.clipboard = getStringWithInformal(selectStr);
@@ -119,21 +118,21 @@ public class StringSelectionLabel : MonoBehaviour
 		uiLabel.PrintOverlay(start, end, curUITexture.geometry, highlightUITexture.geometry, curColor, highlightColor);
 		highlightUITexture.enabled = highlightUITexture.geometry.hasVertices;
 		curUITexture.gameObject.SetActive(false);
-		int val = Math.Max(start, end);
-		int num = Math.Min(start, end);
+		int maxIndex = Math.Max(start, end);
+		int minIndex = Math.Min(start, end);
 		// start and end may be in either order after dragging, so the substring runs from the
 		// smaller to the larger index.
-		selectStr = uiLabel.text.Substring(num, val - num);
+		selectStr = uiLabel.text.Substring(minIndex, maxIndex - minIndex);
 		if (selectStr.Contains("\n"))
 		{
 			selectStr = selectStr.Replace("\n", null);
 		}
-		testTexStart.gameObject.transform.localPosition = CalculateSinglePosition(uiLabel, uiLabel.text, num);
-		testTexEnd.gameObject.transform.localPosition = CalculateSinglePosition(uiLabel, uiLabel.text, val);
+		testTexStart.gameObject.transform.localPosition = CalculateSinglePosition(uiLabel, uiLabel.text, minIndex);
+		testTexEnd.gameObject.transform.localPosition = CalculateSinglePosition(uiLabel, uiLabel.text, maxIndex);
 		// The start handle goes 8 units above the middle of the character line and the end handle
 		// 8 units below it; the x offset of -2 is applied to both.
-		testTexStart.gameObject.transform.localPosition = new Vector3(testTexStart.gameObject.transform.localPosition.x - 2f, testTexStart.gameObject.transform.localPosition.y + (float)uiLabel.fontSize * 0.5f + 8f, testTexStart.gameObject.transform.localPosition.z);
-		testTexEnd.gameObject.transform.localPosition = new Vector3(testTexEnd.gameObject.transform.localPosition.x - 2f, testTexEnd.gameObject.transform.localPosition.y + (float)uiLabel.fontSize * 0.5f - 8f, testTexEnd.gameObject.transform.localPosition.z);
+		testTexStart.gameObject.transform.localPosition = new Vector3(testTexStart.gameObject.transform.localPosition.x - 2f, testTexStart.gameObject.transform.localPosition.y + uiLabel.fontSize * 0.5f + 8f, testTexStart.gameObject.transform.localPosition.z);
+		testTexEnd.gameObject.transform.localPosition = new Vector3(testTexEnd.gameObject.transform.localPosition.x - 2f, testTexEnd.gameObject.transform.localPosition.y + uiLabel.fontSize * 0.5f - 8f, testTexEnd.gameObject.transform.localPosition.z);
 	}
 
 	public void OnClickCopy()
@@ -264,67 +263,67 @@ public class StringSelectionLabel : MonoBehaviour
 	{
 		string text = string.Empty;
 		int length = str.Length;
-		int num;
-		for (num = 0; num < length; num++)
+		int pos;
+		for (pos = 0; pos < length; pos++)
 		{
-			if (str[num] == '[')
+			if (str[pos] == '[')
 			{
-				if (num + 1 >= length)
+				if (pos + 1 >= length)
 				{
-					text += str[num];
+					text += str[pos];
 					continue;
 				}
-				char c = str[num + 1];
+				char c = str[pos + 1];
 				// A '[' followed by a character that takes more than one byte in the default
 				// encoding is kept as text.
 				if (Encoding.Default.GetBytes(c.ToString()).Length > 1)
 				{
-					text += str[num];
+					text += str[pos];
 					continue;
 				}
-				// The closing bracket is searched from num, so the tag body is the text between
+				// The closing bracket is searched from pos, so the tag body is the text between
 				// '[' and the first ']' after it.
-				int num2 = str.IndexOf(']', num);
-				if (num2 < 0)
+				int closeIndex = str.IndexOf(']', pos);
+				if (closeIndex < 0)
 				{
-					text += str[num];
+					text += str[pos];
 					continue;
 				}
-				string text2 = str.Substring(num + 1, num2 - num - 1);
-				if (text2 == "b" || text2 == "i" || text2 == "s" || text2 == "u" || text2.StartsWith("url"))
+				string body = str.Substring(pos + 1, closeIndex - pos - 1);
+				if (body == "b" || body == "i" || body == "s" || body == "u" || body.StartsWith("url"))
 				{
-					num = num2;
+					pos = closeIndex;
 					continue;
 				}
-				if (text2.Length == 6)
+				if (body.Length == 6)
 				{
-					bool flag = false;
-					for (int i = 0; i < text2.Length; i++)
+					bool isColorTag = false;
+					for (int i = 0; i < body.Length; i++)
 					{
-						if ((text2[i] >= '0' && text2[i] <= '9') || (text2[i] >= 'a' && text2[i] <= 'z'))
+						if ((body[i] >= '0' && body[i] <= '9') || (body[i] >= 'a' && body[i] <= 'z'))
 						{
 							if (i == 5)
 							{
-								flag = true;
+								isColorTag = true;
 							}
 							continue;
 						}
 						// The '[' is emitted here as soon as any character fails the check; the
 						// tag body is then copied one character at a time by the outer loop.
-						text += str[num];
+						text += str[pos];
 						break;
 					}
-					if (flag)
+					if (isColorTag)
 					{
-						num = num2;
+						pos = closeIndex;
 					}
 					continue;
 				}
-				text += str[num];
+				text += str[pos];
 			}
 			else
 			{
-				text += str[num];
+				text += str[pos];
 			}
 		}
 		return text;
@@ -353,34 +352,34 @@ public class StringSelectionLabel : MonoBehaviour
 
 	public static Vector2 CalculatePrintedSize(UILabel label, string text)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
+		float minX = 0f;
+		float maxX = 0f;
+		float minY = 0f;
+		float maxY = 0f;
 		BetterList<Vector3> verts = new BetterList<Vector3>();
 		BetterList<int> indices = new BetterList<int>();
 		UpdateCharacterPosition(label, text, out verts, out indices);
 		// The bounds start at zero, so the origin always lies inside the measured box.
 		foreach (Vector3 item in verts)
 		{
-			if (item.x < num)
+			if (item.x < minX)
 			{
-				num = item.x;
+				minX = item.x;
 			}
-			if (item.x > num2)
+			if (item.x > maxX)
 			{
-				num2 = item.x;
+				maxX = item.x;
 			}
-			if (item.y < num3)
+			if (item.y < minY)
 			{
-				num3 = item.y;
+				minY = item.y;
 			}
-			if (item.y > num4)
+			if (item.y > maxY)
 			{
-				num4 = item.y;
+				maxY = item.y;
 			}
 		}
-		return new Vector2(num2 - num, num4 - num3);
+		return new Vector2(maxX - minX, maxY - minY);
 	}
 
 	public static void UpdateCharacterPosition(UILabel label, string str, out BetterList<Vector3> verts, out BetterList<int> indices)
@@ -405,25 +404,25 @@ public class StringSelectionLabel : MonoBehaviour
 				verts[i] += new Vector3(0f, 0f, 0f);
 				break;
 			case UIWidget.Pivot.Top:
-				verts[i] += new Vector3((float)(-label.width) * 0.5f, 0f, 0f);
+				verts[i] += new Vector3(-label.width * 0.5f, 0f, 0f);
 				break;
 			case UIWidget.Pivot.TopRight:
 				verts[i] += new Vector3(-label.width, 0f, 0f);
 				break;
 			case UIWidget.Pivot.Left:
-				verts[i] += new Vector3(0f, (float)label.height * 0.5f, 0f);
+				verts[i] += new Vector3(0f, label.height * 0.5f, 0f);
 				break;
 			case UIWidget.Pivot.Center:
-				verts[i] += new Vector3((float)(-label.width) * 0.5f, (float)label.height * 0.5f, 0f);
+				verts[i] += new Vector3(-label.width * 0.5f, label.height * 0.5f, 0f);
 				break;
 			case UIWidget.Pivot.Right:
-				verts[i] += new Vector3(-label.width, (float)label.height * 0.5f, 0f);
+				verts[i] += new Vector3(-label.width, label.height * 0.5f, 0f);
 				break;
 			case UIWidget.Pivot.BottomLeft:
 				verts[i] += new Vector3(0f, label.height, 0f);
 				break;
 			case UIWidget.Pivot.Bottom:
-				verts[i] += new Vector3((float)(-label.width) * 0.5f, label.height, 0f);
+				verts[i] += new Vector3(-label.width * 0.5f, label.height, 0f);
 				break;
 			case UIWidget.Pivot.BottomRight:
 				verts[i] += new Vector3(-label.width, label.height, 0f);
