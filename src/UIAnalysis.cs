@@ -229,7 +229,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
 
         // The viewer's remark name replaces the real name for other players only, never for the
         // player's own role.
-        string strName = (string)mrole.rolebaseinfo.name;
+        string strName = mrole.rolebaseinfo.name;
         if (mrole.roleid != AvatarUtility.GetPlayerID())
         {
             string strPlayerRemarkName = Singleton<FriendMgr>.Instance.GetRemarkNameByPlayerID(mrole.roleid);
@@ -268,7 +268,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         // The badge background is 8 units wider than the career title, and the check label is then
         // placed just to its right. The label must have its text set first so that its width is
         // current.
-        spCareer.width = (int)(lbCareer.width + 8);
+        spCareer.width = lbCareer.width + 8;
         if (!lbCareer.gameObject.activeInHierarchy)
         {
             lbCareer.gameObject.SetActive(true);
@@ -465,7 +465,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
             // The ring only uses the fill range 0.08 to 0.92. For example, a 50% rate fills 0.08 +
             // 0.5 * 0.84 = 0.50.
             fill = 0.08f + ftemp * 0.84f;
-            lbWR.text = string.Format("{0:f0}%", (float)(ftemp * 100));
+            lbWR.text = string.Format("{0:f0}%", ftemp * 100);
             spWR.fillAmount = fill;
             yield break;
         }
@@ -480,7 +480,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
                 endV += speed;
             }
             fill = 0.08f + endV * 0.84f;
-            lbWR.text = string.Format("{0:f0}%", (float)(endV * 100));
+            lbWR.text = string.Format("{0:f0}%", endV * 100);
             spWR.fillAmount = fill;
             // This rotates the sprite so the partial ring stays placed to match the current fill.
             // The z angle depends only on fill, so it changes together with the label.
@@ -512,7 +512,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         lbRoleName.text = m_name;
         lbRoleID.text = "ID:" + m_id.ToString();
         lbCarrerTips.text = strCarrerName;
-        spCarrerTips.width = (int)(lbCarrerTips.width + 8);
+        spCarrerTips.width = lbCarrerTips.width + 8;
         lbCity.text = Singleton<ConfCity>.Instance.GetCityName(iCity);
 
         if (TagDef.isLimit && !TagDef.isTestInLimit)
@@ -522,8 +522,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         else
         {
             spSex.gameObject.SetActive(true);
-            bool _isMan = isMan;
-            if (_isMan)
+            if (isMan)
             {
                 spSex.spriteName = "male";
             }
@@ -578,7 +577,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
                 continue;
             }
             //基于card的复制创建相对应的物体
-            GameObject tempItem = GameObject.Instantiate(uiCareerItem) as GameObject;
+            GameObject tempItem = GameObject.Instantiate(uiCareerItem);
             // The four-digit index prefix keeps the cloned items in configuration order when the
             // grid sorts them by name.
             tempItem.name = string.Format("{0:D4}", i) + tempItem.name;
@@ -637,9 +636,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
             lastHands = conf.m_hands;
         }
 
-        GameObject go = GameObject.Find("GameFramework");
-        UIAnim UA = go.GetComponent<UIAnim>();
-        UA.UpdateNoneObj(lstGo.Count, tbItem, NoneInfo, 0);
+        GameObject.Find("GameFramework").GetComponent<UIAnim>().UpdateNoneObj(lstGo.Count, tbItem, NoneInfo, 0);
 
         tbItem.Reposition();
 
@@ -729,7 +726,7 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         // A copy of the stats panel is captured with clipping turned off, so that content outside
         // the scroll view appears in the image. The copy is destroyed in the callback or the next
         // time the form is shown.
-        goTemp = GameObject.Instantiate(goShowSreenShot) as GameObject;
+        goTemp = GameObject.Instantiate(goShowSreenShot);
         goTemp.transform.parent = goShowSreenShot.transform.parent.transform;
         goTemp.transform.localScale = Vector3.one;
         goTemp.transform.localRotation = Quaternion.identity;

@@ -215,10 +215,9 @@ public class UIMember_info : UIForm, FriendMgr.Listener
             goAdmin1.gameObject.SetActive(false);
             ul_HonorNum.text = string.Format(StringUtility.Localize(30040051, "[53BFE2]成就点: [-][FFFFFF]{0}[-]"), m_Member.achis);
 
-            bool flag = ClientSwitchUtility.GetSwitch(ClientSwitchType.NEEDGROOMCARD);
             // Overrides the true set a few lines above. The gift button depends on the
             // NEEDGROOMCARD switch and is always hidden on your own profile.
-            goPresent.SetActive(flag);
+            goPresent.SetActive(ClientSwitchUtility.GetSwitch(ClientSwitchType.NEEDGROOMCARD));
             if (m_Member.role_id == PlayerMain.Instance.MainRole.roleid)
             {
                 goPresent.SetActive(false);
@@ -365,17 +364,17 @@ public class UIMember_info : UIForm, FriendMgr.Listener
         // 升为管理员
         else if (m_Member.character == MemberCharacter.MEMBER)
         {
-            int num = 0;
+            int managerCount = 0;
             // Counts current managers against the club-level cap m_C2_A. For example, with a cap
             // of 3 and 3 managers already, the request is refused with a message.
             foreach (KeyValuePair<int, RoleInfoInClub> r in ClubManager.Instance.GetClubMemberList(ClubUtility.SelectClubID))
             {
                 if (r.Value.character == MemberCharacter.MANAGER)
-                    num++;
+                    managerCount++;
             }
             int max_manager = ConfStore.Instance.GetClubLevelItem(ClubManager.Instance.GetCurClubInfo(ClubUtility.SelectClubID).club_lvl).m_C2_A;
             // 提示
-            if (num >= max_manager)
+            if (managerCount >= max_manager)
             {
                 UIMessageBox.ShowMessageOk(
                     StringUtility.Localize(20000020, "提示"),
@@ -693,8 +692,7 @@ public class UIMember_info : UIForm, FriendMgr.Listener
             goAdmin1.gameObject.SetActive(false);
             ul_HonorNum.text = string.Format(StringUtility.Localize(30040051, "[53BFE2]成就点: [-][FFFFFF]{0}[-]"), m_Member.achis);
 
-            bool flag = ClientSwitchUtility.GetSwitch(ClientSwitchType.NEEDGROOMCARD);
-            goPresent.SetActive(flag);
+            goPresent.SetActive(ClientSwitchUtility.GetSwitch(ClientSwitchType.NEEDGROOMCARD));
             if (m_Member.role_id == PlayerMain.Instance.MainRole.roleid)
             {
                 goPresent.SetActive(false);

@@ -47,7 +47,7 @@ public class UIPokerNews : UIForm, PlayerMain.Listener
 
     public UILabel lbTab2;
 
-    private bool isLiit = true;
+    private bool canRebuild = true;
 
     private NewTipsItem m_NewTipsItem = null;
 
@@ -89,11 +89,11 @@ public class UIPokerNews : UIForm, PlayerMain.Listener
     {
         if (isInit)
         {
-            // isLiit is cleared while OnOpenUi runs so that any OnTaskChange it raises does not
+            // canRebuild is cleared while OnOpenUi runs so that any OnTaskChange it raises does not
             // rebuild the list before InitInfo finishes this pass.
-            isLiit = false;
+            canRebuild = false;
             Singleton<PlayerMain>.Instance.OnOpenUi();
-            isLiit = true;
+            canRebuild = true;
         }
 
         //设置标题
@@ -189,7 +189,7 @@ public class UIPokerNews : UIForm, PlayerMain.Listener
                 continue;
             }
 
-            GameObject goDoing = GameObject.Instantiate(goPrefab) as GameObject;
+            GameObject goDoing = GameObject.Instantiate(goPrefab);
             goDoing.transform.parent = grInfo.transform;
             goDoing.transform.localPosition = Vector3.zero;
             goDoing.transform.localRotation = Quaternion.identity;
@@ -212,29 +212,27 @@ public class UIPokerNews : UIForm, PlayerMain.Listener
         }
         for (int i = 0; i < lstNotMessage.Count; i++)
         {
-            GameObject goTask = GameObject.Instantiate(goPrefab) as GameObject;
-            goTask.transform.parent = grInfo.transform;
-            goTask.transform.localPosition = Vector3.zero;
-            goTask.transform.localRotation = Quaternion.identity;
-            goTask.transform.localScale = Vector3.one;
-            goTask.SetActive(true);
-            goTask.name = string.Format("1NoteMessage{0:D2}", i);
-            NewTipsItem taskInfo = goTask.GetComponent<NewTipsItem>();
-            if (taskInfo == null)
+            GameObject goNote = GameObject.Instantiate(goPrefab);
+            goNote.transform.parent = grInfo.transform;
+            goNote.transform.localPosition = Vector3.zero;
+            goNote.transform.localRotation = Quaternion.identity;
+            goNote.transform.localScale = Vector3.one;
+            goNote.SetActive(true);
+            goNote.name = string.Format("1NoteMessage{0:D2}", i);
+            NewTipsItem noteInfo = goNote.GetComponent<NewTipsItem>();
+            if (noteInfo == null)
             {
-                taskInfo = goTask.AddComponent<NewTipsItem>();
+                noteInfo = goNote.AddComponent<NewTipsItem>();
             }
-            taskInfo.SetNotMessage(lstNotMessage[i]);
+            noteInfo.SetNotMessage(lstNotMessage[i]);
             // Notes are stored after every task slot, skipped ones included.
-            arInfo[lstDoingTask.Count + i] = taskInfo;
+            arInfo[lstDoingTask.Count + i] = noteInfo;
         }
 
         //无消息显示无消息
-        GameObject uiRoot = GameObject.Find("GameFramework");
-        UIAnim ar = uiRoot.GetComponent<UIAnim>();
         // The empty-state view is decided from the items made; the array length counts skipped task
         // slots too.
-        ar.UpdateNoneObj(Array.FindAll(arInfo, t => t != null).Length, grInfo, NoneInfo);
+        GameObject.Find("GameFramework").GetComponent<UIAnim>().UpdateNoneObj(Array.FindAll(arInfo, t => t != null).Length, grInfo, NoneInfo);
 
         grInfo.Reposition();
         // The scroll bar is reset after a delay so it lands after the grid has repositioned.
@@ -276,7 +274,7 @@ public class UIPokerNews : UIForm, PlayerMain.Listener
     public void OnTaskChange(CfgDef.enumPokerNewType type)
     {
         // Rebuilds only for the tab on show and only outside the OnOpenUi call in InitInfo.
-        if (isLiit == true)
+        if (canRebuild == true)
         {
             if (crtChooseType == type)
             {

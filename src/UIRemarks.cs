@@ -134,7 +134,7 @@ public class UIRemarks : UIForm
 
 	private void AddRow(UIGrid grid, List<UIRemarks_Item> lst, FrendRemarks frend)
 	{
-		GameObject go = Instantiate(goItem) as GameObject;
+		GameObject go = Instantiate(goItem);
 		// 按 id 排
 		go.name = string.Format("{0:D10}", frend.mRole_Id);
 		go.transform.parent = grid.transform;
