@@ -26,17 +26,17 @@ public class MahJongProjectCtrl : MonoBehaviour {
     {
         if (b)
         {
-            ((UnityEngine.Component)lblAmountDebug).gameObject.SetActive(true);
+            lblAmountDebug.gameObject.SetActive(true);
         }
         else
         {
-            ((UnityEngine.Component)lblAmountDebug).gameObject.SetActive(false);
+            lblAmountDebug.gameObject.SetActive(false);
         }
     }
 
     public void OnRushPubChipAmount(int potNum)
     {
-        if ((UnityEngine.Object)lblAmount == (UnityEngine.Object)null)
+        if (lblAmount == null)
         {
             return;
         }
@@ -51,7 +51,7 @@ public class MahJongProjectCtrl : MonoBehaviour {
     /// </summary>
     public void RushDebugPot(XIA_ZHU type,List<int> rolePot)
     {
-        if ((UnityEngine.Object)lblAmountDebug == (UnityEngine.Object)null)
+        if (lblAmountDebug == null)
             return;
         int Pot = 0;
       
@@ -84,14 +84,14 @@ public class MahJongProjectCtrl : MonoBehaviour {
         // label takes over and the normal one is hidden.
         if (Pot <= AvatarUtility.RoomBet)
         {
-            ((UnityEngine.Component)lblAmountDebug).gameObject.SetActive(false);
-            ((UnityEngine.Component)lblAmount).gameObject.SetActive(true);
+            lblAmountDebug.gameObject.SetActive(false);
+            lblAmount.gameObject.SetActive(true);
             lblAmount.text = StringUtility.ToCurrency(Pot);
         }
         else 
         {
-            ((UnityEngine.Component)lblAmountDebug).gameObject.SetActive(true);
-            ((UnityEngine.Component)lblAmount).gameObject.SetActive(false);
+            lblAmountDebug.gameObject.SetActive(true);
+            lblAmount.gameObject.SetActive(false);
             lblAmountDebug.text = StringUtility.ToCurrency(Pot);
         }
     }

@@ -67,7 +67,7 @@ public class PotItem : MonoBehaviour {
         {
 			if(!isShowAni) {m_LstPots[i].gameObject.SetActive(false);continue;}
             if (m_LstPots[i].gameObject.activeInHierarchy == true && m_LstPots[i].goBet.gameObject.activeInHierarchy == true) {
-                GameObject goGolden = (GameObject)GameObject.Instantiate(goFlayBet);
+                GameObject goGolden = GameObject.Instantiate(goFlayBet);
                 goGolden.transform.parent = m_LstPots[i].gameObject.transform.parent.transform;
                 // Chip starts at the slot's position plus its chip offset, in the shared parent's
                 // space.

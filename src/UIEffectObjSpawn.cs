@@ -67,11 +67,11 @@ public class UIEffectObjSpawn : MonoBehaviour
         {
             return;
         }
-        GameObject obj = EffectResourceMgr.Instance().GetEffectPrefab(sEffectPath, EPreloadType.NONE);
+        GameObject prefab = EffectResourceMgr.Instance().GetEffectPrefab(sEffectPath, EPreloadType.NONE);
 
-        if (obj != null)
+        if (prefab != null)
         {
-            GameObject newObj = GameObject.Instantiate(obj) as GameObject;
+            GameObject newObj = GameObject.Instantiate(prefab);
             if (newObj != null)
             {
                 newObj.name = sEffectPath;

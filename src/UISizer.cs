@@ -161,27 +161,27 @@ public class UISizer : MonoBehaviour
 
       
         // The first and last child give the outer extents, which depend on the stacking direction.
-        Bounds fb = NGUIMath.CalculateRelativeWidgetBounds(transform, children[0]);
-        Bounds fe = NGUIMath.CalculateRelativeWidgetBounds(transform, children[children.Count - 1]);
+        Bounds firstBounds = NGUIMath.CalculateRelativeWidgetBounds(transform, children[0]);
+        Bounds lastBounds = NGUIMath.CalculateRelativeWidgetBounds(transform, children[children.Count - 1]);
         if (dir == eDirection.left)
         {
-            fHorizLeft = fb.min.x;
-            fHorizRight = fe.max.x;
+            fHorizLeft = firstBounds.min.x;
+            fHorizRight = lastBounds.max.x;
         }
         else if (dir == eDirection.right)
         {
-            fHorizLeft = fe.min.x;
-            fHorizRight = fb.max.x ;
+            fHorizLeft = lastBounds.min.x;
+            fHorizRight = firstBounds.max.x ;
         }
         else if (dir == eDirection.up)
         {
-            fVerticalUp = fb.max.y;
-            fVerticalDown = fe.min.y;
+            fVerticalUp = firstBounds.max.y;
+            fVerticalDown = lastBounds.min.y;
         }
         else if (dir == eDirection.bottom)
         {
-            fVerticalUp = fe.max.y;
-            fVerticalDown = fb.min.y;
+            fVerticalUp = lastBounds.max.y;
+            fVerticalDown = firstBounds.min.y;
         }
 	}
     
@@ -195,8 +195,7 @@ public class UISizer : MonoBehaviour
         if (mStarted)
         {
 			mChildren.Clear();
-            List<Transform> ch = children;
-            RepositionVariableSize(ch);
+            RepositionVariableSize(children);
 
 			// Notify the listener(s)
 			if (onReposition != null) onReposition();

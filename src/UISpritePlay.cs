@@ -37,7 +37,7 @@ public class UISpritePlay : MonoBehaviour
     //缩放到目标值
     Vector3 mFScale = Vector3.one;
 
-    bool isPriex = true;
+    bool isPixelPerfect = true;
     public void Start()
     {
         if (AutoPlay)
@@ -60,7 +60,7 @@ public class UISpritePlay : MonoBehaviour
     }
 
     //调用动画
-    public void Play(bool isPriex = true)
+    public void Play(bool isPixelPerfect = true)
     {
         spTexture = gameObject.GetComponent<UISprite>();
         if (spTexture != null && spTexture.atlas != null)
@@ -73,7 +73,7 @@ public class UISpritePlay : MonoBehaviour
             // hold only the frames named NamePrefix1 to NamePrefixN.
             iAniAmount = spTexture.atlas.spriteList.Count;
             bPlaying = iAniAmount > 0;
-            this.isPriex = isPriex;
+            this.isPixelPerfect = isPixelPerfect;
             //列表有问题，动画就不进行了
             if (!bPlaying)
             {
@@ -171,7 +171,7 @@ public class UISpritePlay : MonoBehaviour
         if (bPlaying)
         {
             spTexture.spriteName = NamePrefix + iAniIndex.ToString();
-            if(isPriex)
+            if(isPixelPerfect)
             {
                 spTexture.MakePixelPerfect();
             }
@@ -223,10 +223,8 @@ public class UISpritePlay : MonoBehaviour
         //查看Scale是否相同，如果不同则进行变化
         if (mFScale != oldScale)
         {
-            float tmpx = mFScale.x - oldScale.x;
-            float tmpy = mFScale.y - oldScale.y;
-            xChangeScale = tmpx / fMoveTime / iRate;
-            yChangeScale = tmpy / fMoveTime / iRate;
+            xChangeScale = (mFScale.x - oldScale.x) / fMoveTime / iRate;
+            yChangeScale = (mFScale.y - oldScale.y) / fMoveTime / iRate;
         }
 
 

@@ -30,7 +30,7 @@ public class XiazhuController : Singleton<XiazhuController>
     public int GetHighest()
     {
         Init();
-        int num = 1;
+        int highest = 1;
 
         for (int i = m_playerBetList.Count; i > 0; i--)
         {
@@ -39,13 +39,13 @@ public class XiazhuController : Singleton<XiazhuController>
             long ratio = AvatarUtility.RoomBet / m_playerBetList[i-1];
             if (ratio >10) 
             {
-                num = m_playerBetList[i-1];
+                highest = m_playerBetList[i-1];
                 break;
             }
         }
 
         
-        return num;
+        return highest;
 
     }
 
