@@ -27,7 +27,7 @@ public class UIClub_Star : MonoBehaviour
             // row, and the item decides for itself whether it can be bought.
             if (items.Current.Value.m_status != 50)//过滤销售没有开始 只处理显示
             {
-                GameObject StarItem = GameObject.Instantiate(uiStarItem) as GameObject;
+                GameObject StarItem = GameObject.Instantiate(uiStarItem);
                 StarItem.name = StarItem.name + items.Current.Value.m_ID.ToString();
                 StarItem.transform.parent = uiStarItemList.transform;
                 StarItem.transform.localPosition = Vector3.zero;
