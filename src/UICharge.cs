@@ -40,7 +40,7 @@ public class UICharge : UIForm, PlayerMain.Listener
         uiChargeItem.SetActive(false);
         foreach (KeyValuePair<int, CfgDef.CFG_Charge> pair in ConfCharge.Instance.GetChargeConf())
         {
-            GameObject chargeItem = (GameObject)GameObject.Instantiate(uiChargeItem);
+            GameObject chargeItem = GameObject.Instantiate(uiChargeItem);
             // A zero-padded index prefix such as "0003" keeps the grid sorted by name in config
             // order.
             chargeItem.name = string.Format("{0:D4}", i) + chargeItem.name;
@@ -61,11 +61,11 @@ public class UICharge : UIForm, PlayerMain.Listener
             }
             i++;
         }
-        GameObject go1 = GameObject.Find("GameFramework");
-        UIAnim anim_game1 = go1.GetComponent<UIAnim>();
+        GameObject framework = GameObject.Find("GameFramework");
+        UIAnim anim = framework.GetComponent<UIAnim>();
         // Toggles the empty placeholder based on the config count, not on the number of items that
         // actually initialized.
-        anim_game1.UpdateNoneObj(ConfCharge.Instance.GetChargeConf().Count, ChargeGrid, NoneItem, 0);
+        anim.UpdateNoneObj(ConfCharge.Instance.GetChargeConf().Count, ChargeGrid, NoneItem, 0);
         ChargeGrid.Reposition();
     }
     protected override void _OnShow()
