@@ -298,8 +298,7 @@ public class UILogin : UIForm
     }
     IEnumerator crDownApkLimitJson()
     {
-        bool isBreak = FunctionUtility.IsBreakWWW();
-        if(!isBreak)
+        if(!FunctionUtility.IsBreakWWW())
         {
             yield break;
         }
@@ -380,8 +379,7 @@ public class UILogin : UIForm
 
     IEnumerator crDownApkVerJson()
     {
-        bool isBreak = FunctionUtility.IsBreakWWW();
-        if (!isBreak)
+        if (!FunctionUtility.IsBreakWWW())
         {
             yield break;
         }
