@@ -300,8 +300,7 @@ public class ClubManager
     {
         if (!ApplyerInfoLists.ContainsKey(club_id))
         {
-            List<ApplyerInfo> LstApplyInfo = new List<ApplyerInfo>();
-            ApplyerInfoLists.Add(club_id, LstApplyInfo);
+            ApplyerInfoLists.Add(club_id, new List<ApplyerInfo>());
         }
     }
     public void DelApplyerInfoList(int club_id)

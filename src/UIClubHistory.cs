@@ -273,12 +273,12 @@ public class UIClubHistory : UIForm
 		go.transform.localRotation = Quaternion.identity;
 		go.transform.localScale = Vector3.one;
 
-		UIClubHistoryOldMonth ihm = go.GetComponent<UIClubHistoryOldMonth>();
-		ihm.initPor(t);
+		UIClubHistoryOldMonth oldMonth = go.GetComponent<UIClubHistoryOldMonth>();
+		oldMonth.initPor(t);
 
 		go.SetActive(true);
 		mOldList.Add(go);
-		return ihm.us_Line.height;
+		return oldMonth.us_Line.height;
 	}
 
 	/// <summary>
@@ -387,8 +387,7 @@ public class UIClubHistory : UIForm
 		ihm.iGameID = t.id;
 		ihm.lbRoomName.text = t.room_name;
 		ihm.lbDesc.text = t.sb.ToString() + "/" + t.bb.ToString(); 
-		float _duration = t.duration / 60.0f;
-		ihm.lbTimes.text = _duration.ToString() + "h";
+		ihm.lbTimes.text = (t.duration / 60.0f).ToString() + "h";
 		ihm.lbHandsNum.text = t.hands.ToString() + StringUtility.Localize((int)GameProtocol.StringDef.STR_HANDS_SHOU, "手");
 
 		if (t.game_type == GameProtocol.GameType.GT_HOLDEM)

@@ -36,8 +36,8 @@ public class UIClubHistoryOldMonth : MonoBehaviour
 			go.transform.localRotation = Quaternion.identity;
 			go.transform.localScale = Vector3.one;
 
-			UIClubHistoryProfitLoss ihm = go.GetComponent<UIClubHistoryProfitLoss>();
-			ihm.initPor(hg, 0);
+			UIClubHistoryProfitLoss profitLoss = go.GetComponent<UIClubHistoryProfitLoss>();
+			profitLoss.initPor(hg, 0);
 
 			go.SetActive(true);
 			_num ++;
@@ -51,8 +51,8 @@ public class UIClubHistoryOldMonth : MonoBehaviour
 			go.transform.localRotation = Quaternion.identity;
 			go.transform.localScale = Vector3.one;
 
-			UIClubHistoryProfitLoss ihm = go.GetComponent<UIClubHistoryProfitLoss>();
-			ihm.initPor(hg, 1);
+			UIClubHistoryProfitLoss profitLoss = go.GetComponent<UIClubHistoryProfitLoss>();
+			profitLoss.initPor(hg, 1);
 
 			go.SetActive(true);
 			_num ++;

@@ -268,17 +268,17 @@ public class UIClubNote : UIForm
             
             if (hitinfo.Length != 0)
             {
-                bool bTmp = false;
+                bool bStillOnItem = false;
                 for (int i = 0; i < hitinfo.Length; i++)
                 {
                     GameObject goHit = hitinfo[i].collider.gameObject;  
                     if (goHit.transform.parent != null && goHit.transform.parent.gameObject == CurChoose.gameObject)
                     {
-                        bTmp = true;
+                        bStillOnItem = true;
                         break;
                     }
                 }
-                bShowDelete = bTmp;
+                bShowDelete = bStillOnItem;
             }
             else 
             {

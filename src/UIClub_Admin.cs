@@ -522,9 +522,8 @@ public class UIClub_Admin : MonoBehaviour
         if (AvatarUtility.GetPlayerID() == ClubUtility.GetClubFounderID())
         {
             // The founder can't dismiss while any game listed by GetDiscoverRunList is running.
-            Dictionary<int, Discover_Runing> DisList = ClubManager.Instance.GetDiscoverRunList();
             //提醒创建人有牌局运行中不能解散俱乐部
-            if (DisList.Count > 0)
+            if (ClubManager.Instance.GetDiscoverRunList().Count > 0)
             {
                 string str = StringUtility.Localize(30030107, "有牌局进行中，不能解散俱乐部！");
                 UIMessageBox.ShowMessageOk(StringUtility.Localize(20000020, "提示"), str);

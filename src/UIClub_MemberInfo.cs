@@ -64,10 +64,9 @@ public class UIClub_MemberInfo : MonoBehaviour
         // position below reads it.
         ul_Name.ProcessText();
 
-        float lenth = ul_Name.width;
         // The tag sits right after the name: its centre is at name x + name width + half the tag
         // width. With a 120 wide name at x 0 and a 30 wide tag, that puts the centre at 135.
-        us_Tag.transform.localPosition = new Vector3(ul_Name.transform.localPosition.x + lenth + us_Tag.width / 2f, us_Tag.transform.localPosition.y, us_Tag.transform.localPosition.z);
+        us_Tag.transform.localPosition = new Vector3(ul_Name.transform.localPosition.x + ul_Name.width + us_Tag.width / 2f, us_Tag.transform.localPosition.y, us_Tag.transform.localPosition.z);
         //状态标签
         Remarks _remark = Singleton<FriendMgr>.Instance.GetRemarkByPlayerID(RoleInfo.role_id);
         if (_remark != null)

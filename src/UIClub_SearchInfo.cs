@@ -113,8 +113,8 @@ public class UIClub_SearchInfo : MonoBehaviour
         }
         ul_ClubCity.text = Singleton<ConfCity>.Instance.GetCityName(ClubUtility.SelectSearchClub.club_city);
         ul_ClubAbout.text = ClubUtility.SelectSearchClub.intro;
-        System.DateTime m_NowDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(ClubUtility.SelectSearchClub.create_time);
-        ul_CreateTime.text = string.Format(StringUtility.Localize(30030039, "创建于{0:yyyy年MM月dd日}"), m_NowDate);
+        System.DateTime CreateDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(ClubUtility.SelectSearchClub.create_time);
+        ul_CreateTime.text = string.Format(StringUtility.Localize(30030039, "创建于{0:yyyy年MM月dd日}"), CreateDate);
         ul_FounderName.text = ClubUtility.SelectSearchClub.founder_name;
         // The join button is hidden when the club is already among the player's own clubs.
         if (ClubManager.Instance.GetCurClubInfo(ClubUtility.SelectSearchClub.club_id) != null)

@@ -135,8 +135,7 @@ public class UICreate_Have : MonoBehaviour
 				return;
 			}
 			// The limit counts bytes as StringUtility.LengthOfByte measures them, not characters.
-			int stringlength = StringUtility.LengthOfByte(ClubName.text);
-			if (stringlength > 16)
+			if (StringUtility.LengthOfByte(ClubName.text) > 16)
 			{
 				UIMessageBox.ShowMessageOk(StringUtility.Localize(20000020, "提示"), StringUtility.Localize(30030005, "名字超长"));
 				return;

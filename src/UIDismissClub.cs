@@ -35,8 +35,7 @@ public class UIDismissClub : UIForm
 		us_Dismiss.color = cNotClick;									// 审核按钮背景颜色
 
 		ClubID = club_id;												// 赋值
-		float reTime = LoginMgr.fDismissClubVailNumGetTime - Time.realtimeSinceStartup;
-		iEndTime = Mathf.RoundToInt(reTime);
+		iEndTime = Mathf.RoundToInt(LoginMgr.fDismissClubVailNumGetTime - Time.realtimeSinceStartup);
 		if (iEndTime > 0)												// 如果还在获取验证码 CD倒计时 那就不执行 发送协议了
 		{
 			ub_GetVerification.isEnabled = false;
@@ -116,8 +115,7 @@ public class UIDismissClub : UIForm
 	{
 		// 在这里刷新 验证码倒计时
 		LoginMgr.fDismissClubVailNumGetTime = Time.realtimeSinceStartup + TagDef.fRegisterWaitTime;
-		float reTime = LoginMgr.fDismissClubVailNumGetTime - Time.realtimeSinceStartup;
-		iEndTime = Mathf.RoundToInt(reTime);
+		iEndTime = Mathf.RoundToInt(LoginMgr.fDismissClubVailNumGetTime - Time.realtimeSinceStartup);
 		if (iEndTime > 0)															// 如果还在获取验证码 CD倒计时 那就不执行 发送协议了
 		{
 			ub_GetVerification.isEnabled = false;

@@ -96,8 +96,7 @@ public class UIHonorDetails : UIForm
             // The tag sits to the right of the remark label, offset by two thirds of its own
             // width. For example, a label at x 10 with width 120 and a 30-wide tag gives x 10 +
             // 120 + 20 = 150.
-            float Remarkwidth = ul_MemberNick.width;
-            us_Tag.transform.localPosition = new Vector3(ul_MemberNick.transform.localPosition.x + Remarkwidth + (us_Tag.width * 2 / 3f), us_Tag.transform.localPosition.y, us_Tag.transform.localPosition.z);
+            us_Tag.transform.localPosition = new Vector3(ul_MemberNick.transform.localPosition.x + ul_MemberNick.width + (us_Tag.width * 2 / 3f), us_Tag.transform.localPosition.y, us_Tag.transform.localPosition.z);
         }
 
         MemHonorPlusLst.Clear();
@@ -208,9 +207,9 @@ public class UIHonorDetails : UIForm
         if (tAchievementInfo.start_time > 0)
         {
             ul_StarStatistics.gameObject.SetActive(true);
-            System.DateTime lastTime = Singleton<ServerTime>.Instance.GetDateTimeByTime32(tAchievementInfo.start_time);
-            string showlasttime = string.Format(StringUtility.Localize(30030090, "{0:yyyy年MM月dd日}"), lastTime);
-            ul_StarStatistics.text = string.Format("({0})", string.Format(StringUtility.Localize(30040002, "{0}开始统计"), showlasttime));
+            System.DateTime startTime = Singleton<ServerTime>.Instance.GetDateTimeByTime32(tAchievementInfo.start_time);
+            string showStartTime = string.Format(StringUtility.Localize(30030090, "{0:yyyy年MM月dd日}"), startTime);
+            ul_StarStatistics.text = string.Format("({0})", string.Format(StringUtility.Localize(30040002, "{0}开始统计"), showStartTime));
         }
         else
         {

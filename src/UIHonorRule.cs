@@ -464,9 +464,9 @@ public class UIHonorRule : UIForm
             if (TempCalcFormulaLst.Count <= 0)
             {
                 goNone.SetActive(true);
-                Vector3 pos_1 = goNone.transform.localPosition;
-                pos_1.y = pos_1.y + 28.0f;
-                goNone.transform.localPosition = pos_1;
+                Vector3 nonePos = goNone.transform.localPosition;
+                nonePos.y = nonePos.y + 28.0f;
+                goNone.transform.localPosition = nonePos;
             }
             else if (TempCalcFormulaLst.Count == 1)
             {
@@ -481,18 +481,18 @@ public class UIHonorRule : UIForm
             {
                 goBB.SetActive(true);
                 Sd_BB.gameObject.SetActive(true);
-                Vector3 pos_1 = goBB.transform.localPosition;
-                pos_1.y = pos_1.y + 28.0f;
-                goBB.transform.localPosition = pos_1;
-                Vector3 pos_2 = Sd_BB.gameObject.transform.localPosition;
-                pos_2.y = pos_2.y + 28.0f;
-                Sd_BB.gameObject.transform.localPosition = pos_2;
+                Vector3 bbPos = goBB.transform.localPosition;
+                bbPos.y = bbPos.y + 28.0f;
+                goBB.transform.localPosition = bbPos;
+                Vector3 sliderPos = Sd_BB.gameObject.transform.localPosition;
+                sliderPos.y = sliderPos.y + 28.0f;
+                Sd_BB.gameObject.transform.localPosition = sliderPos;
             }
             // In every view but editing, the introduction moves up 28 units and its background
             // grows by 28 to take the freed space.
-            Vector3 pos_3 = ui_Introduce.gameObject.transform.localPosition;
-            pos_3.y = pos_3.y + 28.0f;
-            ui_Introduce.gameObject.transform.localPosition = pos_3;
+            Vector3 introducePos = ui_Introduce.gameObject.transform.localPosition;
+            introducePos.y = introducePos.y + 28.0f;
+            ui_Introduce.gameObject.transform.localPosition = introducePos;
             us_IntroduceBg.height = us_IntroduceBg.height + 28;
         }
     }
@@ -504,8 +504,7 @@ public class UIHonorRule : UIForm
 
     public void OnBetValueChange()
     {
-        float val = Sd_BB.value;
-        SetRoomInfo(val);
+        SetRoomInfo(Sd_BB.value);
     }
 
     /// <summary>
