@@ -426,7 +426,7 @@ public class BasePlayerControl : MonoBehaviour
 		Color col = new Color(1, 1, 1, 0.5f);
 		
 		int roomid = Singleton<RoomMgr>.Instance.CurrentRoomid;
-		int hightBet = AvatarUtility.GetCurrentAddRaiseNum(roomid);
+		int iCurPlayerRaise = AvatarUtility.GetCurrentAddRaiseNum(roomid);
 		int small = Singleton<RoomMgr>.Instance.GetSmallBlind();
 		int allPotK = AvatarUtility.GetCurrentAllPotNum();// 总底池数
 		int playerCanallK = AvatarUtility.GetPlayerRemainingChips(roomid);
@@ -434,8 +434,8 @@ public class BasePlayerControl : MonoBehaviour
 		int playerMinAddRaiseK = AvatarUtility.GetPlayerMinRaiseNum(roomid);
 		// limitM is the limited-raise cap: call amount plus pot-plus-call rounded to whole small
 		// blinds, plus the current bet. With call 100, pot 300 and small 50 it is 100 + 400 +
-		// hightBet.
-		int limitM = playerCheckK + Mathf.RoundToInt((playerCheckK + allPotK) * 1f / small) * small + hightBet;
+		// iCurPlayerRaise.
+		int limitM = playerCheckK + Mathf.RoundToInt((playerCheckK + allPotK) * 1f / small) * small + iCurPlayerRaise;
 		
 		iCurFastBtn4Type = Singleton<TableStyleMgr>.Instance.iFastBtn4Type;
 		iCurFastBtn4Value = Singleton<TableStyleMgr>.Instance.iFastBtn4Value;
@@ -508,7 +508,7 @@ public class BasePlayerControl : MonoBehaviour
 				}
 				else if(fValue4 == -1)
 				{
-					mValue4 = playerCanallK + hightBet;
+					mValue4 = playerCanallK + iCurPlayerRaise;
 				}
 				else
 				{
@@ -520,7 +520,7 @@ public class BasePlayerControl : MonoBehaviour
 				
 				if(isLimitRaise)
 				{
-					mValue4 += hightBet;
+					mValue4 += iCurPlayerRaise;
 				} 
 				if(lbFast4)
                 {
@@ -528,7 +528,7 @@ public class BasePlayerControl : MonoBehaviour
                 }
 				// Amounts outside the range from the minimum raise to remaining chips plus the
 				// current bet are greyed out and disabled, but they remain visible.
-				if(mValue4 < playerMinAddRaiseK || mValue4 > playerCanallK+hightBet)
+				if(mValue4 < playerMinAddRaiseK || mValue4 > playerCanallK+iCurPlayerRaise)
 				{
 					btn4.isEnabled = false;
 					lbBtnAdd4.color = col;
@@ -567,7 +567,7 @@ public class BasePlayerControl : MonoBehaviour
 					}
 					else if(fValue4 == -1)
 					{
-						mValue4 = playerCanallK + hightBet;
+						mValue4 = playerCanallK + iCurPlayerRaise;
 					}
 					else
 					{
@@ -576,7 +576,7 @@ public class BasePlayerControl : MonoBehaviour
 					
 					if(isLimitRaise)
 					{
-						mValue4 += hightBet;
+						mValue4 += iCurPlayerRaise;
 					} 
 					if(lbFast4)
 					{
@@ -655,7 +655,7 @@ public class BasePlayerControl : MonoBehaviour
 				}
 				else if(fValue5 == -1)
 				{
-					mValue5 = playerCanallK + hightBet;
+					mValue5 = playerCanallK + iCurPlayerRaise;
 				}
 				else
 				{
@@ -664,7 +664,7 @@ public class BasePlayerControl : MonoBehaviour
 				
 				if(isLimitRaise)
 				{
-					mValue5 += hightBet;
+					mValue5 += iCurPlayerRaise;
 				} 
 				
 				if(lbFast5)
@@ -672,7 +672,7 @@ public class BasePlayerControl : MonoBehaviour
                     lbFast5.text = StringUtility.ToCurrency(mValue5);
                 }
                 
-				if(mValue5 < playerMinAddRaiseK || mValue5 > playerCanallK+hightBet)
+				if(mValue5 < playerMinAddRaiseK || mValue5 > playerCanallK+iCurPlayerRaise)
 				{
 					btn5.isEnabled = false;
 					lbBtnAdd5.color = col;
@@ -711,7 +711,7 @@ public class BasePlayerControl : MonoBehaviour
 					}
 					else if(fValue5 == -1)
 					{
-						mValue5 = playerCanallK + hightBet;
+						mValue5 = playerCanallK + iCurPlayerRaise;
 					}
 					else
 					{
@@ -720,7 +720,7 @@ public class BasePlayerControl : MonoBehaviour
 					
 					if(isLimitRaise)
 					{
-						mValue5 += hightBet;
+						mValue5 += iCurPlayerRaise;
 					} 
 					if(lbFast5)
 					{
@@ -852,7 +852,7 @@ public class BasePlayerControl : MonoBehaviour
 			}
 			else if(fValue1 == -1)
 			{
-				mHalfPot = playerCanallK + hightBet;
+				mHalfPot = playerCanallK + iCurPlayerRaise;
 			}
 			else
 			{
@@ -865,7 +865,7 @@ public class BasePlayerControl : MonoBehaviour
 			}
 			else if(fValue2 == -1)
 			{
-				m3fenzhi2pot = playerCanallK + hightBet;
+				m3fenzhi2pot = playerCanallK + iCurPlayerRaise;
 			}
 			else
 			{
@@ -878,7 +878,7 @@ public class BasePlayerControl : MonoBehaviour
 			}
 			else if(fValue3 == -1)
 			{
-				myibeiPot = playerCanallK + hightBet;
+				myibeiPot = playerCanallK + iCurPlayerRaise;
 			}
 			else
 			{
@@ -887,26 +887,26 @@ public class BasePlayerControl : MonoBehaviour
 			
 			if(isLimitRaise)
 			{
-				mHalfPot += hightBet;
-				m3fenzhi2pot += hightBet;
-				myibeiPot += hightBet;
+				mHalfPot += iCurPlayerRaise;
+				m3fenzhi2pot += iCurPlayerRaise;
+				myibeiPot += iCurPlayerRaise;
 			}
 			lbFast1.text = StringUtility.ToCurrency(mHalfPot);
 			lbFast2.text = StringUtility.ToCurrency(m3fenzhi2pot);
 			lbFast3.text = StringUtility.ToCurrency(myibeiPot);
-			if(mHalfPot < playerMinAddRaiseK || mHalfPot  > playerCanallK + hightBet)
+			if(mHalfPot < playerMinAddRaiseK || mHalfPot  > playerCanallK + iCurPlayerRaise)
 			{
 				btn1.isEnabled = false;
 				lbBtnAdd1.color = col;
 				lbFast1.color = col;
 			}
-			if(m3fenzhi2pot < playerMinAddRaiseK || m3fenzhi2pot  > playerCanallK + hightBet)
+			if(m3fenzhi2pot < playerMinAddRaiseK || m3fenzhi2pot  > playerCanallK + iCurPlayerRaise)
 			{
 				btn2.isEnabled = false;
 				lbBtnAdd2.color = col;
 				lbFast2.color = col;
 			}
-			if(myibeiPot < playerMinAddRaiseK || myibeiPot > playerCanallK + hightBet)
+			if(myibeiPot < playerMinAddRaiseK || myibeiPot > playerCanallK + iCurPlayerRaise)
 			{
 				btn3.isEnabled = false;
 				lbBtnAdd3.color = col;
@@ -953,19 +953,19 @@ public class BasePlayerControl : MonoBehaviour
 			lbFast2.text = (bigBlindNum * 3).ToString();
 			lbFast3.text = (bigBlindNum * 4).ToString();
 			
-			if(bigBlindNum * 2 > playerCanallK + hightBet)
+			if(bigBlindNum * 2 > playerCanallK + iCurPlayerRaise)
 			{
 				btn1.isEnabled = false;
 				lbBtnAdd1.color = col;
 				lbFast1.color = col;
 			}
-			if(bigBlindNum * 3 > playerCanallK + hightBet)
+			if(bigBlindNum * 3 > playerCanallK + iCurPlayerRaise)
 			{
 				btn2.isEnabled = false;
 				lbBtnAdd2.color = col;
 				lbFast2.color = col;
 			}
-			if(bigBlindNum * 4 > playerCanallK + hightBet)
+			if(bigBlindNum * 4 > playerCanallK + iCurPlayerRaise)
 			{
 				btn3.isEnabled = false;
 				lbBtnAdd3.color = col;
@@ -1170,9 +1170,9 @@ public class BasePlayerControl : MonoBehaviour
 	{
 		mMinAddRaiseNum = AvatarUtility.GetPlayerMinRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
         int small = Singleton<RoomMgr>.Instance.GetSmallBlind();
-		int hightBet = AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
+		int iCurPlayerRaise = AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
 		
-		int restMoney = Singleton<RoomMgr>.Instance.mMainRoleInfoInRoom.jetton - mMinAddRaiseNum + hightBet;
+		int restMoney = Singleton<RoomMgr>.Instance.mMainRoleInfoInRoom.jetton - mMinAddRaiseNum + iCurPlayerRaise;
 		mTotalAddRaiseNum = Singleton<RoomMgr>.Instance.mMainRoleInfoInRoom.jetton;
 		// The step count is restMoney divided by the small blind, plus one endpoint when exact:
 		// 400 with small 20 gives 21; 410 gives ceil(20.5) = 21.
@@ -1214,13 +1214,13 @@ public class BasePlayerControl : MonoBehaviour
 	{
 		#region    重新计算筹码
 		int small = Singleton<RoomMgr>.Instance.GetSmallBlind();
-		int hightBet = AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
+		int iCurPlayerRaise = AvatarUtility.GetCurrentAddRaiseNum(Singleton<RoomMgr>.Instance.CurrentRoomid);
 		int playerCanallK = AvatarUtility.GetPlayerRemainingChips(Singleton<RoomMgr>.Instance.CurrentRoomid);
 		// iOnePot here holds myibeiPot, the third quick-button amount, and under limited raise it
 		// caps the slider top when it does not exceed remaining chips plus the current bet.
 		int iOnePot = myibeiPot;
 		
-		int limitK = playerCanallK + hightBet;
+		int limitK = playerCanallK + iCurPlayerRaise;
 		if(isLimitRaise && iOnePot <= limitK)
 		{
 			limitK = iOnePot;
@@ -1266,23 +1266,23 @@ public class BasePlayerControl : MonoBehaviour
             remainder = (totalStep - SCALE_START_NUM[i]) % nSliderRealMaxNum;
         }
         
-        // Every full bucket before i contributes 10 notches, so temp is the total notch count. For
+        // Every full bucket before i contributes 10 notches, so totalNotch is the total notch count. For
         // 13 steps it is 1*10 + 1 = 11, then 12 once the remainder adds a notch.
-        int temp = i*10 + nAdd;
+        int totalNotch = i*10 + nAdd;
         if(bScreenV)
         {
-            temp++;
+            totalNotch++;
         }
         
         if (remainder > 0)
         {
-            temp += 1;
+            totalNotch += 1;
         }
 		
-		// The slider position is scaled by the bucket count: temp 25 at val 0.5 gives changeNum
+		// The slider position is scaled by the bucket count: totalNotch 25 at val 0.5 gives changeNum
 		// 12, which is bucket 1 (step 2), offset 2, so 10 + 2*2 = 14 small-blind steps above the
 		// minimum.
-		int changeNum = (int)(temp * val);
+		int changeNum = (int)(totalNotch * val);
         if (changeNum <= 0)
         {
             // The leftmost position gives the minimum raise. The bScreenV variant gives 0 and
@@ -1290,7 +1290,7 @@ public class BasePlayerControl : MonoBehaviour
             if(bScreenV) mAddRaiseNum = 0;
             else mAddRaiseNum = mink;
         }
-        else if (changeNum >= temp)
+        else if (changeNum >= totalNotch)
         {
             // The rightmost position always lands exactly on the cap, so any remainder steps are
             // reached there.
@@ -1369,10 +1369,10 @@ public class BasePlayerControl : MonoBehaviour
 		NetUtility.Send<OperGame_Req>(req, Singleton<RoomMgr>.Instance.CurrentRoomid);
 	}
 	
-	public void ChangeQuickBtnInfo(bool s_bScreenH)
+	public void ChangeQuickBtnInfo(bool bH)
 	{
 		if(!bShowQuickBtns) return;
 		
-		InitFastBtnsInfo(s_bScreenH);
+		InitFastBtnsInfo(bH);
 	}
 }

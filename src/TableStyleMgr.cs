@@ -72,36 +72,36 @@ public class TableStyleMgr : Singleton<TableStyleMgr> {
 	/// Only ids 1 to 5 are handled; any other id is ignored and sends no notice. The open game
 	/// screen is told only when the type really changed.
 	/// </summary>
-	public void ChangeFastBtnValue(int id, int iValue) {
+	public void ChangeFastBtnValue(int id, int iType) {
 		bool bNeedChange = false;
 		if (id == 1) {
-			if (iFastBtn1Type != iValue) {
-				iFastBtn1Type = iValue;
-				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_1", iValue);
+			if (iFastBtn1Type != iType) {
+				iFastBtn1Type = iType;
+				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_1", iType);
 				bNeedChange = true;
 			}
 		} else if (id == 2) {
-			if (iFastBtn2Type != iValue) {
-				iFastBtn2Type = iValue;
-				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_2", iValue);
+			if (iFastBtn2Type != iType) {
+				iFastBtn2Type = iType;
+				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_2", iType);
 				bNeedChange = true;
 			}
 		} else if (id == 3) {
-			if (iFastBtn3Type != iValue) {
-				iFastBtn3Type = iValue;
-				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_3", iValue);
+			if (iFastBtn3Type != iType) {
+				iFastBtn3Type = iType;
+				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_3", iType);
 				bNeedChange = true;
 			}
 		}  else if (id == 4) {
-			if (iFastBtn4Type != iValue) {
-				iFastBtn4Type = iValue;
-				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_4", iValue);
+			if (iFastBtn4Type != iType) {
+				iFastBtn4Type = iType;
+				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_4", iType);
 				bNeedChange = true;
 			}
 		}  else if (id == 5) {
-			if (iFastBtn5Type != iValue) {
-				iFastBtn5Type = iValue;
-				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_5", iValue);
+			if (iFastBtn5Type != iType) {
+				iFastBtn5Type = iType;
+				PlayerPrefs.SetInt ("SYAddRaiseCustomSetType_5", iType);
 				bNeedChange = true;
 			}
 		}
