@@ -938,8 +938,8 @@ public class OtherRoleInfo : MonoBehaviour
                 }
 
                 // Places the tag two thirds of its own width past the remark text.
-                float nameWidth = (spTag.width* 2 /(float)3) + lbPlayerName2.printedSize.x;
-                spTag.transform.localPosition = new Vector3(lbPlayerName2.transform.localPosition.x + nameWidth,
+                float fTagOffset = (spTag.width* 2 /(float)3) + lbPlayerName2.printedSize.x;
+                spTag.transform.localPosition = new Vector3(lbPlayerName2.transform.localPosition.x + fTagOffset,
                                                             spTag.transform.localPosition.y,
                                                             spTag.transform.localPosition.z);
                 spTag.gameObject.SetActive(true);

@@ -525,13 +525,13 @@ public class PlayerMain : Singleton<PlayerMain>
         CfgDef.enumPokerNewType enumTypeMsg = CfgDef.enumPokerNewType.Game;
         if (mMessage.m_iMessageType == 1)
         {
-            string strname = StringUtility.Localize(20000201, "[6b8bb2]房间：[-][4bb9cc]{0}[-][6b8bb2]房主已允许你进入房间。[-]");
-            HUDInfo.ShowErrorMsg(string.Format(strname, mMessage.m_strRoomName));
+            string strFormat = StringUtility.Localize(20000201, "[6b8bb2]房间：[-][4bb9cc]{0}[-][6b8bb2]房主已允许你进入房间。[-]");
+            HUDInfo.ShowErrorMsg(string.Format(strFormat, mMessage.m_strRoomName));
         }
         else if (mMessage.m_iMessageType == 2)
         {
-            string strname = StringUtility.Localize(20000202, "[6b8bb2]房间：[-][4bb9cc]{0}[-][6b8bb2]房主已拒绝你进入房间。[-]");
-            HUDInfo.ShowErrorMsg(string.Format(strname, mMessage.m_strRoomName));
+            string strFormat = StringUtility.Localize(20000202, "[6b8bb2]房间：[-][4bb9cc]{0}[-][6b8bb2]房主已拒绝你进入房间。[-]");
+            HUDInfo.ShowErrorMsg(string.Format(strFormat, mMessage.m_strRoomName));
         }
         iHaveNewNoteNum++;
         if (mAllRoomTask.ContainsKey(mMessage.m_iRommid))
@@ -610,13 +610,13 @@ public class PlayerMain : Singleton<PlayerMain>
     //根据roomid获取名字
     private string GetRoomNameByRoomidFoHash(int iRoomid)
     {
-        string iMessageName = string.Empty;
+        string strRoomName = string.Empty;
         object iname = this.m_MappingRoomIdRoomName[iRoomid];
         if (iname != null)
         { 
-            iMessageName = (string)iname;
+            strRoomName = (string)iname;
         }
-        return iMessageName;
+        return strRoomName;
     }
 
     private void AddRoomNameMapping(int iRoomid, string strName)

@@ -553,8 +553,7 @@ public class ReView : MonoBehaviour
 
 		RushComPokers (minfo.m_CommunityPockers);
 
-		GameObject SceneRoot = GameObject.Find ("GameFramework");
-		SceneRoot.GetComponent<UIAnim> ().UpdateNoneObj (arItems.Length, grItems, NoneInfo, 0);
+		GameObject.Find ("GameFramework").GetComponent<UIAnim> ().UpdateNoneObj (arItems.Length, grItems, NoneInfo, 0);
 
 		sdSteps.numberOfSteps = mTotal;
 		grItems.Reposition ();

@@ -36,23 +36,23 @@ public class TotalPlayerItem : MonoBehaviour
         }
 
         lbTotal.text = StringUtility.ToCurrency(role.total);
-        int netbuy = role.jetton + bet - role.total;
+        int netWin = role.jetton + bet - role.total;
 
         if (gs == GameProtocol.GameStatus.STATUS_RESULTS ||
             gs == GameProtocol.GameStatus.STATUS_NONE)
         {
-            netbuy = role.jetton - role.total;
+            netWin = role.jetton - role.total;
         }
         
 
-        if (netbuy == 0)
+        if (netWin == 0)
         {
             lbWin.text = "0";
         }
         else 
         {
-            string totalBuy = StringUtility.ToCurrency(System.Math.Abs(netbuy));
-            lbWin.text = netbuy > 0 ? "+" + totalBuy : "-" + totalBuy;
+            string strWin = StringUtility.ToCurrency(System.Math.Abs(netWin));
+            lbWin.text = netWin > 0 ? "+" + strWin : "-" + strWin;
         }
 
         if (role.id == AvatarUtility.GetPlayerID())

@@ -86,7 +86,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             }
             int iPayerID = -1;
             // iPayerID holds the matched player id itself, not a list position, because Remove
-            // below takes a value; -1 means no match, so an id of -1 would count as no winner.
+            // below takes a value; -1 means no match, so an id of -1 would count as no payer.
             foreach(int j in dsInfo.lst_player_id)
             {
                 if (j == arrPlayerItem[i].mPlayerInfo.mPlayer.id)

@@ -119,9 +119,9 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
     /// </summary>
     public void OnClickAddTime()
     {
-        ApplyDelay_Req Oper_req = new ApplyDelay_Req();
+        ApplyDelay_Req req = new ApplyDelay_Req();
         UIWaitBlock.ShowUI(StringUtility.Localize(20000037, "同步操作中..."));
-        NetUtility.Send<ApplyDelay_Req>(Oper_req, RoomMgr.Instance.CurrentRoomid);
+        NetUtility.Send<ApplyDelay_Req>(req, RoomMgr.Instance.CurrentRoomid);
     }
 
 	/// <summary>
@@ -437,8 +437,8 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         gofinAni.SetActive(true);
         gofinAni.name = mAction.m_Action;
         // 设置射击贴图的面片Object
-        UISprite spPlayer = gofinAni.GetComponent<UISprite>();
-        if (spPlayer == null)
+        UISprite spAction = gofinAni.GetComponent<UISprite>();
+        if (spAction == null)
         {
             gofinAni.SetActive(false);
             Destroy(gofinAni);
@@ -452,8 +452,8 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         // destroyed; gofinAni, already parented, is left in place.
         GameObject goAniObject = GameObject.Instantiate(mo);
         mo = null;
-        UIAtlas mRateAtlas = goAniObject.GetComponentInChildren<UIAtlas>();
-        if (mRateAtlas == null)
+        UIAtlas mActionAtlas = goAniObject.GetComponentInChildren<UIAtlas>();
+        if (mActionAtlas == null)
         {
             goAniObject.SetActive(false);
             Destroy(goAniObject);
@@ -461,8 +461,8 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
             return;
         }
 
-        spPlayer.atlas = mRateAtlas;
-        spPlayer.spriteName = "1";
+        spAction.atlas = mActionAtlas;
+        spAction.spriteName = "1";
 
 
         // Seat 0 belongs to the main role only while it is seated. Otherwise seat 0 falls through
@@ -475,7 +475,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         {//looker说的
             // m_Frame divides spriteList.Count as integers before the +1, so 25 sprites at 10 per
             // frame unit gives 3. An m_Frame of 0 throws.
-            float fframeNum = mRateAtlas.spriteList.Count / mAction.m_Frame + 1;
+            float fframeNum = mActionAtlas.spriteList.Count / mAction.m_Frame + 1;
             gofinAni.transform.localPosition = mLookActionName.transform.localPosition + mLookActionName.GetAniPosAndSetName(strRoleName, mAction.m_Action, fframeNum);
         }
         else
@@ -494,7 +494,7 @@ public partial class UIGame : UIForm, FriendMgr.Listener, PlayerMain.Listener, R
         {
             end1 = this.arrPlayerItem[iTo].mPlayerInfo.gameObject.transform.localPosition + this.arrPlayerItem[iTo].mPlayerInfo.spPlayerHead.gameObject.transform.localPosition;
         }
-        spPlayer.MakePixelPerfect();
+        spAction.MakePixelPerfect();
         Vector3 fDestorySCale = gofinAni.transform.localScale;
         // Type 1 grows from m_Scale1 to m_Scale2 while flying to the target and plays there. Type
         // 2 flies to goAction's position first, then PlayAndMove carries it on to end1.

@@ -255,9 +255,9 @@ public class UIReviewDetail : UIForm
 
         if (lbTitle)
         {
-            System.DateTime calc = Singleton<ServerTime>.Instance.GetDateTimeByTime32(minfo.m_ServerTime);
+            System.DateTime mDate = Singleton<ServerTime>.Instance.GetDateTimeByTime32(minfo.m_ServerTime);
             lbTitle.text = String.Format(StringUtility.Localize(20000055, "{0:D2}月{1:D2}日 {2:D2}:{3:D2}"),
-                            calc.Month, calc.Day, calc.Hour, calc.Minute);
+                            mDate.Month, mDate.Day, mDate.Hour, mDate.Minute);
         }
 
         // Reset for every hand. A hand without a game id or hand number hides the bookmark toggle.
@@ -359,9 +359,7 @@ public class UIReviewDetail : UIForm
 
         RushComPokers(minfo.m_CommunityPockers);
 
-        GameObject _gameui = GameObject.Find("GameFramework");
-        UIAnim uiAnim = _gameui.GetComponent<UIAnim>();
-        uiAnim.UpdateNoneObj(arItems.Length, grItems, NoneInfo , 0);
+        GameObject.Find("GameFramework").GetComponent<UIAnim>().UpdateNoneObj(arItems.Length, grItems, NoneInfo , 0);
 
         grItems.Reposition();
 

@@ -217,7 +217,7 @@ public class UIStatistics : UIForm {
         }
         lstGo.Clear();
 
-        float iHeight = 0.0f;
+        float fHeight = 0.0f;
 
         int Index = 0;
 
@@ -240,10 +240,10 @@ public class UIStatistics : UIForm {
                 ri = item.AddComponent<ResultRoleItem>();
             }
             ri.SetInsuranceInfo(mInfo.insurance_score);
-            var bBoxCollider = item.GetComponent<BoxCollider>();
+            var boxCollider = item.GetComponent<BoxCollider>();
             // Each row's BoxCollider height is summed to get the content height. This needs every
             // row to carry a BoxCollider.
-            iHeight += bBoxCollider.size.y;
+            fHeight += boxCollider.size.y;
             lstGo.Add(ri.gameObject);
             Index += 1;
         }
@@ -263,8 +263,8 @@ public class UIStatistics : UIForm {
                 ri = item.AddComponent<ResultRoleItem>();
             }
             ri.SetJackPotInfo(mInfo.jack_pot);
-            var bBoxCollider = item.GetComponent<BoxCollider>();
-            iHeight += bBoxCollider.size.y;
+            var boxCollider = item.GetComponent<BoxCollider>();
+            fHeight += boxCollider.size.y;
             lstGo.Add(ri.gameObject);
             Index += 1;
         }
@@ -286,20 +286,18 @@ public class UIStatistics : UIForm {
             }
             // Rank is 1-based and follows the result-descending order set in SetInfo.
             ri.SetInfo(mInfo.roleinfo[i], i + 1);
-            var bBoxCollider = item.GetComponent<BoxCollider>();
-            iHeight += bBoxCollider.size.y;
+            var boxCollider = item.GetComponent<BoxCollider>();
+            fHeight += boxCollider.size.y;
             lstGo.Add(item);
             Index += 1;
         }
 
-        // The header block's collider height is added, so iHeight covers both the header and all
+        // The header block's collider height is added, so fHeight covers both the header and all
         // rows. UIAnim uses this together with the panel clip region to drive the NoneInfo object.
         BoxCollider Collider = lbTime.gameObject.transform.parent.GetComponent<BoxCollider>();
-        iHeight += Collider.size.y;
+        fHeight += Collider.size.y;
 
-        GameObject parent = GameObject.Find("GameFramework");
-        UIAnim mAnim = parent.GetComponent<UIAnim>();
-        mAnim.UpdateNoneObj1(iHeight, grPreab.gameObject.transform.parent.GetComponent<UIPanel>().baseClipRegion, NoneInfo, 1);
+        GameObject.Find("GameFramework").GetComponent<UIAnim>().UpdateNoneObj1(fHeight, grPreab.gameObject.transform.parent.GetComponent<UIPanel>().baseClipRegion, NoneInfo, 1);
         grPreab.Reposition();
     }
     /// <summary>
@@ -433,10 +431,10 @@ public class UIStatistics : UIForm {
     /// </summary>
     RoleRecordInRoom GetTyrant(List<RoleRecordInRoom> lstAllInfo)
     {
-        RoleRecordInRoom mInfo = null;
+        RoleRecordInRoom mRole = null;
         if (lstAllInfo.Count < 1)
         {
-            return mInfo;
+            return mRole;
         }
 
         lstAllInfo.Sort(delegate(RoleRecordInRoom t1, RoleRecordInRoom t2)
@@ -447,7 +445,7 @@ public class UIStatistics : UIForm {
         List<RoleRecordInRoom> lstBuy = new List<RoleRecordInRoom>();
         lstBuy.Clear();
 
-        bool bFlag = false;
+        bool bFound = false;
 
         int buy = 0;
         // The list is sorted by buy descending, so the first eligible entry has the top buy-in.
@@ -459,13 +457,13 @@ public class UIStatistics : UIForm {
             {
                 continue;
             }
-            if (!bFlag)
+            if (!bFound)
             {
-                bFlag = true;
+                bFound = true;
                 buy = lstAllInfo[i].buy;
                 lstBuy.Add(lstAllInfo[i]);
             }
-            else if (bFlag)
+            else if (bFound)
             {
                 if (lstAllInfo[i].buy == buy)
                 {
@@ -480,13 +478,13 @@ public class UIStatistics : UIForm {
 
         if (lstBuy.Count <= 0)
         {
-            return mInfo;
+            return mRole;
         }
 
         if (lstBuy.Count == 1)
         {
-            mInfo = lstBuy[0];
-            return mInfo;
+            mRole = lstBuy[0];
+            return mRole;
         }
 
         lstBuy.Sort(delegate(RoleRecordInRoom t1, RoleRecordInRoom t2)
@@ -494,14 +492,14 @@ public class UIStatistics : UIForm {
             return t1.result.CompareTo(t2.result);
         });
 
-        List<RoleRecordInRoom> lstOver = new List<RoleRecordInRoom>();
-        lstOver.Clear();
-        int over = lstBuy[0].result;
+        List<RoleRecordInRoom> lstResult = new List<RoleRecordInRoom>();
+        lstResult.Clear();
+        int result = lstBuy[0].result;
         for (int i = 0; i < lstBuy.Count; i++)
         {
-            if (lstBuy[i].result == over)
+            if (lstBuy[i].result == result)
             {
-                lstOver.Add(lstBuy[i]);
+                lstResult.Add(lstBuy[i]);
             }
             else
             {
@@ -509,25 +507,25 @@ public class UIStatistics : UIForm {
             }
         }
 
-        if (lstOver.Count == 1)
+        if (lstResult.Count == 1)
         {
-            mInfo = lstOver[0];
-            return mInfo;
+            mRole = lstResult[0];
+            return mRole;
         }
 
-        lstOver.Sort(delegate(RoleRecordInRoom t1, RoleRecordInRoom t2)
+        lstResult.Sort(delegate(RoleRecordInRoom t1, RoleRecordInRoom t2)
         {
             return t1.hand.CompareTo(t2.hand);
         });
 
         List<RoleRecordInRoom> lstHand = new List<RoleRecordInRoom>();
         lstHand.Clear();
-        int hand = lstOver[0].hand;
-        for (int i = 0; i < lstOver.Count; i++)
+        int hand = lstResult[0].hand;
+        for (int i = 0; i < lstResult.Count; i++)
         {
-            if (lstOver[i].hand == hand)
+            if (lstResult[i].hand == hand)
             {
-                lstHand.Add(lstOver[i]);
+                lstHand.Add(lstResult[i]);
             }
             else
             {
@@ -537,11 +535,11 @@ public class UIStatistics : UIForm {
 
         if (lstHand.Count == 1)
         {
-            mInfo = lstHand[0];
-            return mInfo;
+            mRole = lstHand[0];
+            return mRole;
         }
 
-        return mInfo;
+        return mRole;
     }
 
     /// <summary>
@@ -561,7 +559,7 @@ public class UIStatistics : UIForm {
         List<RoleRecordInRoom> lstResult = new List<RoleRecordInRoom>();
         lstResult.Clear();
 
-        bool bFlag = false;
+        bool bFound = false;
 
         int result = 0;
         for (int i = 0; i < mInfo.roleinfo.Count; i++)
@@ -570,13 +568,13 @@ public class UIStatistics : UIForm {
             {
                 continue;
             }
-            if (!bFlag)
+            if (!bFound)
             {
-                bFlag = true;
+                bFound = true;
                 result = mInfo.roleinfo[i].result;
                 lstResult.Add(mInfo.roleinfo[i]);
             }
-            else if (bFlag)
+            else if (bFound)
             {
                 if (mInfo.roleinfo[i].result == result)
                 {
@@ -670,7 +668,7 @@ public class UIStatistics : UIForm {
         List<RoleRecordInRoom> lstResult = new List<RoleRecordInRoom>();
         lstResult.Clear();
 
-        bool bFlag = false;
+        bool bFound = false;
 
         int result = 0;
         // The walk goes backwards because roleinfo is sorted by result descending.
@@ -680,13 +678,13 @@ public class UIStatistics : UIForm {
             {
                 continue;
             }
-            if (!bFlag)
+            if (!bFound)
             {
-                bFlag = true;
+                bFound = true;
                 result = mInfo.roleinfo[i].result;
                 lstResult.Add(mInfo.roleinfo[i]);
             }
-            else if (bFlag)
+            else if (bFound)
             {
                 if (mInfo.roleinfo[i].result == result)
                 {
@@ -772,10 +770,10 @@ public class UIStatistics : UIForm {
     /// </summary>
     RoleRecordInRoom GetWorker(List<RoleRecordInRoom> lstAllInfo)
     {
-        RoleRecordInRoom mInfo = null;
+        RoleRecordInRoom mRole = null;
         if (lstAllInfo.Count < 1)
         {
-            return mInfo;
+            return mRole;
         }
 
         // Sorting by hand count, most first, puts the candidates at the front. Zero-hand players
@@ -789,7 +787,7 @@ public class UIStatistics : UIForm {
         lstHand.Clear();
 
 
-        bool bFlag = false;
+        bool bFound = false;
         int hand = 0;
         for (int i = 0; i < lstAllInfo.Count; i++)
         {
@@ -797,13 +795,13 @@ public class UIStatistics : UIForm {
             {
                 continue;
             }
-            if (!bFlag)
+            if (!bFound)
             {
-                bFlag = true;
+                bFound = true;
                 hand = lstAllInfo[i].hand;
                 lstHand.Add(lstAllInfo[i]);
             }
-            else if (bFlag)
+            else if (bFound)
             {
                 if (lstAllInfo[i].hand == hand)
                 {
@@ -818,13 +816,13 @@ public class UIStatistics : UIForm {
 
         if (lstHand.Count <= 0)
         {
-            return mInfo;
+            return mRole;
         }
 
         if (lstHand.Count == 1)
         {
-            mInfo = lstHand[0];
-            return mInfo;
+            mRole = lstHand[0];
+            return mRole;
         }
 
         lstHand.Sort(delegate(RoleRecordInRoom t1, RoleRecordInRoom t2)
@@ -849,8 +847,8 @@ public class UIStatistics : UIForm {
 
         if (lstResult.Count == 1)
         {
-            mInfo = lstResult[0];
-            return mInfo;
+            mRole = lstResult[0];
+            return mRole;
         }
 
         lstResult.Sort(delegate(RoleRecordInRoom t1, RoleRecordInRoom t2)
@@ -875,18 +873,18 @@ public class UIStatistics : UIForm {
 
         if (lstBuy.Count == 1)
         {
-            mInfo = lstBuy[0];
-            return mInfo;
+            mRole = lstBuy[0];
+            return mRole;
         }
 
-        return mInfo;
+        return mRole;
     }
     public void OnClickShark()
     {
-        RoleRecordInRoom mInfo = GetShark();
+        RoleRecordInRoom mRole = GetShark();
         // A missing pick or a role id of 0 means there is no profile to request, so the analysis
         // form is not opened.
-        if (mInfo == null || mInfo.roleid == 0)
+        if (mRole == null || mRole.roleid == 0)
         {
             return;
         }
@@ -897,13 +895,13 @@ public class UIStatistics : UIForm {
         {
             mAnalysis.ClearData();
             UIWaitBlock.ShowUI(StringUtility.Localize(20000125, "获取信息中..."), 8.0f);
-            NetUtility.Send(new GetOtherInfo_Req() { roleid = mInfo.roleid });
+            NetUtility.Send(new GetOtherInfo_Req() { roleid = mRole.roleid });
         }
     }
     public void OnClickFish()
     {
-        RoleRecordInRoom mInfo = GetBigFish();
-        if (mInfo == null || mInfo.roleid == 0)
+        RoleRecordInRoom mRole = GetBigFish();
+        if (mRole == null || mRole.roleid == 0)
         {
             return;
         }
@@ -912,7 +910,7 @@ public class UIStatistics : UIForm {
         {
             mAnalysis.ClearData();
             UIWaitBlock.ShowUI(StringUtility.Localize(20000125, "获取信息中..."), 8.0f);
-            NetUtility.Send(new GetOtherInfo_Req() { roleid = mInfo.roleid });
+            NetUtility.Send(new GetOtherInfo_Req() { roleid = mRole.roleid });
         }
 
     }
