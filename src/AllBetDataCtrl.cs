@@ -9,7 +9,7 @@ public class AllBetDataCtrl : Singleton<AllBetDataCtrl>
 	// 某下注区的总注，没人下过为 0
 	public int GetBetByType(XIA_ZHU type)
 	{
-		int num;
-		return m_dicBet.TryGetValue(type, out num) ? num : 0;
+		int total;
+		return m_dicBet.TryGetValue(type, out total) ? total : 0;
 	}
 }

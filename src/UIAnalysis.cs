@@ -454,26 +454,26 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         }
     }
 
-    private IEnumerator spWRRotationLogic(float ftemp)
+    private IEnumerator spWRRotationLogic(float winRate)
     {
         float endV = 0f;
-        float speed = ftemp / (AnimTime * Application.targetFrameRate);
+        float speed = winRate / (AnimTime * Application.targetFrameRate);
         float fill = 0;
         float z = 0;
         if (speed <= 0)
         {
             // The ring only uses the fill range 0.08 to 0.92. For example, a 50% rate fills 0.08 +
             // 0.5 * 0.84 = 0.50.
-            fill = 0.08f + ftemp * 0.84f;
-            lbWR.text = string.Format("{0:f0}%", ftemp * 100);
+            fill = 0.08f + winRate * 0.84f;
+            lbWR.text = string.Format("{0:f0}%", winRate * 100);
             spWR.fillAmount = fill;
             yield break;
         }
-        while (endV < ftemp)
+        while (endV < winRate)
         {
-            if (endV + speed >= ftemp)
+            if (endV + speed >= winRate)
             {
-                endV = ftemp;
+                endV = winRate;
             }
             else
             {
@@ -675,13 +675,13 @@ public class UIAnalysis : UIForm, FriendMgr.Listener
         }
         // The form looks up the UISystem on every frame. The gesture flag is consumed here so that
         // one swipe causes only one back action.
-        UISystem center = GameObject.FindObjectOfType<UISystem>();
+        UISystem uiSystem = GameObject.FindObjectOfType<UISystem>();
         //手机端滑动加上返回
-        if (center)
+        if (uiSystem)
         {
-            if (center.isGesture)
+            if (uiSystem.isGesture)
             {
-                center.isGesture = false;
+                uiSystem.isGesture = false;
                 OnBack();
             }
         }

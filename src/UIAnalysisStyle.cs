@@ -391,19 +391,19 @@ public class UIAnalysisStyle : UIForm
     /// </summary>
     /// <param name="i3bet"></param>
     /// <returns></returns>
-    public static int Analysis3Bet(float i3bet)
+    public static int Analysis3Bet(float f3bet)
     {
         // Buckets of a percentage: under 3, under 6, under 9, then 9 and above, giving indexes
         // 0-3.
-        if (i3bet < 3)
+        if (f3bet < 3)
         {
             return 0;
         }
-        else if (i3bet < 6)
+        else if (f3bet < 6)
         {
             return 1;
         }
-        else if (i3bet < 9)
+        else if (f3bet < 9)
         {
             return 2;
         }
